@@ -1,0 +1,87 @@
+using UnityEngine;
+
+///<summary>
+///GAME CLASS
+/// - Basic text message. Stays on the screen until its duration stops.
+///</summary>
+public class GUIMessagebox : MonoBehaviour
+{
+    public string MessageText;
+    public float Duration = 0f;
+    public float Delay = 0f;
+    private float timeElapsed;
+    public float CharsPerSecond = 40f;
+
+    void FixedUpdate()
+    {
+        // When the remaining time reaches zero, the text and the texture are hidden and the
+        // component disables itself, so FixedUpdate stops running.
+        if (Duration <= 0f)
+        {
+            GetComponent<GUIText>().enabled = false;
+            GetComponent<GUITexture>().enabled = false;
+            enabled = false;
+            return;
+        }
+        // Duration counts down during the delay too, so the delay eats into the visible time.
+        Duration = (Duration - Time.deltaTime);
+
+        if (Delay <= 0f)
+        {
+            GetComponent<GUIText>().enabled = true;
+            GetComponent<GUITexture>().enabled = true;
+            // Typing time advances only after the delay has run out.
+            timeElapsed += Time.deltaTime;
+        }
+        else
+        {
+            Delay = (Delay - Time.deltaTime);
+        }
+
+        int num = MessageText.Length;
+        if (Mathf.FloorToInt(timeElapsed * CharsPerSecond) < num)
+        {
+            num = Mathf.FloorToInt(timeElapsed * CharsPerSecond);
+
+            if (!Master.Paused)
+            {
+                if (!GetComponent<AudioSource>().isPlaying)
+                {
+                    GetComponent<AudioSource>().Play();
+                }
+            }
+            else
+            {
+                if (GetComponent<AudioSource>().isPlaying)
+                {
+                    GetComponent<AudioSource>().Stop();
+                }
+            }
+        }
+        else
+        {
+            if (GetComponent<AudioSource>().isPlaying)
+            {
+                GetComponent<AudioSource>().Stop();
+            }
+        }
+
+        if (num > 0)
+        {
+            // Each pass of this loop overwrites the text, so only the last segment after a '.'
+            // stays visible, with a '.' appended.
+            string[] array = MessageText.Substring(0, num).Split(new char[]
+            {
+                '.'
+            });
+            int i = 0;
+            int num2 = array.Length;
+            while (i < num2)
+            {
+                string text = array[i];
+                GetComponent<GUIText>().text = text + ".";
+                i++;
+            }
+        }
+    }
+}
