@@ -1,0 +1,8 @@
+/// <summary>
+/// Vertical anchor of a screen element.
+/// </summary>
+public enum eAnControlVAlign
+{
+    TOP,
+    BOTTOM
+}
