@@ -26,7 +26,7 @@ public class Aircraft_TORNADO : Aircraft
         /// </summary>
         void initWeaponsPosition()
         {        
-           Weapons = Master.FindGO (this.Level.ActiveLevel.ActiveAircraft.gameObject, "Weapons");
+           Weapons = Master.FindGO (Level.ActiveLevel.ActiveAircraft.gameObject, "Weapons");
            if (this._Initialized == true) {
                int i = 0;
                foreach (Rigidbody r in Weapons.GetComponentsInChildren<Rigidbody>()) {
@@ -195,7 +195,7 @@ public class Aircraft_TORNADO : Aircraft
         public override void AnimWingsDown()
         {
         if (Master.GameState == eGameState.PLAYING && Master.Paused == false) {
-            this.Level.ActiveLevel.Shadow.GetComponent<Projector> ().material = this.Shadow_Tornado2;
+            Level.ActiveLevel.Shadow.GetComponent<Projector> ().material = this.Shadow_Tornado2;
             this.StallSpeed = 80;
             this.CoefficienteAerodinamica = 2.7f;
             this.SpeedFactorH = 0.9f;
@@ -210,7 +210,7 @@ public class Aircraft_TORNADO : Aircraft
         public override void AnimWingsUp()
         {
         if (Master.GameState == eGameState.PLAYING && Master.Paused == false) {
-            this.Level.ActiveLevel.Shadow.GetComponent<Projector> ().material = this.Shadow_Tornado1;
+            Level.ActiveLevel.Shadow.GetComponent<Projector> ().material = this.Shadow_Tornado1;
             // Same stall speed and drag coefficient as the flaps-below-5 band.
             this.StallSpeed = 70;
             this.CoefficienteAerodinamica = 3.4f;

@@ -42,7 +42,7 @@ public class Iflols : MonoBehaviour
         // Each degree moves the light 0.15 units, clamped to plus or minus 1, so it stops moving
         // beyond about 6.7 degrees off.
         Meatball.localPosition = new Vector3(Meatball.localPosition.x, -1f * Mathf.Max(Mathf.Min(VAngle * 0.15f, 1f), -1f), Meatball.localPosition.z);
-        if (Level.ActiveLevel.ActiveAircraft.Stato == Aircraft.State.Flight)
+        if (Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.INVOLO)
         {
             if (VAngle > 4f || VAngle < -6f)
             {

@@ -32,7 +32,7 @@ public class LevelStep_Launch : LevelStep {
 			
 		}
 		// Done only when flying faster than 10 and farther than Distance from the active carrier.
-		if (Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.VOLO && Level.ActiveLevel.ActiveAircraft.Velocita>10f) {		
+		if (Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.INVOLO && Level.ActiveLevel.ActiveAircraft.Velocita>10f) {		
 			if ((Level.ActiveLevel.ActiveAircraft.transform.position-Level.ActiveLevel.ActiveCarrier.transform.position).magnitude>Distance) {
 				Accomplished = true;
 				Level.ActiveLevel.NextStep();

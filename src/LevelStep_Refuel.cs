@@ -16,7 +16,7 @@ public class LevelStep_Refuel : LevelStep {
 		// TargetGO.
 		if (!instantiated && Vector3.Distance(Level.ActiveLevel.ActiveAircraft.transform.position,TargetGO.transform.position)<Distance) {
 			instantiated = true;
-			E767 = (GameObject)Instantiate(Resources.Load("Aircrafts/E767/E767R"),TargetGO.transform.position,TargetGO.transform.rotation);
+			E767 = (GameObject)Object.Instantiate(Resources.Load("Aircrafts/E767/E767R"),TargetGO.transform.position,TargetGO.transform.rotation);
 			E767.transform.parent = TargetGO.transform;
 			TargetGO.GetComponent<E767>().enabled = true;
 			// The target is turned to match the player's heading, keeping only yaw.
