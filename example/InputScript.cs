@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using Rewired;
 using UnityEngine;
 
 /// <summary>
 /// A player's input, one event a line: "&lt;seconds&gt; key &lt;KeyCode&gt; down|up",
-/// "&lt;seconds&gt; axis &lt;name&gt; &lt;value&gt;", "&lt;seconds&gt; button &lt;action&gt; down|up",
+/// "&lt;seconds&gt; axis &lt;name&gt; &lt;value&gt;", "&lt;seconds&gt; button &lt;action&gt; down|up"
+/// (names may hold spaces, e.g. "Throttle up"),
 /// "&lt;seconds&gt; click &lt;GameObject&gt; &lt;method&gt;" and "&lt;seconds&gt; end" for the run
 /// length. '#' starts a comment.
 /// </summary>
@@ -43,6 +45,12 @@ public class InputScript
         }
     }
 
+    /// <summary>An axis or action name, which may hold spaces: the words between the kind and the value.</summary>
+    static string Name(string[] words)
+    {
+        return string.Join(" ", words, 2, words.Length - 3);
+    }
+
     static void Run(string[] words)
     {
         switch (words[1])
@@ -51,7 +59,12 @@ public class InputScript
                 EngineHost.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), words[2]), words[3] == "down");
                 break;
             case "axis":
-                EngineHost.SetAxis(words[2], float.Parse(words[3], CultureInfo.InvariantCulture));
+                float value = float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture);
+                EngineHost.SetAxis(Name(words), value);
+                ReInput.players.GetPlayer(0).SetAxis(Name(words), value);
+                break;
+            case "button":
+                ReInput.players.GetPlayer(0).SetButton(Name(words), words[words.Length - 1] == "down");
                 break;
             case "click":
                 GameObject target = GameObject.Find(words[2]);

@@ -7,10 +7,7 @@ public static class Prefabs
 {
     public static void Register()
     {
-        for (int i = 1; i <= 5; i++)
-        {
-            string name = string.Format("Mission{0:00}", i);
-            EngineHost.RegisterPrefab("Levels/" + name, () => new GameObject(name));
-        }
+        WorldPrefabs.Register();
+        LevelPrefabs.Register();
     }
 }

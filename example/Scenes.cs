@@ -9,6 +9,7 @@ public static class Scenes
     /// <summary>The game scene: its Manager instantiates the selected level.</summary>
     public static void Level1()
     {
+        World.Build();
         new GameObject("Manager", typeof(Manager));
     }
 }

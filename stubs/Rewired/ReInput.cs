@@ -11,6 +11,11 @@ namespace Rewired
         {
             readonly Dictionary<int, Player> playersById = new Dictionary<int, Player>();
 
+            internal void Clear()
+            {
+                playersById.Clear();
+            }
+
             /// <summary>The player with this id, made on first request; the game and the host share it.</summary>
             public Player GetPlayer(int playerId)
             {

@@ -51,7 +51,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [NonSerialized] bool enabledValue = true;
+        [NonSerialized] internal bool enabledValue = true;
 
         public bool enabled
         {

@@ -339,7 +339,11 @@ namespace UnityEngine
                 mode = previous;
             }
             foreach (KeyValuePair<object, object> pair in map)
-                if (pair.Key is Component from && !(from is Transform)) CopyFields(from, pair.Value, map);
+            {
+                if (!(pair.Key is Component from) || from is Transform) continue;
+                CopyFields(from, pair.Value, map);
+                if (from is Behaviour behaviour) ((Behaviour)pair.Value).enabledValue = behaviour.enabledValue;
+            }
             copy.name = source.name + "(Clone)";
             if (parent != null) copy.transform.SetParent(parent, false);
             copy.transform.position = position ?? source.transform.position;

@@ -65,8 +65,8 @@ namespace UnityEngine
             Screen.height = height;
         }
 
-        /// <summary>Destroys every object and clears time, input, loaded resources and preferences;
-        /// the registered scenes, prefabs and art stay.</summary>
+        /// <summary>Destroys every object and clears time, input, loaded resources, preferences and
+        /// the plug-ins' state; the registered scenes, prefabs and art stay.</summary>
         public static void Reset()
         {
             Engine.Reset();
@@ -74,6 +74,9 @@ namespace UnityEngine
             Input.Reset();
             Resources.Reset();
             PlayerPrefs.DeleteAll();
+            QualitySettings.SetQualityLevel(3);
+            Rewired.ReInput.players.Clear();
+            GameAnalyticsSDK.GameAnalytics.Events.Clear();
         }
     }
 }
