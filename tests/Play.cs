@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Runs the engine frame by frame for the tests, as the program does.
+/// </summary>
+public static class Play
+{
+    public const float Frame = 0.02f;
+
+    public static void Seconds(float seconds)
+    {
+        for (int i = 0; i < (int)Math.Round(seconds / Frame); i++)
+            EngineHost.Step(Frame);
+    }
+
+    /// <summary>Runs until the condition holds; false if it did not within the given time.</summary>
+    public static bool Until(Func<bool> condition, float maxSeconds)
+    {
+        for (int i = 0; i < (int)Math.Round(maxSeconds / Frame); i++)
+        {
+            if (condition()) return true;
+            EngineHost.Step(Frame);
+        }
+        return condition();
+    }
+
+    /// <summary>A tutorial level loaded through the scene's Manager, past its intro.</summary>
+    public static Level Level(string levelName)
+    {
+        Host.StartLevel(levelName);
+        Until(() => Master.GameState == eGameState.PLAYING, 10f);
+        return global::Level.ActiveLevel;
+    }
+}
