@@ -13,14 +13,20 @@ public static class Host
         if (registered) return;
         registered = true;
         EngineHost.RegisterScene("level1", Scenes.Level1);
+        MenuScene.Register();
         Prefabs.Register();
     }
 
-    /// <summary>A fresh engine with the given level selected, its scene loaded.</summary>
+    /// <summary>A fresh engine with the given level selected, its scene loaded; "menu" loads the menu scene.</summary>
     public static void StartLevel(string levelName)
     {
         Setup();
         EngineHost.Reset();
+        if (levelName == "menu")
+        {
+            EngineHost.LoadScene("menu");
+            return;
+        }
         Master.SelectedLevelName = levelName;
         EngineHost.LoadScene("level1");
     }

@@ -40,7 +40,7 @@ public static class LevelPrefabs
         EngineHost.RegisterPrefab("GUI/GUI", Gui);
         EngineHost.RegisterPrefab("GUI/GUIControls", GuiControls);
         EngineHost.RegisterPrefab("Cameras/CameraGroup", CameraGroup);
-        EngineHost.RegisterPrefab("Aircrafts/F18/F18", F18);
+        EngineHost.RegisterPrefab("Aircrafts/F18/F18", () => Jet("F18", typeof(Aircraft_F18)));
         EngineHost.RegisterPrefab("Aircrafts/E767/E767R", Tanker);
         EngineHost.RegisterPrefab("Aircrafts/Shared/MissileMark", () => new GameObject("MissileMark", typeof(MeshRenderer)));
         EngineHost.RegisterPrefab("Weapons/G45", MissileRack);
@@ -172,7 +172,9 @@ public static class LevelPrefabs
         paused.GetComponent<MigPause>().TexBackground = Child(paused, "Background", typeof(UITexture)).GetComponent<UITexture>();
         manager.Paused = paused;
 
-        manager.Start = Inactive(Child(root, "Start"));
+        GameObject start = Inactive(Child(root, "Start"));
+        manager.Start = start;
+        manager.GUIMessageIntro = IntroMessage(start);
         manager.Gameover = Inactive(EndMission(root));
 
         GameObject destroyedBy = Inactive(Child(root, "DestroyedBy", typeof(MigDestroyedBy)));
@@ -224,11 +226,22 @@ public static class LevelPrefabs
         time.RedMaterial = Art<Material>(GuiArt + "time_red");
         GuiText(inGame, "fps", new Vector3(0.02f, 0.98f, 0f), typeof(fps));
 
-        // The needles of the analogue instruments and the compass rose.
+        // A hint box that types itself once, when InGame first shows.
+        GameObject box = GuiText(inGame, "GUIMessagebox", new Vector3(0.5f, 0.7f, 0f), typeof(GUITexture));
+        box.GetComponent<GUIText>().enabled = false;
+        box.GetComponent<GUITexture>().texture = Art<Texture2D>(GuiArt + "messagebox");
+        box.GetComponent<GUITexture>().enabled = false;
+        Sound(box, GuiArt, true);
+        GUIMessagebox hint = box.AddComponent<GUIMessagebox>();
+        hint.MessageText = "Escape pauses the game. Left Shift picks the next radar target.";
+        hint.Delay = 1f;
+        hint.Duration = 6f;
+
+        // The needles of the analogue instruments and the compass rose (the artificial horizon
+        // is in the jet's cockpit: it takes its parent's attitude).
         Child(inGame, "AnalogicAlt", typeof(AnalogicAlt));
         Child(inGame, "AnalogicSpeed", typeof(AnalogicSpeed));
         Child(inGame, "Compass", typeof(Compass));
-        Child(Child(inGame, "Horizon"), "ArtificialHorizont", typeof(ArtificialHorizont));
 
         GUIRadar radar = Child(inGame, "GUIRadar", new Vector3(0.85f, 0.2f, 0f), typeof(GUIRadar)).GetComponent<GUIRadar>();
         radar.PointTexture = Art<Texture2D>(GuiArt + "radar_point");
@@ -241,8 +254,11 @@ public static class LevelPrefabs
         GUIRadarHeading marks = heading.GetComponent<GUIRadarHeading>();
         marks.Heading = Mesh(heading, "Heading", Vector3.zero).transform;
         marks.Target = Mesh(heading, "Target", Vector3.zero).transform;
+        marks.Target.GetComponent<MeshRenderer>().enabled = false;
         marks.Missiles = Child(heading, "Missiles").transform;
-        Child(inGame, "GUIRadarTarget", typeof(MeshRenderer), typeof(GUIRadarTarget));
+        // Its Limit is in world units, like the distance it is compared with: 3000, which its
+        // Factor puts 0.06 from the centre.
+        Child(inGame, "GUIRadarTarget", typeof(MeshRenderer), typeof(GUIRadarTarget)).GetComponent<GUIRadarTarget>().Limit = 3000f;
 
         // The HUD camera: the flight-path marker is placed in its view.
         GameObject hudCamera = Child(inGame, "HUDCamera", typeof(Camera));
@@ -276,6 +292,16 @@ public static class LevelPrefabs
         return message;
     }
 
+    /// <summary>The intro's message on the Start panel: its label and typing sound.</summary>
+    static GUIMessageIntro IntroMessage(GameObject start)
+    {
+        GameObject go = Inactive(Child(start, "GUIMessageIntro"));
+        Sound(go, GuiArt, true);
+        GUIMessageIntro intro = go.AddComponent<GUIMessageIntro>();
+        intro.Label = Label(go, "Label");
+        return intro;
+    }
+
     /// <summary>The end-of-mission panel: result, time, the Next button and the debriefing tab.</summary>
     static GameObject EndMission(GameObject root)
     {
@@ -306,9 +332,13 @@ public static class LevelPrefabs
         camera.orthographic = true;
         camera.orthographicSize = view.ActualZoom;
         MapMove move = mainMap.AddComponent<MapMove>();
-        mainMap.AddComponent<MapZoom>();
+        MapZoom zoom = mainMap.AddComponent<MapZoom>();
         mainMap.AddComponent<MapManager>();
         view.MainMap = mainMap;
+        // The grid behind the map, its tiles kept a steady size on screen as the camera zooms.
+        zoom.Background = Child(mainMap, "Background", new Vector3(0f, 0f, 11f), typeof(MeshRenderer));
+        zoom.Background.GetComponent<MeshRenderer>().sharedMaterial = Art<Material>(MapArt + "grid");
+        zoom.Background.AddComponent<MaterialTilingAutoScale>().RefCamera = camera;
 
         GameObject map1 = Child(mainMap, "Map1", new Vector3(0f, 0f, 10f), typeof(MeshRenderer));
         map1.GetComponent<MeshRenderer>().sharedMaterial = Art<Material>(MapArt + "world");
@@ -385,15 +415,16 @@ public static class LevelPrefabs
     // The player's jet
 
     /// <summary>
-    /// The F18: a 20 t body flown by Aircraft's model, its origin on the fuselage axis 2 m above
+    /// The F18 (and, of the same shape, the other models: AircraftPrefabs): a 20 t body flown by
+    /// Aircraft's model, its origin on the fuselage axis 2 m above
     /// the ground when it stands on its wheels (as the carrier's DeckHeight and the altitude ray
     /// expect). The solid belly box touches down before the "FuseCollider" trigger, so a slow
     /// level belly or water landing is not a crash; the hook's tip drops below the wheels onto
     /// the deck's wires; the probe meets the tanker's "RefuelTrigger".
     /// </summary>
-    static GameObject F18()
+    public static GameObject Jet(string name, Type model)
     {
-        GameObject root = new GameObject("F18");
+        GameObject root = new GameObject(name);
         root.layer = PlayerLayer;
         Rigidbody body = root.AddComponent<Rigidbody>();
         body.mass = 20000f;
@@ -402,7 +433,7 @@ public static class LevelPrefabs
         body.drag = 0f;
         body.angularDrag = 0.2f;
 
-        Aircraft_F18 jet = root.AddComponent<Aircraft_F18>();
+        Aircraft jet = (Aircraft)root.AddComponent(model);
         jet.MaxPower = 60000f;
         jet.InitialFuel = 12000f;
         jet.ExternalTanksFuel = 5000f;
@@ -440,6 +471,15 @@ public static class LevelPrefabs
         belly.layer = PlayerLayer;
         Box(belly, new Vector3(0f, -0.3f, 0f), new Vector3(1.6f, 1.2f, 10f), false);
         jet.goGroundCollision = new[] { belly };
+        // The wake and spray (AircraftBoatTrail): a trigger just under the belly meets the sea
+        // when the jet sits on it.
+        GameObject wake = Child(root, "BoatTrail");
+        Box(wake, new Vector3(0f, -0.9f, 0f), new Vector3(2f, 0.4f, 10f), true);
+        AircraftBoatTrail trail = wake.AddComponent<AircraftBoatTrail>();
+        trail.BoatTrail = Emitter(wake, "Wake", new Vector3(0f, -0.9f, -5f));
+        trail.BoatTrail1 = Emitter(wake, "SprayLeft", new Vector3(-2f, -0.9f, 0f));
+        trail.BoatTrail2 = Emitter(wake, "SprayRight", new Vector3(2f, -0.9f, 0f));
+        trail.BoatTrail3 = Emitter(wake, "SprayNose", new Vector3(0f, -0.9f, 4f));
 
         // The hook hinges at its aft end; at 50° its tip swings down below the wheels.
         jet.goHook = Child(root, "Hook", new Vector3(0f, -0.6f, -8.5f));
@@ -471,6 +511,7 @@ public static class LevelPrefabs
 
         Child(root, "CockpitCamera", new Vector3(0f, 0.9f, 5f), typeof(Camera));
         Child(root, "InnerCockpitCamera", new Vector3(0f, 0.8f, 4.8f), typeof(Camera), typeof(CameraCockpitTouch));
+        Child(Child(root, "Cockpit", new Vector3(0f, 0.6f, 5.5f)), "ArtificialHorizont", typeof(ArtificialHorizont));
         GameObject shadow = Child(root, "Shadow", new Vector3(0f, 5f, 0f), typeof(Projector));
         shadow.transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
 
@@ -504,7 +545,7 @@ public static class LevelPrefabs
 
     /// <summary>The model: the gear animation "gear", the gear legs and doors, the engines' glow and
     /// afterburners, the external tank and the moving surfaces.</summary>
-    static void Model(GameObject root, Aircraft_F18 jet)
+    static void Model(GameObject root, Aircraft jet)
     {
         GameObject model = Child(root, "Model", typeof(Animation));
         model.GetComponent<Animation>().AddClip(Art<AnimationClip>(AircraftArt + "F18_gear"), "gear");

@@ -9,5 +9,6 @@ public static class Prefabs
     {
         WorldPrefabs.Register();
         LevelPrefabs.Register();
+        AircraftPrefabs.Register();
     }
 }

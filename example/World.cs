@@ -60,7 +60,8 @@ public static class World
     }
 
     /// <summary>The navigator's 65 × 65 relief noise in the alpha channel: smooth value noise on an
-    /// 8 × 8 grid, seeded so every run has the same relief.</summary>
+    /// 8 × 8 grid, 0 to 0.1 (TerrainPart scales it by the land's height, so lowland gets hills of up
+    /// to ~100 m), seeded so every run has the same relief.</summary>
     static Texture2D NoiseTexture()
     {
         System.Random random = new System.Random(65);
@@ -77,7 +78,7 @@ public static class World
                 float s = Smooth(x / 8f - i), t = Smooth(y / 8f - j);
                 float bottom = Mathf.Lerp(lattice[i, j], lattice[i + 1, j], s);
                 float top = Mathf.Lerp(lattice[i, j + 1], lattice[i + 1, j + 1], s);
-                pixels[y * 65 + x] = new Color(1f, 1f, 1f, Mathf.Lerp(bottom, top, t));
+                pixels[y * 65 + x] = new Color(1f, 1f, 1f, 0.1f * Mathf.Lerp(bottom, top, t));
             }
         }
         Texture2D texture = new Texture2D(65, 65, TextureFormat.RGBA32, false);

@@ -34,6 +34,10 @@ public static class WorldPrefabs
         }
         EngineHost.RegisterPrefab("Carriers/CAR", AircraftCarrier);
         EngineHost.RegisterPrefab("Elements/OIL", Oil);
+        EngineHost.RegisterBlankArt("Elements/Buildings/Materials/", typeof(Material));
+        EngineHost.RegisterPrefab("Elements/Buildings/hangar", Hangar);
+        EngineHost.RegisterPrefab("Elements/SHP", Ship);
+        EngineHost.RegisterPrefab("Elements/M29", Mig);
     }
 
     /// <summary>A child object at a local position, with the given components.</summary>
@@ -176,11 +180,58 @@ public static class WorldPrefabs
     static GameObject Oil()
     {
         GameObject oil = new GameObject("OIL", typeof(TargetTag), typeof(DestroyableTarget));
+        oil.GetComponent<TargetTag>().IsEnemy = true;
         for (int n = 0; n < 3; n++)
         {
             GameObject tank = Child(oil, "Tank" + (n + 1), new Vector3(30f * (n - 1), 0f, 0f), typeof(DestroyableElement));
             Box(tank, new Vector3(20f, 12f, 20f), new Vector3(0f, 6f, 0f));
+            // Its fire burns out: TimeDestroyer removes it 4 s after DestroyableElement shows it.
+            GameObject fire = Child(tank, "Explosion", Vector3.zero, typeof(ParticleEmitter), typeof(TimeDestroyer));
+            fire.GetComponent<TimeDestroyer>().Delay = 4f;
+            fire.SetActive(false);
+            tank.GetComponent<DestroyableElement>().Explosion = fire;
         }
         return oil;
+    }
+
+    /// <summary>An airport's hangar "Elements/Buildings/hangar": its material by quality level.</summary>
+    static GameObject Hangar()
+    {
+        GameObject hangar = new GameObject("hangar", typeof(MeshRenderer));
+        QualityMaterials materials = hangar.AddComponent<QualityMaterials>();
+        materials.StandardMaterial = "Elements/Buildings/Materials/hangar";
+        materials.HighMaterial = "Elements/Buildings/Materials/hangar_high";
+        return hangar;
+    }
+
+    /// <summary>A ship "Elements/SHP" on patrol: TrajectoryControllerSimple sails it toward the
+    /// second point of its route, which stays where the element was placed.</summary>
+    static GameObject Ship()
+    {
+        GameObject root = new GameObject("SHP");
+        GameObject route = Child(root, "Route", Vector3.zero);
+        Child(route, "P0", Vector3.zero);
+        Child(route, "P1", new Vector3(2000f, 0f, 2000f));
+        GameObject ship = Child(root, "Ship", Vector3.zero, typeof(TargetTag), typeof(Rigidbody));
+        ship.GetComponent<Rigidbody>().useGravity = false;
+        TrajectoryControllerSimple sail = ship.AddComponent<TrajectoryControllerSimple>();
+        sail.Trajectory = route.transform;
+        sail.TargetSpeed = 10f;
+        return root;
+    }
+
+    /// <summary>An enemy jet "Elements/M29", an air element 1500 m up flying north at a steady 150
+    /// m/s (MoveObject).</summary>
+    static GameObject Mig()
+    {
+        GameObject mig = new GameObject("M29", typeof(Rigidbody), typeof(MoveObject));
+        mig.GetComponent<Rigidbody>().useGravity = false;
+        mig.GetComponent<MoveObject>().SpeedZ = 150f;
+        mig.AddComponent<DestroyableTarget>().VerticalOffset = 1500f;
+        TargetTag tag = mig.AddComponent<TargetTag>();
+        tag.IsAirTarget = true;
+        tag.IsEnemy = true;
+        Box(Child(mig, "Body", Vector3.zero, typeof(DestroyableElement)), new Vector3(12f, 4f, 17f), Vector3.zero);
+        return mig;
     }
 }

@@ -666,6 +666,19 @@ public class Aircraft : AircraftBase
     }
 
     /// <summary>
+    /// Whichever FixedUpdate runs (Aircraft_HAR's replaces this class's), the wheels on the ground
+    /// are counted for the ground paths' take-off check, and a hovering jet (Vertical) that comes
+    /// down onto them touches down as from flight.
+    /// </summary>
+    private void Update()
+    {
+        if (ruoteATerra() != null && Vertical && Stato == eAereoState.INVOLO && Master.GameState == eGameState.PLAYING)
+        {
+            contattoInVolo();
+        }
+    }
+
+    /// <summary>
     /// The body itself came to rest on something in flight, not on the wheels: slow and level on
     /// the sea it is a water landing, slow and level on the ground a belly landing, else a crash.
     /// </summary>

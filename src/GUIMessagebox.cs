@@ -68,20 +68,12 @@ public class GUIMessagebox : MonoBehaviour
 
         if (num > 0)
         {
-            // Each pass of this loop overwrites the text, so only the last segment after a '.'
-            // stays visible, with a '.' appended.
+            // Each sentence typed so far goes on its own line.
             string[] array = MessageText.Substring(0, num).Split(new char[]
             {
                 '.'
             });
-            int i = 0;
-            int num2 = array.Length;
-            while (i < num2)
-            {
-                string text = array[i];
-                GetComponent<GUIText>().text = text + ".";
-                i++;
-            }
+            GetComponent<GUIText>().text = string.Join(".\n", array);
         }
     }
 }

@@ -13,6 +13,8 @@ public class Level : MonoBehaviour
 {
     public static Level ActiveLevel;
     public static eLevelType currentLevelType = eLevelType.TRAINING;
+    // The playing level's name: NextClick selects the next one before its analytics event.
+    static string currentLevelName = string.Empty;
 
     const float IntroDuration = 3f;
     const float DestroyedByDuration = 3f;
@@ -104,13 +106,14 @@ public class Level : MonoBehaviour
 
     public static string GetCurrentGALevelID()
     {
-        return currentLevelType + "_" + Master.SelectedLevelName;
+        return currentLevelType + "_" + currentLevelName;
     }
 
     protected virtual void Awake()
     {
         ActiveLevel = this;
         currentLevelType = LevelType;
+        currentLevelName = Master.SelectedLevelName;
         Master.GameState = eGameState.INTRO;
         Master.Paused = false;
         Time.timeScale = 1f;
@@ -143,6 +146,9 @@ public class Level : MonoBehaviour
     void Start()
     {
         guiManager.SetStart();
+        // The intro names the mission.
+        if (Master.CurrentMngScenario != null)
+            guiManager.GUIMessageIntro.DisplayMessage(Master.CurrentMngScenario.Name, IntroDuration);
         StartCoroutine(playIntro());
     }
 
@@ -201,7 +207,14 @@ public class Level : MonoBehaviour
         // The radar falls back on the current step's target, which may be spawned only later.
         if (RadarCurrentWaypoint == null && CurrentStep != null && !string.IsNullOrEmpty(CurrentStep.TargetName))
             SetRadarTargetByID(CurrentStep.TargetName);
+        bool targetShown = CurrentMissileTarget != null;
         updateMissileTarget();
+        // The target view and its camera show while the weapon has a target.
+        if (targetShown != (CurrentMissileTarget != null))
+        {
+            Gui.GetComponentInChildren<GUITargetView>(true).enabled = !targetShown;
+            Gui.GetComponentInChildren<GUITargetCamera>(true).enabled = !targetShown;
+        }
 
         LevelStep step = CurrentStep;
         if (step != null)
@@ -320,7 +333,11 @@ public class Level : MonoBehaviour
             HideMap();
         Master.Paused = true;
         Time.timeScale = 0f;
-        guiManager.SetPaused();
+        // Played from a remote controller, the game stays half visible behind the pause panel.
+        if (Master.RemoteControlled)
+            guiManager.SetPausedMP();
+        else
+            guiManager.SetPaused();
     }
 
     public virtual void SetResumed()

@@ -49,5 +49,6 @@ public class LevelStep_Refuel : LevelStep {
 	}
 	
 	public void StartRefueling() {
+		refueling = true;
 	}
 }

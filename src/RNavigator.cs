@@ -1306,10 +1306,11 @@ public class RNavigator : MonoBehaviour
 		}
 		else
 		{
-			// In polar mode positions are placed along the current PoleHeading, measured from the
-			// pole's world position.
-			float x = (MapCenterLatitude - Latitude) * 111656f * Mathf.Sin(-PoleHeading*0.017453292f);
-			float z = -(MapCenterLatitude - Latitude) * 111656f * Mathf.Cos(-PoleHeading*0.017453292f);
+			// In polar mode positions are placed from the pole's world position, along the heading
+			// to the pole that FixedUpdate turns into this longitude.
+			float heading = polarStartLongitude - Longitude;
+			float x = (MapCenterLatitude - Latitude) * 111656f * Mathf.Sin(-heading*0.017453292f);
+			float z = -(MapCenterLatitude - Latitude) * 111656f * Mathf.Cos(-heading*0.017453292f);
 			float y = 0;
 			return poloPosition + new Vector3(x, y, z);
 		}

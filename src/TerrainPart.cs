@@ -24,7 +24,7 @@ public class TerrainPart : MonoBehaviour {
 	[HideInInspector] public Vector3 NextPosition = Vector3.zero;
 	[HideInInspector] public bool ValidData;
 
-	protected string currentTerrainTexture = string.Empty;
+	protected static string currentTerrainTexture = string.Empty;
 	private static SplatPrototype[] splats;
 
 	protected RNavigator navigator;
@@ -260,9 +260,10 @@ public class TerrainPart : MonoBehaviour {
 				}
 			}
 		}
-		string newTextureOver = navigator.GetTerrainTextureOver(offsetx, offsety);
+		// The set of the 256 px quadrant that holds the middle of this part.
+		string newTextureOver = navigator.GetTerrainTextureOver(navigator.pxstartx + offsetx * 16 + 8, navigator.pxstarty + offsety * 16 + 8);
 		// splats is static, so the prototypes built here are shared by every part. They are
-		// rebuilt only when this part's texture set name differs from the last one it used.
+		// rebuilt only when the set differs from the one they were last built for.
 		// "polar" gets two layers and every other name gets four.
 		if (currentTerrainTexture != newTextureOver)
 		{

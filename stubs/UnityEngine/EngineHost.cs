@@ -32,6 +32,9 @@ namespace UnityEngine
 
         public static string ActiveScene { get { return Engine.activeScene; } }
 
+        /// <summary>The URLs that Application.OpenURL was given, in order.</summary>
+        public static System.Collections.Generic.IReadOnlyList<string> OpenedUrls { get { return Application.openedUrls; } }
+
         /// <summary>Runs one frame of the given length in real seconds.</summary>
         public static void Step(float seconds)
         {
@@ -74,6 +77,7 @@ namespace UnityEngine
             Input.Reset();
             Resources.Reset();
             PlayerPrefs.DeleteAll();
+            Application.openedUrls.Clear();
             QualitySettings.SetQualityLevel(3);
             Rewired.ReInput.players.Clear();
             GameAnalyticsSDK.GameAnalytics.Events.Clear();

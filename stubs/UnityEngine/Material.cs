@@ -45,5 +45,7 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) { textures[name] = value; }
         public void SetTextureScale(string name, Vector2 value) { textureScales[name] = value; }
         public void SetTextureOffset(string name, Vector2 value) { textureOffsets[name] = value; }
+        public Vector2 GetTextureScale(string name) { return textureScales.TryGetValue(name, out Vector2 value) ? value : new Vector2(1f, 1f); }
+        public Vector2 GetTextureOffset(string name) { return textureOffsets.TryGetValue(name, out Vector2 value) ? value : default(Vector2); }
     }
 }

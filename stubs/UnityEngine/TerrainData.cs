@@ -12,7 +12,14 @@ namespace UnityEngine
 
         /// <summary>World size: x and z span the grid, y is the height of a sample of 1.</summary>
         public Vector3 size = new Vector3(1000f, 600f, 1000f);
-        public SplatPrototype[] splatPrototypes = new SplatPrototype[0];
+        SplatPrototype[] splats = new SplatPrototype[0];
+
+        /// <summary>The texture layers; as in the engine, the terrain keeps copies of the ones it is given.</summary>
+        public SplatPrototype[] splatPrototypes
+        {
+            get { return splats; }
+            set { splats = Array.ConvertAll(value, p => new SplatPrototype { texture = p.texture, tileSize = p.tileSize, tileOffset = p.tileOffset }); }
+        }
 
         /// <summary>Samples per side of the height grid; setting it clears the heights.</summary>
         public int heightmapResolution
