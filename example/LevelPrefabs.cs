@@ -416,11 +416,11 @@ public static class LevelPrefabs
 
     /// <summary>
     /// The F18 (and, of the same shape, the other models: AircraftPrefabs): a 20 t body flown by
-    /// Aircraft's model, its origin on the fuselage axis 2 m above
-    /// the ground when it stands on its wheels (as the carrier's DeckHeight and the altitude ray
-    /// expect). The solid belly box touches down before the "FuseCollider" trigger, so a slow
-    /// level belly or water landing is not a crash; the hook's tip drops below the wheels onto
-    /// the deck's wires; the probe meets the tanker's "RefuelTrigger".
+    /// Aircraft's model, its origin on the fuselage axis 2 m above the ground when it stands on
+    /// its wheels (as the carrier's DeckHeight and the altitude ray expect). The solid belly box
+    /// touches down before the "FuseCollider" trigger, so a slow level belly or water landing is
+    /// not a crash; the hook's tip drops below the wheels onto the deck's wires; the probe meets
+    /// the tanker's "RefuelTrigger".
     /// </summary>
     public static GameObject Jet(string name, Type model)
     {

@@ -404,9 +404,9 @@ public class Aircraft : AircraftBase
         float nuova = Velocita + MaxPower * spinta() / rb.mass * Time.deltaTime;
         nuova = (nuova > 0f) ? Mathf.Max(0f, nuova - frenata) : Mathf.Min(0f, nuova + frenata);
         rb.velocity = fondo + relativa - transform.right * Vector3.Dot(relativa, transform.right) + transform.forward * (nuova - Velocita);
-        // The wings lift only once the nose is raised.
+        // The wings lift only once the nose is raised, across the level flight path of the roll.
         Portanza = (beccheggio < 0f) ? portanza() : 0f;
-        rb.AddForce(transform.up * Portanza, ForceMode.Acceleration);
+        rb.AddForce(Vector3.up * Portanza, ForceMode.Acceleration);
 
         if (wheelTouchesTimeLeft < 0f)
         {

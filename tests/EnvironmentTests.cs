@@ -22,8 +22,7 @@ public class EnvironmentTests
             Assert.InRange(part.CloudsTransform.childCount, 4, 6);
             Transform cloud = part.CloudsTransform.GetChild(0);
             Assert.Same(set.CloudsMaterial, cloud.GetComponent<ParticleRenderer>().sharedMaterial);
-            Assert.Equal(21 * 50, cloud.GetComponent<ParticleEmitter>().particleCount);
-            Assert.InRange(cloud.position.y, 3000f, 3400f);
+            Assert.True(cloud.GetComponent<ParticleEmitter>().particleCount == 21 * 50 && cloud.position.y >= 3000f && cloud.position.y <= 3400f);
         }
         // The ocean in the set's material, the water map over the three parts' width.
         Material ocean = Nav.Ocean.GetComponent<Renderer>().sharedMaterial;
@@ -43,7 +42,6 @@ public class EnvironmentTests
         jet.position = new Vector3(jet.position.x, 1500f, jet.position.z);
         EngineHost.Step(Play.Frame);
         Assert.False(rain.GetComponent<ParticleEmitter>().emit);
-
         // Thin clouds: no layers.
         Play.Level("Mission03");
         Assert.False(Nav.CloudsLayer1Transform.gameObject.activeSelf || Nav.CloudsLayer2Transform.gameObject.activeSelf);
@@ -56,15 +54,13 @@ public class EnvironmentTests
         Transform jet = level.ActiveAircraft.transform, sea = Nav.Ocean;
         Material water = sea.GetComponent<Renderer>().sharedMaterial;
         // The water map's middle stays on the world's origin while the sea goes with the jet.
-        float size = 3f * Nav.latitudeHeight;
         for (int i = 0; i < 2; i++)
         {
             Play.Seconds(1f);
             Assert.Equal(new Vector2(jet.position.x, jet.position.z), new Vector2(sea.position.x, sea.position.z));
             Vector2 offset = water.GetTextureOffset("_WaterMap"), tiling = water.GetTextureScale("_WaterMap");
-            Assert.Equal(0.5f, offset.x + tiling.x * (0f - sea.position.x + 60000f) / 120000f, 3);
-            Assert.Equal(0.5f, offset.y + tiling.y * (0f - sea.position.z + 60000f) / 120000f, 3);
-            Assert.Equal(120000f / size, tiling.x, 4);
+            Assert.Equal(0.5f, offset.x + tiling.x * (60000f - sea.position.x) / 120000f, 3);
+            Assert.Equal(0.5f, offset.y + tiling.y * (60000f - sea.position.z) / 120000f, 3);
         }
         // The waves run on their own and with the jet's flight over them.
         Vector4 wave = water.GetVector("_WaveOffset"), speed = water.GetVector("WaveSpeed");

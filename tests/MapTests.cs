@@ -6,8 +6,8 @@ using Xunit;
 /// </summary>
 public class MapTests
 {
-    /// <summary>Presses the mouse button at a point, moves it by the given offset over some frames
-    /// and lets go while still moving (no frames: a tap).</summary>
+    /// <summary>Presses the mouse button at a point, moves it by an offset over some frames and
+    /// lets go while still moving (no frames: a tap).</summary>
     static void Drag(KeyCode button, Vector2 from, Vector2 by, int frames)
     {
         EngineHost.SetMousePosition(from);
@@ -33,8 +33,7 @@ public class MapTests
         Assert.True(Play.Until(() => level.CurrentStepIndex == 1, 15f));
         GameObject.Find("GUI(Clone)").SendMessage("MapClick");
         EngineHost.Step(Play.Frame);
-        Assert.True(level.MapMode);
-        Assert.Equal(2, level.CurrentStepIndex);
+        Assert.True(level.MapMode && level.CurrentStepIndex == 2);
         ViewManagerMapInGame view = level.Gui.GetComponent<GUIManager>().Map;
         MapMove move = MapManager.ActiveMapManager.MapMove;
         Camera camera = move.GetComponent<Camera>();
@@ -61,9 +60,8 @@ public class MapTests
         Drag(KeyCode.Mouse0, Middle, new Vector2(-100f, 0f), 4);
         Assert.True(MapManager.ActiveMapManager.FirstMoved && !oil.Selected);
         float released = move.Map1.transform.position.x;
-        Assert.True(released < x);
         Play.Seconds(0.5f);
-        Assert.True(move.Map1.transform.position.x < released);
+        Assert.True(move.Map1.transform.position.x < released && released < x);
         Play.Seconds(3f);
         x = move.Map1.transform.position.x;
         Play.Seconds(1f);
@@ -76,9 +74,7 @@ public class MapTests
         // The right button drawn left zooms out: the pins and the grid behind the map keep their
         // size on screen, OIL1 shrinks to its small look, and the map opens again at this zoom.
         Drag(KeyCode.Mouse1, Middle, new Vector2(-256f, 0f), 4);
-        Assert.Equal(0.5f, camera.orthographicSize, 3);
-        Assert.Equal(0.5f, view.ActualZoom, 3);
-        Assert.Equal(0.5f, aircraft.Main.transform.localScale.x, 3);
+        Assert.Equal((0.5f, 0.5f, 0.5f), (camera.orthographicSize, view.ActualZoom, aircraft.Main.transform.localScale.x));
         Assert.Equal(new Vector2(180f, 180f), move.GetComponent<MapZoom>().Background.GetComponent<Renderer>().sharedMaterial.GetTextureScale("_MainTex"));
         Assert.True(oil.GoMini.activeSelf && !oil.GoNormal.activeSelf && !oil.Title.activeSelf);
         Drag(KeyCode.Mouse1, Middle, new Vector2(1000f, 0f), 4);
@@ -89,8 +85,7 @@ public class MapTests
         Assert.True(Play.Until(() => level.CurrentStepIndex == 4, 30f));
         GameObject.Find("Map").SendMessage("BackClick");
         EngineHost.Step(Play.Frame);
-        Assert.False(level.MapMode || view.gameObject.activeSelf);
-        Assert.Equal(5, level.CurrentStepIndex);
+        Assert.True(!level.MapMode && !view.gameObject.activeSelf && level.CurrentStepIndex == 5);
     }
 
     /// <summary>A pin of the given kind under the map's pins, built as a prefab and placed the way
@@ -100,16 +95,14 @@ public class MapTests
         GameObject go = new GameObject(typeof(T).Name);
         go.SetActive(false);
         T pin = go.AddComponent<T>();
-        pin.Main = new GameObject("Main");
-        pin.Main.transform.SetParent(go.transform, false);
-        pin.Title = new GameObject("Title", typeof(TextMesh));
-        pin.Title.transform.SetParent(pin.Main.transform, false);
+        pin.Main = Child(go, "Main");
+        pin.Title = Child(pin.Main, "Title");
+        pin.Title.AddComponent<TextMesh>();
         foreach (string look in looks)
         {
-            GameObject part = new GameObject(look);
-            part.transform.SetParent(pin.Main.transform, false);
-            new GameObject("Ring").transform.SetParent(part.transform, false);
-            new GameObject("Star").transform.SetParent(part.transform, false);
+            GameObject part = Child(pin.Main, look);
+            Child(part, "Ring");
+            Child(part, "Star");
             typeof(T).GetField(look).SetValue(pin, look == "aircraft" ? (object)new[] { part.transform } : part);
         }
         go.transform.position = MapManager.ActiveMapManager.CalculatePosition(mapPin.Latitude, mapPin.Longitude);
@@ -117,6 +110,13 @@ public class MapTests
         pin.MapPin = mapPin;
         go.SetActive(true);
         return pin;
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, false);
+        return child;
     }
 
     static MapPin Place(string id, float lat, float lon, float angle)
@@ -164,9 +164,8 @@ public class MapTests
         EngineHost.Step(Play.Frame);
         Assert.True(camera.orthographicSize > 0.2f && !move.enabled);
         Play.Seconds(0.6f);
-        Assert.Equal(0.2f, camera.orthographicSize);
+        Assert.Equal((0.2f, 0.2f), (camera.orthographicSize, city.Main.transform.localScale.x));
         Assert.True(Vector2.Distance(new Vector2(12.5f, 41.9f), move.CurrentPosition) < 0.01f);
-        Assert.Equal(0.2f, city.Main.transform.localScale.x);
         Assert.True(target.GoNormal.activeSelf && target.Title.activeSelf && mark.GoNormal.activeSelf && !mark.GoMini.activeSelf);
         target.Selected = true;
         camera.orthographicSize = 0.5f;

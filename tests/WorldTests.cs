@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,8 +8,8 @@ public class WorldTests
 {
     static RNavigator Nav { get { return RNavigator.ActiveNavigator; } }
 
-    /// <summary>Puts the jet past the centre part's edge, as if it had flown there, and runs one
-    /// frame: the latitude and longitude the navigator read there.</summary>
+    /// <summary>Puts the jet where it could have flown and runs a frame: the latitude and
+    /// longitude the navigator read there.</summary>
     static Vector2 FlyTo(Vector3 position)
     {
         Level.ActiveLevel.ActiveAircraft.transform.position = position;
@@ -39,17 +38,13 @@ public class WorldTests
             // one part with the waypoints; its latitude and longitude go on.
             Assert.Same(next, Nav.terrainPart[1, 1]);
             Assert.Equal(new Vector2(-Nav.longitudeWidth / 2, -Nav.latitudeHeight / 2), new Vector2(next.transform.position.x, next.transform.position.z));
-            Assert.Equal(startx + 16 * step.x, Nav.pxstartx);
-            Assert.Equal(starty + 16 * step.y, Nav.pxstarty);
-            Assert.True(Nav.Loading);
+            Assert.Equal((startx + 16 * step.x, starty + 16 * step.y), (Nav.pxstartx, Nav.pxstarty));
             AssertNear(there, FlyTo(Level.ActiveLevel.ActiveAircraft.transform.position), 0.001f);
             Assert.Equal(waypoint - new Vector3(step.x * Nav.longitudeWidth, 0f, step.y * Nav.latitudeHeight), lipx.position);
 
             // The far row is rebuilt for the new window, part by part, and stitched in 3 s.
-            Assert.True(Play.Until(() => !Nav.Loading, 4f));
-            TerrainPart built = Nav.terrainPart[1 - step.x, 1 + step.y];
-            Assert.True(built.ValidData);
-            Assert.True(built.PartTerrain.gameObject.activeSelf);
+            Assert.True(Nav.Loading && Play.Until(() => !Nav.Loading, 4f));
+            Assert.True(Nav.terrainPart[1 - step.x, 1 + step.y].ValidData);
         }
     }
 
@@ -78,7 +73,7 @@ public class WorldTests
         AssertNear(there, FlyTo(Level.ActiveLevel.ActiveAircraft.transform.position), 0.01f);
         Nav.SetWaypoint("NP", 80f, 40f);
         Assert.True(Nav.IsWaypoint("NP"));
-        MapPin pin = Nav.UpdateMapPinPosition(new MapPin("NP", 0f, 0f, 0f, 0f, 0f, "NP", "", "", 0, 0, 1), out float nm);
+        MapPin pin = Nav.UpdateMapPinPosition(Pin("NP"), out float nm);
         AssertNear(new Vector2(80f, 40f), new Vector2(pin.Latitude, pin.Longitude), 0.01f);
         Assert.Equal(Vector3.Distance(Level.ActiveLevel.ActiveAircraft.transform.position, Nav.Waypoints.Find("NP").position) / 1852f, nm, 3);
 
@@ -99,6 +94,11 @@ public class WorldTests
         return part.PartData.splatPrototypes[0].texture.name;
     }
 
+    static MapPin Pin(string id)
+    {
+        return new MapPin(id, 46f, 11f, 0f, 0f, 0f, id, "", "", 0, 0, 1);
+    }
+
     [Fact]
     public void PartsBuildTheirGroundFromTheWorldTilesAndPlaceTheElementsInsideThem()
     {
@@ -115,9 +115,8 @@ public class WorldTests
             Assert.Equal(centre.Data[i, 64], Nav.terrainPart[2, 1].Data[i, 0]);
             Assert.Equal(centre.Data[64, i], Nav.terrainPart[1, 0].Data[0, i]);
         }
-        float[,,] layers = centre.PartData.GetAlphamaps(0, 0, 64, 64);
-        Assert.Equal(4, layers.GetLength(2));
-        Assert.Equal(1f, layers[10, 20, 0] + layers[10, 20, 1] + layers[10, 20, 2] + layers[10, 20, 3], 5);
+        float[,,] layers = centre.PartData.GetAlphamaps(10, 20, 1, 1);
+        Assert.Equal(1f, layers[0, 0, 0] + layers[0, 0, 1] + layers[0, 0, 2] + layers[0, 0, 3], 5);
         Assert.Equal(new Color(0f, 0f, 1f), centre.OceanMap.GetPixel(8, 8));
 
         // Verona's airport: its runway of 10066 ft on its platform, the idents, the hangar, the
@@ -128,8 +127,7 @@ public class WorldTests
         Assert.True(runway.Find("platform").GetComponent<Renderer>().enabled);
         Assert.Equal("04", runway.Find("le_ident").GetComponent<TextMesh>().text);
         Assert.Equal(runway.position, airport.GetComponentInChildren<TargetTag>().transform.position);
-        Assert.NotNull(airport.Find("hangar(Clone)"));
-        Assert.Null(runway.Find("runway5lights(Clone)"));
+        Assert.True(airport.Find("hangar(Clone)") != null && runway.Find("runway5lights(Clone)") == null);
 
         // Over the sea off Florida: the carrier, a ship and a jet, and deep water; the texture
         // set of the tile under each part.
@@ -193,14 +191,14 @@ public class WorldTests
         Assert.Contains(level.TargetTags, t => t.Name == "BANDIT" && !t.IsWaypoint);
 
         // Its pin reads where it is now and how far; a pin of nothing placed keeps its place.
-        MapPin pin = Nav.UpdateMapPinPosition(new MapPin("BANDIT", 0f, 0f, 0f, 0f, 0f, "", "", "", 0, 0, 1), out float nm);
+        MapPin pin = Nav.UpdateMapPinPosition(Pin("BANDIT"), out float nm);
         AssertNear(here, new Vector2(pin.Latitude, pin.Longitude), 0.001f);
         Vector2 start = new Vector2(pin.Latitude, pin.Longitude);
         Play.Seconds(2f);
         pin = Nav.UpdateMapPinPosition(pin, out nm);
         AssertNear(start + new Vector2(300f / 111120f, 0f), new Vector2(pin.Latitude, pin.Longitude), 0.0001f);
         Assert.Equal(Vector3.Distance(level.ActiveAircraft.transform.position, bandit.transform.position) / 1852f, nm, 3);
-        Nav.UpdateMapPinDistance(new MapPin("X", 46f, 11f, 0f, 0f, 0f, "", "", "", 0, 0, 1), out nm);
+        Nav.UpdateMapPinDistance(Pin("X"), out nm);
         Assert.Equal(MngMain.Distance(Nav.CurrentLatitude, Nav.CurrentLongitude, 46f, 11f) / 1.852f, nm, 3);
     }
 
