@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using static WorldPrefabs;
 
 /// <summary>
 /// Placeholder prefabs of the level: the five tutorials, the GUI and the controls, the camera
@@ -50,21 +51,7 @@ public static class LevelPrefabs
         EngineHost.RegisterPrefab("Map/Pins/PinScenarioObjectMoving", PinObjectPrefab);
     }
 
-    // Shapes used throughout
-
-    /// <summary>A child object at a local position, with the given components.</summary>
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition, params Type[] components)
-    {
-        GameObject child = new GameObject(name, components);
-        child.transform.SetParent(parent.transform, false);
-        child.transform.localPosition = localPosition;
-        return child;
-    }
-
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        return Child(parent, name, Vector3.zero, components);
-    }
+    // Shapes used throughout (and WorldPrefabs.Child and Box)
 
     static GameObject Inactive(GameObject go)
     {
@@ -92,15 +79,6 @@ public static class LevelPrefabs
         GameObject go = Child(parent, name);
         Sound(go, AircraftArt, loop);
         return go;
-    }
-
-    static BoxCollider Box(GameObject go, Vector3 center, Vector3 size, bool trigger)
-    {
-        BoxCollider box = go.AddComponent<BoxCollider>();
-        box.center = center;
-        box.size = size;
-        box.isTrigger = trigger;
-        return box;
     }
 
     static UIButton Button(GameObject parent, string name)
@@ -463,18 +441,18 @@ public static class LevelPrefabs
 
         GameObject fuse = Child(root, "FuseCollider");
         fuse.layer = PlayerLayer;
-        Box(fuse, new Vector3(0f, 0.3f, 0.5f), new Vector3(2f, 1.2f, 12f), true);
+        Box(fuse, new Vector3(2f, 1.2f, 12f), new Vector3(0f, 0.3f, 0.5f), true);
         // Not crashes: the tanker's boom trigger, where the jet flies when refuelling, and the
         // deck's wires under a tail pitched up at the landing.
         fuse.AddComponent<Collisione>().IgnoreColliders = "RefuelTrigger cavo1 cavo2 cavo3 cavo4";
         GameObject belly = Child(root, "BodyCollider");
         belly.layer = PlayerLayer;
-        Box(belly, new Vector3(0f, -0.3f, 0f), new Vector3(1.6f, 1.2f, 10f), false);
+        Box(belly, new Vector3(1.6f, 1.2f, 10f), new Vector3(0f, -0.3f, 0f));
         jet.goGroundCollision = new[] { belly };
         // The wake and spray (AircraftBoatTrail): a trigger just under the belly meets the sea
         // when the jet sits on it.
         GameObject wake = Child(root, "BoatTrail");
-        Box(wake, new Vector3(0f, -0.9f, 0f), new Vector3(2f, 0.4f, 10f), true);
+        Box(wake, new Vector3(2f, 0.4f, 10f), new Vector3(0f, -0.9f, 0f), true);
         AircraftBoatTrail trail = wake.AddComponent<AircraftBoatTrail>();
         trail.BoatTrail = Emitter(wake, "Wake", new Vector3(0f, -0.9f, -5f));
         trail.BoatTrail1 = Emitter(wake, "SprayLeft", new Vector3(-2f, -0.9f, 0f));
@@ -484,11 +462,11 @@ public static class LevelPrefabs
         // The hook hinges at its aft end; at 50° its tip swings down below the wheels.
         jet.goHook = Child(root, "Hook", new Vector3(0f, -0.6f, -8.5f));
         GameObject tip = Child(jet.goHook, "HookTip", new Vector3(0f, 0f, 2f), typeof(Hook));
-        Box(tip, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), true);
+        Box(tip, new Vector3(0.5f, 0.5f, 0.5f), Vector3.zero, true);
 
         GameObject probe = Child(root, "RefuelProbe", new Vector3(0.7f, 0.8f, 6f), typeof(MeshRenderer), typeof(Refuel));
         probe.GetComponent<MeshRenderer>().enabled = false;
-        Box(probe, Vector3.zero, new Vector3(0.3f, 0.3f, 1f), true).enabled = false;
+        Box(probe, new Vector3(0.3f, 0.3f, 1f), Vector3.zero, true).enabled = false;
         jet.goRefuels = new List<GameObject> { probe };
 
         GameObject audio = Child(root, "Audio");
@@ -614,7 +592,7 @@ public static class LevelPrefabs
     static GameObject Tanker()
     {
         GameObject root = new GameObject("E767R");
-        Box(Child(root, "RefuelTrigger", new Vector3(0.7f, -9.2f, -34f)), Vector3.zero, new Vector3(3f, 3f, 3f), true);
+        Box(Child(root, "RefuelTrigger", new Vector3(0.7f, -9.2f, -34f)), new Vector3(3f, 3f, 3f), Vector3.zero, true);
         return root;
     }
 }

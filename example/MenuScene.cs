@@ -1,5 +1,5 @@
-using System;
 using UnityEngine;
+using static WorldPrefabs;
 
 /// <summary>
 /// The menu scene, a blank placeholder: the Manager (MenuManager, GUIMain), the music players, the
@@ -74,14 +74,6 @@ public static class MenuScene
         button.Offset = 0.05f;
         button.VOffset = 0.05f;
         button.ScaleFactor = 0.1f;
-    }
-
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition, params Type[] components)
-    {
-        GameObject child = new GameObject(name, components);
-        child.transform.SetParent(parent.transform, false);
-        child.transform.localPosition = localPosition;
-        return child;
     }
 
     /// <summary>The NGUI box that types a message, hidden until shown.</summary>

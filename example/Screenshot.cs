@@ -93,7 +93,6 @@ public class Screenshot
         Show("flaps", aircraft.Flaps.ToString("0"));
         Show("throttle", aircraft.Potenza.ToString("0.00"));
         Show("weapon", level.ActiveAircraftWeaponName);
-        Show("radar", level.RadarCurrentWaypoint != null ? level.RadarCurrentWaypoint.Name : null);
         RNavigator world = RNavigator.ActiveNavigator;
         Show("world", string.Format("{0} tiles {1},{2} window {3},{4} ground {5}", world.Polar ? "polar" : "mercator", world.quadroStartx / 256, world.quadroStarty / 256, world.pxstartx, world.pxstarty, world.terrainPart[1, 1].PartData.splatPrototypes[0].texture.name));
         Show("elements", string.Join(" ", world.InstantiatedElements.Where(e => e).Select(e => e.name)));

@@ -49,6 +49,11 @@ public static class WorldPrefabs
         return child;
     }
 
+    public static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        return Child(parent, name, Vector3.zero, components);
+    }
+
     /// <summary>A box collider on the object; its top at the object's origin unless a centre is given.</summary>
     public static BoxCollider Box(GameObject go, Vector3 size, bool trigger = false)
     {

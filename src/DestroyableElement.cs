@@ -2,13 +2,12 @@ using UnityEngine;
 
 /// <summary>
 /// A part of a target that can be destroyed (a building, a tank, a jet). DestroyTarget(delay):
-/// after the delay its model is hidden, the destroyed model shown if the prefab has one, the
-/// explosion played, and its DestroyableTarget told. VerticalOffset lifts it above the terrain.
+/// after the delay its model is hidden, the explosion played, and its DestroyableTarget told.
+/// VerticalOffset lifts it above the terrain.
 /// </summary>
 public class DestroyableElement : MonoBehaviour
 {
     public float VerticalOffset;
-    public GameObject ModelDestroyed;
     public GameObject Explosion;
 
     private bool destroyed;
@@ -26,11 +25,6 @@ public class DestroyableElement : MonoBehaviour
     void explode()
     {
         MeshHelper.HideMesh(transform);
-        if (ModelDestroyed != null)
-        {
-            ModelDestroyed.SetActive(true);
-            MeshHelper.ShowMesh(ModelDestroyed);
-        }
         if (Explosion != null)
         {
             Explosion.SetActive(true);

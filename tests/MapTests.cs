@@ -95,14 +95,14 @@ public class MapTests
         GameObject go = new GameObject(typeof(T).Name);
         go.SetActive(false);
         T pin = go.AddComponent<T>();
-        pin.Main = Child(go, "Main");
-        pin.Title = Child(pin.Main, "Title");
+        pin.Main = WorldPrefabs.Child(go, "Main");
+        pin.Title = WorldPrefabs.Child(pin.Main, "Title");
         pin.Title.AddComponent<TextMesh>();
         foreach (string look in looks)
         {
-            GameObject part = Child(pin.Main, look);
-            Child(part, "Ring");
-            Child(part, "Star");
+            GameObject part = WorldPrefabs.Child(pin.Main, look);
+            WorldPrefabs.Child(part, "Ring");
+            WorldPrefabs.Child(part, "Star");
             typeof(T).GetField(look).SetValue(pin, look == "aircraft" ? (object)new[] { part.transform } : part);
         }
         go.transform.position = MapManager.ActiveMapManager.CalculatePosition(mapPin.Latitude, mapPin.Longitude);
@@ -112,14 +112,7 @@ public class MapTests
         return pin;
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
-    static MapPin Place(string id, float lat, float lon, float angle)
+    internal static MapPin Place(string id, float lat, float lon, float angle)
     {
         return new MapPin(id, lat, lon, angle, 0f, 0f, id, "", "", 0, 0, 1);
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static AircraftTests;
@@ -12,15 +11,7 @@ public class MissionStepTests
 {
     static Level Run(string levelName, params LevelStep[] steps)
     {
-        return Start(Play.Level(levelName), steps);
-    }
-
-    static Level Start(Level level, params LevelStep[] steps)
-    {
-        level.Steps = new List<LevelStep>(steps);
-        level.Steps.Add(new LevelStep_Message());
-        level.SetStep(0);
-        return level;
+        return Play.Steps(Play.Level(levelName), steps);
     }
 
     static bool Next(Level level, float seconds, int step = 1)
@@ -59,7 +50,7 @@ public class MissionStepTests
         tanker.GetComponent<E767>().enabled = false;
         tanker.transform.rotation = Quaternion.identity;
         LevelStep_Refuel step = new LevelStep_Refuel { TargetGO = tanker, Distance = 3000f };
-        Start(level, step);
+        Play.Steps(level, step);
         EngineHost.Step(Play.Frame);
         Assert.True(step.E767.transform.parent == tanker.transform && tanker.GetComponent<E767>().enabled);
         Assert.Equal(jet.transform.eulerAngles.y, tanker.transform.eulerAngles.y, 1);
@@ -84,7 +75,7 @@ public class MissionStepTests
     {
         Aircraft jet = OnRunway(2000f);
         LevelStep_TakeOff step = new LevelStep_TakeOff { StartPosition = jet.transform.position, StartAngle = jet.transform.eulerAngles.y, Distance = 1500f };
-        Level level = Start(Level.ActiveLevel, step);
+        Level level = Play.Steps(Level.ActiveLevel, step);
         for (int i = 0; i < 10; i++) Press("Throttle up");
         Play.Seconds(5f);
         Assert.True(jet.Stato == eAereoState.ATERRA && jet.Velocita > 5f);
@@ -134,7 +125,7 @@ public class MissionStepTests
         foreach (bool go in new[] { true, false })
         {
             Aircraft jet = Approach(1800f, 15f, 95f);
-            Level level = Start(Level.ActiveLevel, new LevelStep_TouchAndGo { Distance = 60f });
+            Level level = Play.Steps(Level.ActiveLevel, new LevelStep_TouchAndGo { Distance = 60f });
             Press("Gear");
             Assert.True(Play.Until(() => jet.Stato == eAereoState.ATERRA, 10f));
             if (go)
@@ -180,7 +171,7 @@ public class MissionStepTests
             floor.transform.parent = System.Array.Find(Object.FindObjectsOfType<BoxCollider>(), c => c.name == "runway").transform.parent;
             WorldPrefabs.Box(floor, new Vector3(60f, 1f, 60f));
             LevelStep_LandingHangar step = new LevelStep_LandingHangar { TargetGO = new GameObject("Hangar1") };
-            Level level = Start(Level.ActiveLevel, step);
+            Level level = Play.Steps(Level.ActiveLevel, step);
             jet.Stato = eAereoState.ATERRA;
             Assert.False(level.AllowReload);
             Assert.True(Play.Until(() => jet.Stato == eAereoState.ATTERRATOHANGAR, 5f) && jet.AtterratoIn == name);
@@ -210,7 +201,7 @@ public class MissionStepTests
         Level level = Play.Level("Mission02");
         GUITargetCamera camera = level.Gui.GetComponentInChildren<GUITargetCamera>(true);
         LevelStep_Recoinssance step = new LevelStep_Recoinssance { TargetGO = Ahead(level.ActiveAircraft, "Site", 3000f), Distance = 2000f, Duration = 3f };
-        Start(level, step);
+        Play.Steps(level, step);
         Play.Seconds(2f);
         Assert.False(level.Recording || camera.enabled || step.RecoinssanceTimeLeft < 3f);
         // In range (from about 5 s on) it records for 3 s, and the step is done.
@@ -238,7 +229,7 @@ public class MissionStepTests
         for (int i = 0; i < 2; i++)
             WorldPrefabs.Child(site, "Soldier" + i, new Vector3(8f, -2f, 4f * i), typeof(Soldier));
         site.transform.parent = jet.goCarrierShip.transform;
-        Start(level, new LevelStep_Rescue { TargetGO = site });
+        Play.Steps(level, new LevelStep_Rescue { TargetGO = site });
         // Time in the zone adds up over visits.
         Play.Seconds(1f);
         Vector3 parked = jet.transform.localPosition;
@@ -266,7 +257,7 @@ public class MissionStepTests
             WorldPrefabs.Box(gates[i], new Vector3(100f, 100f, 5f), Vector3.zero, true);
         }
         Vector3 start = jet.transform.position;
-        Start(level, new LevelStep_Gate { TargetGO = gates[0] }, new LevelStep_Gate { TargetGO = gates[1] });
+        Play.Steps(level, new LevelStep_Gate { TargetGO = gates[0] }, new LevelStep_Gate { TargetGO = gates[1] });
         Assert.True(Next(level, 5f));
         Play.Seconds(2f);
         Assert.Equal(1, level.CurrentStepIndex);
@@ -274,7 +265,7 @@ public class MissionStepTests
         Assert.True(Next(level, 3f, 2) && jet.Stato == eAereoState.INVOLO);
 
         level = Play.Level("Mission02");
-        Start(level, new LevelStep_Intercept { TargetGO = Ahead(level.ActiveAircraft, "M29", 3000f), Distance = 1000f });
+        Play.Steps(level, new LevelStep_Intercept { TargetGO = Ahead(level.ActiveAircraft, "M29", 3000f), Distance = 1000f });
         Play.Seconds(8f);
         Assert.Equal(0, level.CurrentStepIndex);
         Assert.True(Next(level, 3f));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -31,5 +32,15 @@ public static class Play
         Host.StartLevel(levelName);
         Until(() => Master.GameState == eGameState.PLAYING, 10f);
         return global::Level.ActiveLevel;
+    }
+
+    /// <summary>The given steps as the level's own, from the first, and after them a message step
+    /// that waits, so that the level moving on to it shows them done.</summary>
+    public static Level Steps(Level level, params LevelStep[] steps)
+    {
+        level.Steps = new List<LevelStep>(steps);
+        level.Steps.Add(new LevelStep_Message());
+        level.SetStep(0);
+        return level;
     }
 }

@@ -10,10 +10,7 @@ public class TutorialStepTests
     /// <summary>The step under test as the level's current step, with a message step after it.</summary>
     static T Current<T>(Level level, T step) where T : LevelStep
     {
-        level.Steps.Clear();
-        level.Steps.Add(step);
-        level.Steps.Add(new LevelStep_Message { Message = "after" });
-        level.SetStep(0);
+        Play.Steps(level, step);
         return step;
     }
 

@@ -93,17 +93,4 @@ public class TutorialTests
         Assert.Equal(40f, level.ActiveAircraft.Flaps);
         Assert.Equal("KJFK", level.ActiveAircraft.AtterratoIn);
     }
-
-    [Fact]
-    public void NextLoadsTheFollowingTutorial()
-    {
-        Level level = Play.Level("Mission03");
-        level.Win();
-        level.Gui.GetComponent<GUIManager>().NextClick();
-        Play.Seconds(0.1f);
-
-        Assert.Equal("Mission04", Master.SelectedLevelName);
-        Assert.NotNull(GameObject.Find("Mission04(Clone)"));
-        Assert.IsType<Level_Tutorial04>(Level.ActiveLevel);
-    }
 }

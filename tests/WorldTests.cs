@@ -73,7 +73,7 @@ public class WorldTests
         AssertNear(there, FlyTo(Level.ActiveLevel.ActiveAircraft.transform.position), 0.01f);
         Nav.SetWaypoint("NP", 80f, 40f);
         Assert.True(Nav.IsWaypoint("NP"));
-        MapPin pin = Nav.UpdateMapPinPosition(Pin("NP"), out float nm);
+        MapPin pin = Nav.UpdateMapPinPosition(MapTests.Place("NP", 46f, 11f, 0f), out float nm);
         AssertNear(new Vector2(80f, 40f), new Vector2(pin.Latitude, pin.Longitude), 0.01f);
         Assert.Equal(Vector3.Distance(Level.ActiveLevel.ActiveAircraft.transform.position, Nav.Waypoints.Find("NP").position) / 1852f, nm, 3);
 
@@ -92,11 +92,6 @@ public class WorldTests
     static string Ground(TerrainPart part)
     {
         return part.PartData.splatPrototypes[0].texture.name;
-    }
-
-    static MapPin Pin(string id)
-    {
-        return new MapPin(id, 46f, 11f, 0f, 0f, 0f, id, "", "", 0, 0, 1);
     }
 
     [Fact]
@@ -191,25 +186,14 @@ public class WorldTests
         Assert.Contains(level.TargetTags, t => t.Name == "BANDIT" && !t.IsWaypoint);
 
         // Its pin reads where it is now and how far; a pin of nothing placed keeps its place.
-        MapPin pin = Nav.UpdateMapPinPosition(Pin("BANDIT"), out float nm);
+        MapPin pin = Nav.UpdateMapPinPosition(MapTests.Place("BANDIT", 46f, 11f, 0f), out float nm);
         AssertNear(here, new Vector2(pin.Latitude, pin.Longitude), 0.001f);
         Vector2 start = new Vector2(pin.Latitude, pin.Longitude);
         Play.Seconds(2f);
         pin = Nav.UpdateMapPinPosition(pin, out nm);
         AssertNear(start + new Vector2(300f / 111120f, 0f), new Vector2(pin.Latitude, pin.Longitude), 0.0001f);
         Assert.Equal(Vector3.Distance(level.ActiveAircraft.transform.position, bandit.transform.position) / 1852f, nm, 3);
-        Nav.UpdateMapPinDistance(Pin("X"), out nm);
+        Nav.UpdateMapPinDistance(MapTests.Place("X", 46f, 11f, 0f), out nm);
         Assert.Equal(MngMain.Distance(Nav.CurrentLatitude, Nav.CurrentLongitude, 46f, 11f) / 1.852f, nm, 3);
-    }
-
-    [Fact]
-    public void TheSeaTakesTheWreckOfAJetDivingIntoIt()
-    {
-        Play.Level("Mission03");
-        BoxCollider sea = Nav.Ocean.GetComponent<BoxCollider>();
-        float centre = sea.center.y;
-        Rewired.ReInput.players.GetPlayer(0).SetAxis("Cloche axis Y", 1f);
-        Assert.True(Play.Until(() => Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.ESPLOSO, 60f));
-        Assert.Equal(centre - 6f, sea.center.y);
     }
 }

@@ -3,12 +3,7 @@ namespace Dalleria
 {
     public static class MenuUtils
     {
-        /// <summary>Whether the activity indicator (the busy spinner) is showing, for the host to print.</summary>
-        public static bool ActivityIndicatorRunning { get; private set; }
-
-        public static void StartActivityIndicator()
-        {
-            ActivityIndicatorRunning = true;
-        }
+        /// <summary>Shows the busy spinner; here nothing is drawn.</summary>
+        public static void StartActivityIndicator() { }
     }
 }

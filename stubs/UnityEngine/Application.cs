@@ -9,42 +9,22 @@ namespace UnityEngine
         internal static readonly List<string> openedUrls = new List<string>();
 
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static string loadedLevelName { get { return Engine.activeScene; } }
-        public static int targetFrameRate { get; set; } = -1;
-
-        public static void LoadLevel(string name)
-        {
-            SceneManagement.SceneManager.LoadScene(name);
-        }
 
         public static void OpenURL(string url)
         {
             openedUrls.Add(url);
-            Debug.Log("OpenURL " + url);
         }
-
-        public static void Quit() { }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName)
         {
             Engine.pendingScene = sceneName;
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = Engine.activeScene };
         }
     }
 }

@@ -12,10 +12,4 @@ namespace UnityEngine
     {
         public AddComponentMenu(string menuName) { }
     }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type type) { }
-    }
 }

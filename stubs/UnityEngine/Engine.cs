@@ -30,7 +30,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string method;
-            public float time, repeat;
+            public float time;
         }
 
         internal static bool CreatesLiveObjects { get { return mode != Mode.Asset; } }
@@ -107,7 +107,7 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in go.GetComponentsInChildren<MonoBehaviour>(true))
             {
                 Disable(behaviour);
-                StopCoroutines(behaviour, null, null);
+                StopCoroutines(behaviour, null);
             }
         }
 
@@ -227,30 +227,24 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string methodName, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
         {
             foreach (Coroutine coroutine in coroutines)
             {
                 if (coroutine.owner != owner) continue;
                 if (methodName != null && coroutine.methodName != methodName) continue;
-                if (routine != null && coroutine.routine != routine) continue;
                 coroutine.stopped = true;
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
         {
-            invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + delay, repeat = repeat });
+            invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + delay });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(i => i.owner == (object)owner && i.method == method);
+            invokes.RemoveAll(i => i.owner == (object)owner && i.method == method);
         }
 
         static void RunInvokes()
@@ -258,8 +252,7 @@ namespace UnityEngine
             foreach (InvokeEntry entry in invokes.ToArray())
             {
                 if (!invokes.Contains(entry) || Time.time < entry.time - TimeEpsilon) continue;
-                if (entry.repeat > 0f) entry.time += entry.repeat;
-                else invokes.Remove(entry);
+                invokes.Remove(entry);
                 if (!entry.owner.destroyed) Call(entry.owner, entry.method);
             }
             invokes.RemoveAll(i => i.owner.destroyed);
@@ -321,7 +314,7 @@ namespace UnityEngine
         }
 
         /// <summary>Copies a GameObject tree, or the tree of a component, with its components.</summary>
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -345,7 +338,6 @@ namespace UnityEngine
                 if (from is Behaviour behaviour) ((Behaviour)pair.Value).enabledValue = behaviour.enabledValue;
             }
             copy.name = source.name + "(Clone)";
-            if (parent != null) copy.transform.SetParent(parent, false);
             copy.transform.position = position ?? source.transform.position;
             copy.transform.rotation = rotation ?? source.transform.rotation;
             MakeLive(copy);

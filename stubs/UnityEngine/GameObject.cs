@@ -18,8 +18,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -31,8 +29,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return ownTransform; } }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return activeSelfValue; } }
 
@@ -58,12 +54,6 @@ namespace UnityEngine
         {
             foreach (Transform child in ownTransform) child.gameObject.SetActiveRecursively(state);
             SetActive(state);
-        }
-
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
         }
 
         internal void Attach(Component component)
@@ -161,13 +151,6 @@ namespace UnityEngine
             Engine.SendMessage(this, methodName, null, options);
         }
 
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!activeInHierarchy) return;
-            Engine.SendMessage(this, methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in ownTransform) child.gameObject.BroadcastMessage(methodName, value, options);
-        }
-
         /// <summary>The first active object with this name; a path "A/B" names a child of A.</summary>
         public static GameObject Find(string name)
         {
@@ -189,17 +172,6 @@ namespace UnityEngine
             foreach (GameObject go in Engine.LiveObjects())
                 if (go.tag == tag && go.activeInHierarchy) list.Add(go);
             return list.ToArray();
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] found = FindGameObjectsWithTag(tag);
-            return found.Length > 0 ? found[0] : null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
         }
     }
 }

@@ -7,11 +7,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -28,15 +26,9 @@ namespace UnityEngine
         public static Touch[] touches { get { return touchList; } }
         public static int touchCount { get { return touchList.Length; } }
 
-        public static Touch GetTouch(int index)
-        {
-            return touchList[index];
-        }
-
         public static bool GetKey(KeyCode key) { return keysAtFrameStart.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysAtFrameStart.Contains(key) && !keysLastFrame.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return !keysAtFrameStart.Contains(key) && keysLastFrame.Contains(key); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
@@ -44,13 +36,6 @@ namespace UnityEngine
         {
             return axes.TryGetValue(axisName, out float value) ? value : 0f;
         }
-
-        public static float GetAxisRaw(string axisName)
-        {
-            return GetAxis(axisName);
-        }
-
-        public static bool anyKey { get { return keysAtFrameStart.Count > 0; } }
 
         /// <summary>Keys held at a frame's start stay as they are for the whole frame.</summary>
         internal static void BeginFrame()

@@ -68,11 +68,6 @@ namespace UnityEngine
             if (positions.Length < positionCount) System.Array.Resize(ref positions, positionCount);
             positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index)
-        {
-            return index < positions.Length ? positions[index] : Vector3.zero;
-        }
     }
 
     public class TrailRenderer : Renderer { }

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public static class SleepTimeout
     {
-        public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
 
@@ -11,7 +10,6 @@ namespace UnityEngine
     {
         public static int width { get; internal set; } = 1280;
         public static int height { get; internal set; } = 720;
-        public static float dpi { get; internal set; } = 96f;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 }

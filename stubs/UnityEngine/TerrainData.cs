@@ -63,13 +63,6 @@ namespace UnityEngine
                     grid[yBase + z, xBase + x] = Mathf.Clamp01(values[z, x]);
         }
 
-        /// <summary>The height of one sample in world units.</summary>
-        public float GetHeight(int x, int y)
-        {
-            int last = heightmapSamples - 1;
-            return Heights[Mathf.Clamp(y, 0, last), Mathf.Clamp(x, 0, last)] * size.y;
-        }
-
         /// <summary>The height in world units at x, y in 0..1 across the grid, bilinear between samples.</summary>
         public float GetInterpolatedHeight(float x, float y)
         {

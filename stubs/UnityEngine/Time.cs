@@ -9,28 +9,19 @@ namespace UnityEngine
         static double timeSum, fixedTimeSum, realtimeSum;
 
         public static float time { get { return (float)(inFixedStep ? fixedTimeSum : timeSum); } }
-        public static float fixedTime { get { return (float)fixedTimeSum; } }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get { return (float)realtimeSum; } }
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
         public static float deltaTime
         {
             get { return inFixedStep ? fixedDeltaTime : deltaTimeValue; }
         }
 
-        public static float unscaledTime
-        {
-            get { return realtimeSinceStartup; }
-        }
-
         /// <summary>A new frame: real time advances by its length, game time by the scaled length.</summary>
         internal static void BeginFrame(float seconds, float scaled)
         {
-            unscaledDeltaTime = seconds;
             realtimeSum += seconds;
             deltaTimeValue = scaled;
         }
@@ -52,7 +43,6 @@ namespace UnityEngine
             inFixedStep = false;
             deltaTimeValue = 0f;
             timeSum = fixedTimeSum = realtimeSum = 0;
-            unscaledDeltaTime = 0f;
             frameCount = 0;
             fixedDeltaTime = 0.02f;
             timeScale = 1f;
