@@ -13,7 +13,8 @@ public static class World
     public static void Build()
     {
         RNavigator navigator = new GameObject("Terrains").AddComponent<RNavigator>();
-        navigator.ext = NoiseTexture();
+        // The relief noise's art is missing: a blank 65 × 65 placeholder.
+        navigator.ext = new Texture2D(65, 65, TextureFormat.RGBA32, false);
         navigator.Terrain1 = Part(navigator, "Terrain1");
         navigator.Terrain2 = Part(navigator, "Terrain2");
         navigator.Terrain3 = Part(navigator, "Terrain3");
@@ -57,38 +58,5 @@ public static class World
         part.CloudsTransform = WorldPrefabs.Child(go, "Clouds", Vector3.zero).transform;
         part.Elements = WorldPrefabs.Child(go, "Elements", Vector3.zero).transform;
         return part;
-    }
-
-    /// <summary>The navigator's 65 × 65 relief noise in the alpha channel: smooth value noise on an
-    /// 8 × 8 grid, 0 to 0.1 (TerrainPart scales it by the land's height, so lowland gets hills of up
-    /// to ~100 m), seeded so every run has the same relief.</summary>
-    static Texture2D NoiseTexture()
-    {
-        System.Random random = new System.Random(65);
-        float[,] lattice = new float[9, 9];
-        for (int i = 0; i < 9; i++)
-            for (int j = 0; j < 9; j++)
-                lattice[i, j] = (float)random.NextDouble();
-        Color[] pixels = new Color[65 * 65];
-        for (int y = 0; y < 65; y++)
-        {
-            for (int x = 0; x < 65; x++)
-            {
-                int i = Mathf.Min(x / 8, 7), j = Mathf.Min(y / 8, 7);
-                float s = Smooth(x / 8f - i), t = Smooth(y / 8f - j);
-                float bottom = Mathf.Lerp(lattice[i, j], lattice[i + 1, j], s);
-                float top = Mathf.Lerp(lattice[i, j + 1], lattice[i + 1, j + 1], s);
-                pixels[y * 65 + x] = new Color(1f, 1f, 1f, 0.1f * Mathf.Lerp(bottom, top, t));
-            }
-        }
-        Texture2D texture = new Texture2D(65, 65, TextureFormat.RGBA32, false);
-        texture.SetPixels(pixels);
-        texture.Apply();
-        return texture;
-    }
-
-    static float Smooth(float t)
-    {
-        return t * t * (3f - 2f * t);
     }
 }

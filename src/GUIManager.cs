@@ -215,8 +215,6 @@ public class GUIManager : MonoBehaviour
 	{
 		Master.InitAircrafts();
 		Master.ActiveMenu = string.Empty;
-		// Leaving from the pause, the menu must not start frozen.
-		Time.timeScale = 1f;
 		// Unity's LoadScene completes on a later frame, so the analytics calls below still read
 		// the finishing level's type and ID.
 		PlaySceneLevel("menu");

@@ -44,9 +44,13 @@ public class InputManager : MonoBehaviour
 		if (pressed(KeyCode.Escape, "Pause") || Input.GetKeyDown(KeyCode.Pause))
 		{
 			if (Master.Paused)
+			{
 				SetResumed();
+			}
 			else
+			{
 				SetPaused();
+			}
 		}
 		if (Master.Paused)
 		{
@@ -60,28 +64,44 @@ public class InputManager : MonoBehaviour
 		if (pressed(InputKeys.Map, "Map"))
 		{
 			if (!level.MapMode)
+			{
 				ShowMap();
+			}
 			else if (level.Gui.GetComponent<GUIManager>().Map.BtnBack.isEnabled)
+			{
 				HideMap();
+			}
 		}
 		if (pressed(InputKeys.View, "View"))
+		{
 			SetViewChanged();
+		}
 
 		Aircraft aircraft = level.ActiveAircraft;
 		if (!aircraft.ControlsDisabled)
 		{
 			if (pressed(InputKeys.ThrottleUp, "Throttle up"))
+			{
 				aircraft.SetPotenza(Mathf.Clamp01(aircraft.Potenza + ThrottleStep));
+			}
 			if (pressed(InputKeys.ThrottleDown, "Throttle down"))
+			{
 				aircraft.SetPotenza(Mathf.Clamp01(aircraft.Potenza - ThrottleStep));
+			}
 			if (pressed(InputKeys.Flaps, "Flaps"))
+			{
 				aircraft.SetFlaps(aircraft.Flaps + FlapsStep > FlapsMax ? 0f : aircraft.Flaps + FlapsStep);
+			}
 			if (pressed(InputKeys.Gear, "Gear"))
 			{
 				if (aircraft.LandingGearState == eGearState.UP)
+				{
 					aircraft.SetLandingGearDown();
+				}
 				else if (aircraft.LandingGearState == eGearState.DOWN)
+				{
 					aircraft.SetLandingGearUp();
+				}
 			}
 			bool brake = held(InputKeys.Airbrake, "Airbrake");
 			if (brake != braking)
@@ -90,19 +110,31 @@ public class InputManager : MonoBehaviour
 				aircraft.AirBrake = brake ? 1f : 0f;
 			}
 			if (pressed(InputKeys.Hook, "Hook"))
+			{
 				aircraft.HookEnabled = !aircraft.HookEnabled;
+			}
 			if (pressed(InputKeys.Launch, "Launch") && aircraft.Stato == eAereoState.LANCIOPRONTO)
+			{
 				aircraft.SetLancio();
+			}
 			if (pressed(InputKeys.Vertical, "Vertical"))
+			{
 				aircraft.SetVertical(!aircraft.Vertical);
+			}
 			if (pressed(InputKeys.Refuel, "Refuel"))
+			{
 				aircraft.PrepareRefueling(!aircraft.RefuelEnabled);
+			}
 		}
 
 		if (pressed(InputKeys.CombatMode, "Combat mode"))
+		{
 			level.CombactMode = !level.CombactMode;
+		}
 		if (pressed(InputKeys.ChangeWeapon, "Change weapon"))
+		{
 			level.ChangeWeapon();
+		}
 		bool fire = held(InputKeys.Fire, "Fire") && level.ActiveAircraftWeapon != null;
 		if (fire && !firing)
 		{
@@ -128,10 +160,14 @@ public class InputManager : MonoBehaviour
 	void stopFiring()
 	{
 		if (!firing)
+		{
 			return;
+		}
 		firing = false;
 		if (Level.ActiveLevel != null && Level.ActiveLevel.ActiveAircraftWeapon != null)
+		{
 			Level.ActiveLevel.ActiveAircraftWeapon.FireEnd();
+		}
 	}
 
 	void readTilt()
@@ -168,25 +204,33 @@ public class InputManager : MonoBehaviour
 	public void SetPaused()
 	{
 		if (Master.GameState == eGameState.PLAYING && !Master.Paused)
+		{
 			Level.ActiveLevel.SetPaused();
+		}
 	}
 
 	public void SetResumed()
 	{
 		if (Master.Paused)
+		{
 			Level.ActiveLevel.SetResumed();
+		}
 	}
 
 	public void ShowMap()
 	{
 		if (Master.GameState == eGameState.PLAYING && !Master.Paused && !Level.ActiveLevel.MapMode)
+		{
 			Level.ActiveLevel.ShowMap();
+		}
 	}
 
 	public void HideMap()
 	{
 		if (Level.ActiveLevel.MapMode)
+		{
 			Level.ActiveLevel.HideMap();
+		}
 	}
 
 	/// <summary>
@@ -195,7 +239,9 @@ public class InputManager : MonoBehaviour
 	public void SetViewChanged()
 	{
 		if (Master.GameState == eGameState.PLAYING)
+		{
 			Level.ActiveLevel.SetView((Master.CameraView + 1) % ViewCount);
+		}
 	}
 
 	/// <summary>
@@ -204,7 +250,9 @@ public class InputManager : MonoBehaviour
 	public void ResetView(bool resetZoom)
 	{
 		if (!resetZoom)
+		{
 			return;
+		}
 		Level.ActiveLevel.CameraGroup.GetComponentInChildren<CameraTouch>().SetTargetZoom(0f);
 		Level.ActiveLevel.InnerCockpitCamera.GetComponentInChildren<CameraCockpitTouch>().SetTargetZoom(0f);
 	}

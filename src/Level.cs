@@ -148,7 +148,9 @@ public class Level : MonoBehaviour
         guiManager.SetStart();
         // The intro names the mission.
         if (Master.CurrentMngScenario != null)
+        {
             guiManager.GUIMessageIntro.DisplayMessage(Master.CurrentMngScenario.Name, IntroDuration);
+        }
         StartCoroutine(playIntro());
     }
 
@@ -188,13 +190,17 @@ public class Level : MonoBehaviour
         guiManager.SetResumed();
         RefreshWeapon();
         if (Steps.Count > 0)
+        {
             SetStep(0);
+        }
     }
 
     protected virtual void FixedUpdate()
     {
         if (Master.GameState != eGameState.PLAYING || Master.Paused)
+        {
             return;
+        }
 
         LevelTime += Time.deltaTime;
 
@@ -206,7 +212,9 @@ public class Level : MonoBehaviour
 
         // The radar falls back on the current step's target, which may be spawned only later.
         if (RadarCurrentWaypoint == null && CurrentStep != null && !string.IsNullOrEmpty(CurrentStep.TargetName))
+        {
             SetRadarTargetByID(CurrentStep.TargetName);
+        }
         bool targetShown = CurrentMissileTarget != null;
         updateMissileTarget();
         // The target view and its camera show while the weapon has a target.
@@ -218,12 +226,16 @@ public class Level : MonoBehaviour
 
         LevelStep step = CurrentStep;
         if (step != null)
+        {
             step.Update();
+        }
         // Targets can be destroyed out of order, so the destroy steps still waiting are checked too.
         for (int i = 0; i < Steps.Count && Master.GameState == eGameState.PLAYING; i++)
         {
             if (Steps[i] != step && !Steps[i].Accomplished && Steps[i] is LevelStep_DestroyTarget)
+            {
                 Steps[i].Update();
+            }
         }
     }
 
@@ -232,27 +244,31 @@ public class Level : MonoBehaviour
         Master.GameState = eGameState.END;
         CurrentStep = null;
         if (string.IsNullOrEmpty(DestroyedBy))
+        {
             DestroyedBy = ActiveAircraft.CollisionName;
+        }
         guiManager.ShowDestroyedBy();
         yield return new WaitForSeconds(DestroyedByDuration);
         GameOver(DestroyedBy);
     }
-
-    // Steps
 
     public virtual void SetStep(int StepIndex)
     {
         CurrentStepIndex = StepIndex;
         CurrentStep = Steps[StepIndex];
         if (!string.IsNullOrEmpty(CurrentStep.TargetName))
+        {
             SetRadarTargetByID(CurrentStep.TargetName);
+        }
         CurrentStep.Start();
     }
 
     public void NextStep()
     {
         if (finished)
+        {
             return;
+        }
         if (CurrentStepIndex + 1 < Steps.Count)
         {
             SetStep(CurrentStepIndex + 1);
@@ -269,12 +285,12 @@ public class Level : MonoBehaviour
         guiManager.GUIMessage.DisplayMessage(message, duration, delay);
     }
 
-    // End of the mission
-
     public virtual void Win()
     {
         if (finished)
+        {
             return;
+        }
         endMission();
         ShowWinSummary();
     }
@@ -287,9 +303,13 @@ public class Level : MonoBehaviour
     public void GameOver(string message)
     {
         if (finished)
+        {
             return;
+        }
         if (!string.IsNullOrEmpty(message))
+        {
             DestroyedBy = message;
+        }
         endMission();
         ShowGameOverSummary();
     }
@@ -300,7 +320,9 @@ public class Level : MonoBehaviour
         Master.GameState = eGameState.END;
         CurrentStep = null;
         if (MapMode)
+        {
             HideMap();
+        }
         guiManager.ShowGameover();
     }
 
@@ -318,26 +340,32 @@ public class Level : MonoBehaviour
     public virtual void ShowGameOverSummary()
     {
         if (string.IsNullOrEmpty(DestroyedBy))
+        {
             return;
+        }
         MigEndMission m = Gui.GetComponentInChildren<MigEndMission>();
         m.MessageTab.SetActive(true);
         m.LblDebriefingMessageText.gameObject.SetActive(true);
         m.LblDebriefingMessageText.text = DestroyedBy;
     }
 
-    // Pause, map and view
-
     public virtual void SetPaused()
     {
         if (MapMode)
+        {
             HideMap();
+        }
         Master.Paused = true;
         Time.timeScale = 0f;
         // Played from a remote controller, the game stays half visible behind the pause panel.
         if (Master.RemoteControlled)
+        {
             guiManager.SetPausedMP();
+        }
         else
+        {
             guiManager.SetPaused();
+        }
     }
 
     public virtual void SetResumed()
@@ -367,19 +395,23 @@ public class Level : MonoBehaviour
         Master.CameraView = view;
         MainCamera.GetComponent<Camera>().enabled = view == 0;
         if (CockpitCamera != null)
+        {
             CockpitCamera.GetComponent<Camera>().enabled = view == 1;
+        }
         if (InnerCockpitCamera != null)
+        {
             InnerCockpitCamera.GetComponent<Camera>().enabled = view == 2;
+        }
     }
-
-    // Carrier and targets
 
     public virtual void SetActiveCarrier(GameObject Carrier)
     {
         ActiveCarrier = Carrier;
         ActiveAircraft.SetActiveCarrier(Carrier);
         if (carrierStart && Master.GameState == eGameState.INTRO)
+        {
             ActiveAircraft.SetLancioPronto();
+        }
     }
 
     public virtual void TargetDestroyed(GameObject targetGo)
@@ -401,7 +433,9 @@ public class Level : MonoBehaviour
         RadarCurrentWaypoint = target;
         RadarCurrentTarget = (target != null && target.IsEnemy) ? target : null;
         if (StateManager.ActiveStateManager != null)
+        {
             StateManager.ActiveStateManager.SetTargetName(target != null ? target.Name : string.Empty);
+        }
     }
 
     public void SetRadarTargetByID(string id)
@@ -428,14 +462,16 @@ public class Level : MonoBehaviour
     {
         CurrentMissileTarget = null;
         if (RadarCurrentTarget == null || ActiveAircraftWeapon == null)
+        {
             return;
+        }
         float distance = Vector3.Distance(ActiveAircraft.transform.position, RadarCurrentTarget.transform.position);
         bool suited = RadarCurrentTarget.IsAirTarget ? ActiveAircraftWeapon.AirEnabled : ActiveAircraftWeapon.GroundEnabled;
         if (distance < ActiveAircraftWeapon.Range && suited)
+        {
             CurrentMissileTarget = RadarCurrentTarget.gameObject;
+        }
     }
-
-    // Weapons
 
     /// <summary>
     /// The aircraft's machine gun, the missile rack of the weapon set's ground type and the flares,
@@ -471,7 +507,9 @@ public class Level : MonoBehaviour
     void addWeapon(string id, AircraftWeapon weapon)
     {
         if (weapon == null)
+        {
             return;
+        }
         weaponIds.Add(id);
         AircraftWeapons.Add(weapon);
     }
@@ -485,7 +523,9 @@ public class Level : MonoBehaviour
     public void ChangeWeapon()
     {
         if (AircraftWeapons.Count == 0)
+        {
             return;
+        }
         ActiveAircraftWeapon.FireEnd();
         selectWeapon((AircraftWeapons.IndexOf(ActiveAircraftWeapon) + 1) % AircraftWeapons.Count);
         RefreshWeapon();
@@ -497,7 +537,9 @@ public class Level : MonoBehaviour
     public virtual void RefreshWeapon()
     {
         if (ActiveAircraftWeapon == null)
+        {
             return;
+        }
         FindGO(GUIControls, "GUIAmmo").GetComponent<GUIText>().text = ActiveAircraftWeapon.GetAmmoText();
         FindGO(GUIControls, "GUIWeaponTexture").GetComponent<GUITexture>().texture = ActiveAircraftWeapon.WeaponTexture;
     }
@@ -508,7 +550,9 @@ public class Level : MonoBehaviour
     public void Reload()
     {
         if (!AllowReload)
+        {
             return;
+        }
         string active = ActiveAircraftWeaponName;
         DestroyWeapons();
         buildWeapons();
@@ -526,7 +570,9 @@ public class Level : MonoBehaviour
     public void DestroyWeapons()
     {
         foreach (GameObject rack in weaponRacks)
+        {
             Destroy(rack);
+        }
         weaponRacks.Clear();
         AircraftWeapons.Clear();
         weaponIds.Clear();

@@ -128,7 +128,9 @@ public class GuiManagerTests
         Click(Gui().gameObject, "PauseClick");
         Click(Gui().gameObject, "HomeClick");
         Assert.Equal("menu", EngineHost.ActiveScene);
-        Assert.Equal(1f, Time.timeScale);
+        // The pause's frozen time does not hold the menu's music: the intro, then the loop.
+        MenuMusic music = GameObject.Find("Music").GetComponent<MenuMusic>();
+        Assert.True(Play.Until(() => music.GetComponent<AudioSource>().clip == music.ClipNormal, 2f));
         Assert.Equal("F18", Master.Aircraft);
         Assert.Contains("GAMEPAUSE:Exit:TRAINING_Mission03_Exit", GameAnalytics.Events);
         Assert.Equal("TRAINING:ResultsMenu:TRAINING_Mission03_Menu", LastEvent());

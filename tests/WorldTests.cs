@@ -98,7 +98,7 @@ public class WorldTests
     public void PartsBuildTheirGroundFromTheWorldTilesAndPlaceTheElementsInsideThem()
     {
         Play.Level("Mission02");
-        // Land around Verona: heights from the loaded tiles, hills of noise faded by the cities,
+        // Land around Verona: heights from the loaded tiles, the (blank) noise faded by the cities,
         // seams shared with the neighbours, four layers, and no deep water on the ocean map.
         TerrainPart centre = Nav.terrainPart[1, 1];
         float u = (Nav.pxstartx + 16 + 8) / 512f, v = (Nav.pxstarty + 16 + 8) / 512f;

@@ -3,35 +3,17 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-    // NGUI keeps a widget at least this many pixels wide and high.
+    // NGUI keeps a widget at least this many pixels wide.
     const int MinSize = 2;
 
-    Color widgetColor = Color.white;
     int widgetWidth = 100;
-    int widgetHeight = 100;
-
-    public Color color
-    {
-        get { return widgetColor; }
-        set { widgetColor = value; }
-    }
 
     /// <summary>The colour's alpha.</summary>
-    public float alpha
-    {
-        get { return widgetColor.a; }
-        set { widgetColor.a = value; }
-    }
+    public float alpha = 1f;
 
     public int width
     {
         get { return widgetWidth; }
         set { widgetWidth = value < MinSize ? MinSize : value; }
-    }
-
-    public int height
-    {
-        get { return widgetHeight; }
-        set { widgetHeight = value < MinSize ? MinSize : value; }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: AudioSource, keeping its play state in (scaled) game time.
+// Stand-in for the Unity engine: AudioSource, keeping its play state in real time, as the engine
+// plays audio whatever Time.timeScale is.
 using System;
 
 namespace UnityEngine
@@ -38,13 +39,13 @@ namespace UnityEngine
 
         float Position
         {
-            get { return playing ? anchorPosition + (Time.time - anchorTime) * Math.Abs(pitchValue) : anchorPosition; }
+            get { return playing ? anchorPosition + (Time.realtimeSinceStartup - anchorTime) * Math.Abs(pitchValue) : anchorPosition; }
         }
 
         void Anchor()
         {
             anchorPosition = Position;
-            anchorTime = Time.time;
+            anchorTime = Time.realtimeSinceStartup;
         }
 
         /// <summary>True while a clip plays: a looping clip until stopped, another until it has run
@@ -59,12 +60,12 @@ namespace UnityEngine
         {
             if (!playing && anchorPosition > 0f && clip != null && anchorPosition < clip.length)
             {
-                anchorTime = Time.time;
+                anchorTime = Time.realtimeSinceStartup;
                 playing = true;
                 return;
             }
             anchorPosition = 0f;
-            anchorTime = Time.time;
+            anchorTime = Time.realtimeSinceStartup;
             playing = true;
         }
 

@@ -68,14 +68,7 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            object routine = Engine.Invoke(this, methodName, value);
-            return Engine.StartCoroutine(this, (IEnumerator)routine, methodName);
-        }
-
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }

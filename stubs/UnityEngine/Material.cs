@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Material, holding its shader and property values by name.
+// Stand-in for the Unity engine: Material, holding its shader and the property values read back by name.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,8 +9,6 @@ namespace UnityEngine
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
-        readonly Dictionary<string, Matrix4x4> matrices = new Dictionary<string, Matrix4x4>();
-        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, Vector2> textureScales = new Dictionary<string, Vector2>();
         readonly Dictionary<string, Vector2> textureOffsets = new Dictionary<string, Vector2>();
 
@@ -28,8 +26,6 @@ namespace UnityEngine
             colors = new Dictionary<string, Color>(source.colors);
             floats = new Dictionary<string, float>(source.floats);
             vectors = new Dictionary<string, Vector4>(source.vectors);
-            matrices = new Dictionary<string, Matrix4x4>(source.matrices);
-            textures = new Dictionary<string, Texture>(source.textures);
             textureScales = new Dictionary<string, Vector2>(source.textureScales);
             textureOffsets = new Dictionary<string, Vector2>(source.textureOffsets);
         }
@@ -41,8 +37,8 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { floats[name] = value; }
         public Vector4 GetVector(string name) { return vectors.TryGetValue(name, out Vector4 value) ? value : default(Vector4); }
         public void SetVector(string name, Vector4 value) { vectors[name] = value; }
-        public void SetMatrix(string name, Matrix4x4 value) { matrices[name] = value; }
-        public void SetTexture(string name, Texture value) { textures[name] = value; }
+        public void SetMatrix(string name, Matrix4x4 value) { }
+        public void SetTexture(string name, Texture value) { }
         public void SetTextureScale(string name, Vector2 value) { textureScales[name] = value; }
         public void SetTextureOffset(string name, Vector2 value) { textureOffsets[name] = value; }
         public Vector2 GetTextureScale(string name) { return textureScales.TryGetValue(name, out Vector2 value) ? value : new Vector2(1f, 1f); }

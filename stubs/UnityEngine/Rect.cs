@@ -25,7 +25,6 @@ namespace UnityEngine
         public float yMin { get { return m_y; } }
         public float xMax { get { return m_x + m_width; } }
         public float yMax { get { return m_y + m_height; } }
-        public Vector2 center { get { return new Vector2(m_x + m_width / 2f, m_y + m_height / 2f); } }
 
         // Minimum edges inside, maximum edges outside.
         public bool Contains(Vector2 point)

@@ -61,13 +61,8 @@ namespace UnityEngine
     {
         public bool useWorldSpace = true;
         public int positionCount = 2;
-        [NonSerialized] Vector3[] positions = new Vector3[0];
 
-        public void SetPosition(int index, Vector3 position)
-        {
-            if (positions.Length < positionCount) System.Array.Resize(ref positions, positionCount);
-            positions[index] = position;
-        }
+        public void SetPosition(int index, Vector3 position) { }
     }
 
     public class TrailRenderer : Renderer { }

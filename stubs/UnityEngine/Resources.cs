@@ -11,13 +11,6 @@ namespace UnityEngine
     {
         byte[] data = new byte[0];
 
-        public TextAsset() { }
-
-        public TextAsset(string text)
-        {
-            data = System.Text.Encoding.UTF8.GetBytes(text);
-        }
-
         internal TextAsset(byte[] bytes)
         {
             data = bytes;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Shader (found by name) and its global properties.
+// Stand-in for the Unity engine: Shader (found by name); global properties draw nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,7 +6,6 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
-        static readonly Dictionary<string, Matrix4x4> globalMatrices = new Dictionary<string, Matrix4x4>();
 
         Shader() { }
 
@@ -22,9 +21,6 @@ namespace UnityEngine
             return shader;
         }
 
-        public static void SetGlobalMatrix(string name, Matrix4x4 value)
-        {
-            globalMatrices[name] = value;
-        }
+        public static void SetGlobalMatrix(string name, Matrix4x4 value) { }
     }
 }

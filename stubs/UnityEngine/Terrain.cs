@@ -7,15 +7,8 @@ namespace UnityEngine
     {
         public TerrainData terrainData;
         public float basemapDistance = 1000f;
-        [NonSerialized] Terrain left, top, right, bottom;
 
-        public void SetNeighbors(Terrain left, Terrain top, Terrain right, Terrain bottom)
-        {
-            this.left = left;
-            this.top = top;
-            this.right = right;
-            this.bottom = bottom;
-        }
+        public void SetNeighbors(Terrain left, Terrain top, Terrain right, Terrain bottom) { }
 
         /// <summary>The height at the world x/z, relative to the terrain's position (clamped to its edges).</summary>
         public float SampleHeight(Vector3 worldPosition)

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: Vector4.
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Vector4
@@ -20,10 +18,5 @@ namespace UnityEngine
 
         public static Vector4 operator +(Vector4 a, Vector4 b) { return new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w); }
         public static Vector4 operator *(Vector4 a, float d) { return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-        }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
     public struct WheelHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     public class WheelCollider : Collider
@@ -44,7 +43,6 @@ namespace UnityEngine
             Transform own = body != null ? body.transform : transform;
             if (!Physics.Cast(new Ray(transform.position, Vector3.down), -reach, reach, ~0, own, out RaycastHit ground)) return false;
             hit.collider = ground.collider;
-            hit.point = ground.point;
             distance = ground.distance;
             return true;
         }
