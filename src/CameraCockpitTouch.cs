@@ -1,38 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Zoom of the inner cockpit camera, on that camera. It moves the field of view toward its
-/// starting value times 2 to the power of the target zoom, so SetTargetZoom(-1) halves it, as when
-/// a missile is fired, and SetTargetZoom(0) brings it back.
+/// Zoom of the inner cockpit camera, on that camera: CameraTouch's zoom, applied to its own camera.
 /// </summary>
-public class CameraCockpitTouch : MonoBehaviour
+public class CameraCockpitTouch : CameraTouch
 {
-    /// <summary>
-    /// Zoom units per second.
-    /// </summary>
-    public float ZoomSpeed = 2f;
-
-    private float initialFieldOfView;
-    private float zoom;
-    private float targetZoom;
-
-    void Start()
+    protected override Camera ZoomCamera()
     {
-        initialFieldOfView = GetComponent<Camera>().fieldOfView;
-    }
-
-    public void SetTargetZoom(float Zoom)
-    {
-        targetZoom = Zoom;
-    }
-
-    void Update()
-    {
-        if (zoom == targetZoom)
-        {
-            return;
-        }
-        zoom = Mathf.MoveTowards(zoom, targetZoom, Time.deltaTime * ZoomSpeed);
-        GetComponent<Camera>().fieldOfView = initialFieldOfView * Mathf.Pow(2f, zoom);
+        return GetComponent<Camera>();
     }
 }

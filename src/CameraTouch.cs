@@ -19,8 +19,13 @@ public class CameraTouch : MonoBehaviour
 
     void Start()
     {
-        zoomCamera = Level.ActiveLevel.MainCamera.GetComponent<Camera>();
+        zoomCamera = ZoomCamera();
         initialFieldOfView = zoomCamera.fieldOfView;
+    }
+
+    protected virtual Camera ZoomCamera()
+    {
+        return Level.ActiveLevel.MainCamera.GetComponent<Camera>();
     }
 
     public void SetTargetZoom(float Zoom)

@@ -14,6 +14,17 @@ public class TutorialStepTests
         return step;
     }
 
+    /// <summary>The step, made current, waits until the player's act and is accomplished by it.</summary>
+    static void AccomplishedBy(Level level, LevelStep step, System.Action act)
+    {
+        Current(level, step);
+        Play.Seconds(0.1f);
+        Assert.False(step.Accomplished);
+        act();
+        Play.Seconds(0.1f);
+        Assert.True(step.Accomplished);
+    }
+
     static GUIIndicator Indicator(Level level)
     {
         return level.Gui.GetComponentInChildren<GUIIndicator>(true);
@@ -120,32 +131,12 @@ public class TutorialStepTests
     public void ViewMapCombatAndWeaponStepsFollowThePlayersChoices()
     {
         Level level = Play.Level("Mission02");
-        LevelStep view = Current(level, new LevelStep_SwitchView());
-        Play.Seconds(0.1f);
-        Assert.False(view.Accomplished);
-        InputManager.ActiveInputManager.SetViewChanged();
-        Play.Seconds(0.1f);
-        Assert.True(view.Accomplished);
+        AccomplishedBy(level, new LevelStep_SwitchView(), () => InputManager.ActiveInputManager.SetViewChanged());
 
-        LevelStep open = Current(level, new LevelStep_ShowMap(true));
-        Play.Seconds(0.1f);
-        Assert.False(open.Accomplished);
-        InputManager.ActiveInputManager.ShowMap();
-        Play.Seconds(0.1f);
-        Assert.True(open.Accomplished);
-        LevelStep close = Current(level, new LevelStep_ShowMap(false));
-        Play.Seconds(0.1f);
-        Assert.False(close.Accomplished);
-        InputManager.ActiveInputManager.HideMap();
-        Play.Seconds(0.1f);
-        Assert.True(close.Accomplished);
+        AccomplishedBy(level, new LevelStep_ShowMap(true), () => InputManager.ActiveInputManager.ShowMap());
+        AccomplishedBy(level, new LevelStep_ShowMap(false), () => InputManager.ActiveInputManager.HideMap());
 
-        LevelStep combat = Current(level, new LevelStep_SwitchCombact());
-        Play.Seconds(0.1f);
-        Assert.False(combat.Accomplished);
-        level.CombactMode = true;
-        Play.Seconds(0.1f);
-        Assert.True(combat.Accomplished);
+        AccomplishedBy(level, new LevelStep_SwitchCombact(), () => level.CombactMode = true);
 
         LevelStep weapon = Current(level, new LevelStep_SelectWeapon("G45"));
         Play.Seconds(0.1f);
@@ -163,12 +154,8 @@ public class TutorialStepTests
         Level level = Play.Level("Mission05");
         Aircraft aircraft = level.ActiveAircraft;
         GameObject airport = RNavigator.ActiveNavigator.InstantiatedElements.Find(e => e != null && e.name == "KJFK");
-        LevelStep reach = Current(level, new LevelStep_FlyTo { TargetName = "KJFK", Distance = 18000f });
-        Play.Seconds(0.1f);
-        Assert.False(reach.Accomplished);
-        aircraft.transform.position = airport.transform.position + new Vector3(0f, 1000f, -10000f);
-        Play.Seconds(0.1f);
-        Assert.True(reach.Accomplished);
+        AccomplishedBy(level, new LevelStep_FlyTo { TargetName = "KJFK", Distance = 18000f },
+            () => aircraft.transform.position = airport.transform.position + new Vector3(0f, 1000f, -10000f));
 
         LevelStep limited = Current(level, new LevelStep_FlyTo { TargetName = "KJFK", Distance = 1000f, AltLimit = 500f });
         Play.Seconds(2.5f);

@@ -65,10 +65,12 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Engine.StartCoroutine(this, routine, null);
+            return Engine.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
+        // Stops the coroutines started by that method's name; the game starts its coroutines from
+        // their IEnumerator only, so there are none.
+        public void StopCoroutine(string methodName) { }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }

@@ -107,7 +107,7 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in go.GetComponentsInChildren<MonoBehaviour>(true))
             {
                 Disable(behaviour);
-                StopCoroutines(behaviour, null);
+                StopCoroutines(behaviour);
             }
         }
 
@@ -151,7 +151,7 @@ namespace UnityEngine
         static void Call(MonoBehaviour target, string name)
         {
             object result = Invoke(target, name, null);
-            if (result is IEnumerator routine && !target.destroyed) StartCoroutine(target, routine, null);
+            if (result is IEnumerator routine && !target.destroyed) StartCoroutine(target, routine);
         }
 
         internal static void SendMessage(GameObject go, string name, object value, SendMessageOptions options)
@@ -162,15 +162,15 @@ namespace UnityEngine
                 if (!(c is MonoBehaviour behaviour) || c.destroyed || FindMethod(c.GetType(), name) == null) continue;
                 received = true;
                 object result = Invoke(behaviour, name, value);
-                if (result is IEnumerator routine) StartCoroutine(behaviour, routine, null);
+                if (result is IEnumerator routine) StartCoroutine(behaviour, routine);
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + name + " has no receiver on " + go.name);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine coroutine = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            Coroutine coroutine = new Coroutine { owner = owner, routine = routine };
             if (routine == null) { coroutine.done = true; return coroutine; }
             coroutines.Add(coroutine);
             Advance(coroutine);
@@ -202,7 +202,7 @@ namespace UnityEngine
             object current = coroutine.routine.Current;
             coroutine.waitFrame = Time.frameCount;
             if (current is WaitForSeconds wait) coroutine.waitFor = Time.time + wait.seconds;
-            else if (current is IEnumerator nested) coroutine.waitFor = StartCoroutine(coroutine.owner, nested, null);
+            else if (current is IEnumerator nested) coroutine.waitFor = StartCoroutine(coroutine.owner, nested);
             else coroutine.waitFor = current;
         }
 
@@ -227,13 +227,11 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine coroutine in coroutines)
             {
-                if (coroutine.owner != owner) continue;
-                if (methodName != null && coroutine.methodName != methodName) continue;
-                coroutine.stopped = true;
+                if (coroutine.owner == owner) coroutine.stopped = true;
             }
         }
 
