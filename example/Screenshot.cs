@@ -40,7 +40,7 @@ public class Screenshot
     {
         Show("scene", EngineHost.ActiveScene);
         Level level = Level.ActiveLevel;
-        if (level != null && level)
+        if (level != null)
             PrintLevel(level);
         if (EngineHost.ActiveScene == "menu" && Time.frameCount > 0)
             PrintMenu();
@@ -52,8 +52,11 @@ public class Screenshot
         if (second != lastSecond)
         {
             lastSecond = second;
-            if (level != null && level && level.ActiveAircraft != null) Line(Telemetry(level));
-            if (level != null && level && level.ActiveAircraft != null && level.Gui != null && level.LevelTime > 0f && level.Gui.GetComponent<GUIManager>().InGame.activeSelf) Line(Hud(level));
+            if (level != null && level.ActiveAircraft != null)
+            {
+                Line(Telemetry(level));
+                if (level.Gui != null && level.LevelTime > 0f && level.Gui.GetComponent<GUIManager>().InGame.activeSelf) Line(Hud(level));
+            }
         }
     }
 
