@@ -167,10 +167,11 @@ public static class WorldPrefabs
 
         GameObject ship = Child(hull, "CarrierShip", Vector3.zero, typeof(Rigidbody));
         ship.GetComponent<Rigidbody>().isKinematic = true;
-        // The component's 3° default would swing the catapult metres off the deck collider.
+        // The deck collider stays level under the pitching ship: past 0.3° (the component's default
+        // is 3°) the catapult's run would dip the jet's belly into the deck's bow.
         Beccheggio pitch = ship.AddComponent<Beccheggio>();
-        pitch.RollAngle = 0.3f;
-        pitch.RollAngleVariation = 0.1f;
+        pitch.RollAngle = 0.25f;
+        pitch.RollAngleVariation = 0.05f;
         GameObject landingLights = Child(ship, "LandingLights", new Vector3(0f, DeckTop, -120f), typeof(Light));
         landingLights.tag = "LandingLights";
         Transform catapult = Child(ship, "Catapult", new Vector3(10f, DeckTop, 60f)).transform;
