@@ -234,9 +234,7 @@ public static class LevelPrefabs
         marks.Target = Mesh(heading, "Target", Vector3.zero).transform;
         marks.Target.GetComponent<MeshRenderer>().enabled = false;
         marks.Missiles = Child(heading, "Missiles").transform;
-        // Its Limit is in world units, like the distance it is compared with: 3000, which its
-        // Factor puts 0.06 from the centre.
-        Child(inGame, "GUIRadarTarget", typeof(MeshRenderer), typeof(GUIRadarTarget)).GetComponent<GUIRadarTarget>().Limit = 3000f;
+        Child(inGame, "GUIRadarTarget", typeof(MeshRenderer), typeof(GUIRadarTarget));
 
         // The HUD camera: the flight-path marker is placed in its view.
         GameObject hudCamera = Child(inGame, "HUDCamera", typeof(Camera));

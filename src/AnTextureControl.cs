@@ -107,7 +107,9 @@ public class AnTextureControl : AnControl {
     }
 	public override void GotFocus (){
 		base.GotFocus ();
-		GetComponent<GUITexture>().texture = textureOn;
+		if (GetComponent<GUITexture>() != null){
+			GetComponent<GUITexture>().texture = textureOn;
+		}
 	}
 
 	public override void LostFocus (){

@@ -10,7 +10,12 @@ public class AnalogicAlt : MonoBehaviour
     float altitude;
     private void OnEnable()
     {
-        StartCoroutine(updateValue());
+        StartCoroutine("updateValue");
+    }
+
+    private void OnDisable()
+    {
+        StopCoroutine("updateValue");
     }
 
 

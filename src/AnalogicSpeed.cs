@@ -9,7 +9,12 @@ public class AnalogicSpeed : MonoBehaviour
     float speed;
     private void OnEnable()
     {
-        StartCoroutine(updateValue());
+        StartCoroutine("updateValue");
+    }
+
+    private void OnDisable()
+    {
+        StopCoroutine("updateValue");
     }
 
 

@@ -7,6 +7,6 @@ public class Compass : MonoBehaviour {
 		if (RNavigator.ActiveNavigator != null)
 			transform.localEulerAngles = new Vector3 (transform.localEulerAngles.x, RNavigator.ActiveNavigator.PoleHeading - StateManager.ActiveStateManager.AircraftEulerAngles.y, transform.localEulerAngles.z);
 		else
-			transform.localEulerAngles = new Vector3 (transform.localEulerAngles.x, StateManager.ActiveStateManager.AircraftEulerAngles.y, transform.localEulerAngles.z);
+			transform.localEulerAngles = new Vector3 (transform.localEulerAngles.x, -StateManager.ActiveStateManager.AircraftEulerAngles.y, transform.localEulerAngles.z);
 	}
 }

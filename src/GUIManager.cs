@@ -271,7 +271,6 @@ public class GUIManager : MonoBehaviour
 		{
 			Master.ActiveMenu = "UIHome";
 			PlaySceneLevel("menu");
-			return;
 		}
 		else if (Master.SelectedLevelName == "Mission01")
 		{

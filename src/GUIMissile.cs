@@ -9,13 +9,11 @@ public class GUIMissile : MonoBehaviour {
 
     void OnEnable()
     {
-        StartCoroutine(compute());
+        StartCoroutine("compute");
     }
 
     void OnDisable()
     {
-        // StopCoroutine by name does not match a coroutine started from its IEnumerator, so the
-        // loop's end depends on the object being disabled.
         StopCoroutine("compute");
     }
 

@@ -19,9 +19,8 @@ public class GUIRadarTarget : MonoBehaviour {
 				float TargetHeadin=StateManager.ActiveStateManager.TargetEulerAngles.y;
 				
 				float distance = Vector3.Distance(AircraftPos, TargetPos);
-				// Limit is in world units; with Factor 50000 a target at 0.06 sits 0.0000012 up
-				// the local Y axis.
-				if (distance<Limit){
+				// Limit is in radar units: with Factor 50000, 0.06 is a target 3000 world units away.
+				if (distance/Factor<Limit){
 					float TargetX=AircraftPos.x-TargetPos.x;
 					float TargetZ=AircraftPos.z-TargetPos.z;
 

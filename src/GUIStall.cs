@@ -3,12 +3,10 @@ using System.Collections;
 
 public class GUIStall : MonoBehaviour {
 	void OnEnable() {
-		StartCoroutine(updateValue());
+		StartCoroutine("updateValue");
 	}
 
 	void OnDisable() {
-		// The string overload does not stop a coroutine started from the IEnumerator, so the loop
-		// keeps running.
 		StopCoroutine("updateValue");
 	}
 

@@ -6,8 +6,12 @@ public class GUITime : MonoBehaviour {
 	public Material RedMaterial;
 	void OnEnable() {
 		if(Level.ActiveLevel != null && Level.ActiveLevel.ActiveAircraft.gameObject != null) {
-			StartCoroutine(updateValue());
+			StartCoroutine("updateValue");
 		}
+	}
+
+	void OnDisable() {
+		StopCoroutine("updateValue");
 	}
 
 	IEnumerator updateValue() {

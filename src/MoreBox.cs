@@ -48,6 +48,7 @@ public class MoreBox : MonoBehaviour
         {
             TexIcon.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 
     public void ItemClick()

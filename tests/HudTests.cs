@@ -64,6 +64,13 @@ public class HudTests
         Assert.True(marker.y < 0.45f);
         Assert.Equal(marker.y, hudCamera.WorldToViewportPoint(Hud<hudfpm>().transform.position).y, 0.02f);
         Assert.Equal(0f, Mathf.DeltaAngle(aircraft.transform.eulerAngles.x * 2f, horizon.eulerAngles.x), 1f);
+
+        // Without a navigator (and so with the level, which needs one, stopped) the rose turns
+        // against the jet's heading all the same.
+        level.enabled = false;
+        RNavigator.ActiveNavigator = null;
+        EngineHost.Step(Play.Frame);
+        Assert.Equal(0f, Mathf.DeltaAngle(-aircraft.transform.eulerAngles.y, Hud<Compass>().transform.localEulerAngles.y), 1f);
     }
 
     [Fact]
@@ -81,6 +88,13 @@ public class HudTests
         Play.Seconds(1.5f);
         Assert.Equal("time_red", Hud<GUITime>().GetComponent<GUIText>().material.name);
         Assert.Equal("00:02", Hud<GUITime>().GetComponent<GUIText>().text);
+
+        // Switched off, the clock stops; switched on again, it shows the time once more.
+        Hud<GUITime>().enabled = false;
+        Play.Seconds(2f);
+        Assert.Equal("00:02", Hud<GUITime>().GetComponent<GUIText>().text);
+        Hud<GUITime>().enabled = true;
+        Assert.Equal("00:04", Hud<GUITime>().GetComponent<GUIText>().text);
     }
 
     [Fact]
@@ -196,6 +210,13 @@ public class HudTests
         Assert.False(Hud<GUIMissile>().GetComponent<Renderer>().enabled);
         Assert.False(alarm.isPlaying);
         Assert.Equal(0, marks.childCount);
+
+        // Switched off, the warning no longer looks for missiles.
+        Hud<GUIMissile>().enabled = false;
+        missile = new GameObject("Missile8");
+        missile.tag = "EnemyMissile";
+        Play.Seconds(1.1f);
+        Assert.False(Hud<GUIMissile>().GetComponent<Renderer>().enabled);
     }
 
     [Fact]
@@ -211,6 +232,13 @@ public class HudTests
         Assert.False(stall.enabled);
         Assert.True(Play.Until(() => aircraft.Stallo, 40f));
         Play.Seconds(0.5f);
+        Assert.True(stall.enabled);
+        // Switched off, the warning is no longer polled.
+        Hud<GUIStall>().enabled = false;
+        stall.enabled = false;
+        Play.Seconds(1f);
+        Assert.False(stall.enabled);
+        Hud<GUIStall>().enabled = true;
         Assert.True(stall.enabled);
 
         // Hits crack the glass below 60% of the health, and break it below 20%.

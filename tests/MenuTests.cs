@@ -245,6 +245,11 @@ public class MenuTests
         Assert.False(texture.enabled);
         button.enabled = true;
         Assert.True(texture.enabled);
+
+        // A control without a texture takes the focus too.
+        AnTextureControl bare = new GameObject("Bare").AddComponent<AnTextureControl>();
+        bare.GotFocus();
+        Assert.True(bare.Focused);
     }
 
     [Fact]

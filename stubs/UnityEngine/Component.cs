@@ -68,9 +68,15 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
-        // Stops the coroutines started by that method's name; the game starts its coroutines from
-        // their IEnumerator only, so there are none.
-        public void StopCoroutine(string methodName) { }
+        public Coroutine StartCoroutine(string methodName)
+        {
+            Coroutine coroutine = Engine.StartCoroutine(this, Engine.Invoke(this, methodName, null) as IEnumerator);
+            coroutine.methodName = methodName;
+            return coroutine;
+        }
+
+        /// <summary>Stops the coroutines started by that method's name.</summary>
+        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }

@@ -9,6 +9,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string methodName;
         internal object waitFor;
         internal int waitFrame;
         internal bool stopped, done;

@@ -227,11 +227,11 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
+        internal static void StopCoroutines(MonoBehaviour owner, string methodName = null)
         {
             foreach (Coroutine coroutine in coroutines)
             {
-                if (coroutine.owner == owner) coroutine.stopped = true;
+                if (coroutine.owner == owner && (methodName == null || coroutine.methodName == methodName)) coroutine.stopped = true;
             }
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: WWW (no network here: a request is done at once and fails).
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : System.IDisposable
     {
         readonly string requestUrl;
 
@@ -17,5 +17,8 @@ namespace UnityEngine
         {
             get { return new Texture2D(Texture.BlankSize, Texture.BlankSize, TextureFormat.RGBA32, false); }
         }
+
+        /// <summary>Nothing is downloaded, so there is nothing to release.</summary>
+        public void Dispose() { }
     }
 }
