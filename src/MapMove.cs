@@ -208,7 +208,8 @@ public class MapMove : MonoBehaviour
                     }
                 }
 
-                if (Input.touches[0].phase == TouchPhase.Moved || Input.touches[1].phase == TouchPhase.Moved)
+                // Only a pinch whose spread was taken above pans and zooms.
+                if (beganTwoOccur && (Input.touches[0].phase == TouchPhase.Moved || Input.touches[1].phase == TouchPhase.Moved))
                 {
                     dragging = true;
                     // Pan is the average frame movement of both fingers.
@@ -250,6 +251,9 @@ public class MapMove : MonoBehaviour
 
                 if (Input.touches[0].phase == TouchPhase.Ended || Input.touches[1].phase == TouchPhase.Ended)
                 {
+                    // The finger that stays pans on from where it is now.
+                    Touch stays = Input.touches[0].phase == TouchPhase.Ended ? Input.touches[1] : Input.touches[0];
+                    lastPos = new Vector2(stays.position.x / Screen.width, stays.position.y / Screen.height);
                     // Ends the move only if the pinch actually began off NGUI.
                     if ( beganTwoOccur == true )
                     {

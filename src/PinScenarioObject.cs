@@ -30,6 +30,8 @@ public class PinScenarioObject : PinSelectable {
 			if (description.Length > 20) {
 				description = description.Substring (0, 18) + "..";
 			}
+		if (Description != null)
+			Description.GetComponent<TextMesh> ().text = description;
 		
 		// When selected, the selected look and the texts show regardless of zoom.
 		if (Selected){

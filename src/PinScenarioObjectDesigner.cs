@@ -27,9 +27,11 @@ public class PinScenarioObjectDesigner : PinMovable {
 		
 		string description = MapPin.Description;
 		// Over 20 characters becomes 18 plus "..", e.g. 25 characters become 20.
-		if (description.Length > 20) {
+		if (!string.IsNullOrEmpty(description) && description.Length > 20) {
 			description = description.Substring(0, 18) + "..";
 		}
+		if (Description != null)
+			Description.GetComponent<TextMesh> ().text = description;
 		
 		// Unselected pins show full detail or the mini icon depending on zoom.
 		if (!Selected){

@@ -28,9 +28,11 @@ public class PinScenarioObjectMoving : PinSelectable {
 		
 		string description = MapPin.Description;
 		// Over 20 characters becomes 18 plus "..", e.g. 25 characters become 20.
-		if (description.Length > 20) {
+		if (!string.IsNullOrEmpty(description) && description.Length > 20) {
 			description = description.Substring(0, 18) + "..";
 		}
+		if (Description != null)
+			Description.GetComponent<TextMesh> ().text = description;
 		
 		if (!Selected){
             if (zoomDetailed)

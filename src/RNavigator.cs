@@ -438,8 +438,8 @@ public class RNavigator : MonoBehaviour
                 world_airport.Heading = (float)item["Heading"];
                 world_airport.BaseType = (string)item["BaseType"];
                 text = (string)item["Offset"];
-                // The offset is "x;z" and is parsed with the current culture's number format.
-                world_airport.Offset = new Vector3(Single.Parse(text.Split(';')[0]), 0.1f, Single.Parse(text.Split(';')[1]));
+                // The offset is "x;z", with a full stop for the decimal point whatever the culture.
+                world_airport.Offset = new Vector3(Single.Parse(text.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), 0.1f, Single.Parse(text.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
                 Airports.Add(world_airport);
                 bool platform = true;
                 foreach (JToken item2 in (JArray)item["Runway"])
@@ -459,7 +459,7 @@ public class RNavigator : MonoBehaviour
                     {
                         heightOffset = -4.8f;
                     }
-                    world_runway.Offset = new Vector3(Single.Parse(text.Split(';')[0]), heightOffset, Single.Parse(text.Split(';')[1]));
+                    world_runway.Offset = new Vector3(Single.Parse(text.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), heightOffset, Single.Parse(text.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
                     // Example: 5000 × 0.305 = 1525, which gives runway2. The buckets are 500 wide,
                     // starting at 750, and anything under 750 stays runway0.
                     num = world_runway.Lenght * 0.305f;
@@ -510,7 +510,7 @@ public class RNavigator : MonoBehaviour
                     World_building world_building = new World_building();
                     world_building.Name = (string)item3["Name"];
                     text = (string)item3["Offset"];
-                    world_building.Offset = new Vector3(Single.Parse(text.Split(';')[0]), 0.1f, Single.Parse(text.Split(';')[1]));
+                    world_building.Offset = new Vector3(Single.Parse(text.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), 0.1f, Single.Parse(text.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
                     world_airport.Buildings.Add(world_building);
                 }
             }
@@ -600,13 +600,14 @@ public class RNavigator : MonoBehaviour
 			Debug.Log (Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.y);
 			float ang = PoleHeading - Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.y;
             Level.ActiveLevel.ActiveAircraft.transform.eulerAngles = new Vector3(Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.x, -ang, Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.z);
-            Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.ActiveAircraft.transform.position.x - Level.ActiveLevel.CameraGroup.transform.position.x, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.ActiveAircraft.transform.position.z - Level.ActiveLevel.CameraGroup.transform.position.z);
+            Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.CameraGroup.transform.position.x - Level.ActiveLevel.ActiveAircraft.transform.position.x, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.CameraGroup.transform.position.z - Level.ActiveLevel.ActiveAircraft.transform.position.z);
 			Level.ActiveLevel.CameraGroup.transform.RotateAround (Vector3.zero, Vector3.up, -ang);
 			LoadWorld (CurrentLatitude, CurrentLongitude);
 			LoadTerrains (CurrentLatitude, CurrentLongitude);
 			// Placed after LoadWorld/LoadTerrains so the position uses the new Mercator window.
 			// Altitude is kept.
 			Level.ActiveLevel.ActiveAircraft.transform.position = WorldPositionFromCoords (CurrentLatitude, CurrentLongitude, Level.ActiveLevel.ActiveAircraft.transform.position.y);
+			Level.ActiveLevel.CameraGroup.transform.position += new Vector3 (Level.ActiveLevel.ActiveAircraft.transform.position.x, 0f, Level.ActiveLevel.ActiveAircraft.transform.position.z);
 			if (Level.ActiveLevel.MapMode) {
 				ViewMaster.ActiveViewManager.SendMessage ("Start");
 				MapManager.ActiveMapManager.MapMove.Map1.GetComponentInChildren<MapLines>().SendMessage("Start");
@@ -731,11 +732,12 @@ public class RNavigator : MonoBehaviour
 			Debug.Log (Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.y);
 			float ang = PoleHeading - Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.y;
             Level.ActiveLevel.ActiveAircraft.transform.eulerAngles = new Vector3(Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.x, -ang, Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.z);
-            Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.ActiveAircraft.transform.position.x - Level.ActiveLevel.CameraGroup.transform.position.x, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.ActiveAircraft.transform.position.z - Level.ActiveLevel.CameraGroup.transform.position.z);
+            Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.CameraGroup.transform.position.x - Level.ActiveLevel.ActiveAircraft.transform.position.x, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.CameraGroup.transform.position.z - Level.ActiveLevel.ActiveAircraft.transform.position.z);
 			Level.ActiveLevel.CameraGroup.transform.RotateAround (Vector3.zero, Vector3.up, -ang);
 			LoadWorld (CurrentLatitude, CurrentLongitude);
 			LoadTerrains (CurrentLatitude, CurrentLongitude);
 			Level.ActiveLevel.ActiveAircraft.transform.position = WorldPositionFromCoords (CurrentLatitude, CurrentLongitude, Level.ActiveLevel.ActiveAircraft.transform.position.y);
+			Level.ActiveLevel.CameraGroup.transform.position += new Vector3 (Level.ActiveLevel.ActiveAircraft.transform.position.x, 0f, Level.ActiveLevel.ActiveAircraft.transform.position.z);
 			if (Level.ActiveLevel.MapMode) {
 				ViewMaster.ActiveViewManager.SendMessage ("Start");
 				MapManager.ActiveMapManager.MapMove.Map1.GetComponentInChildren<MapLines>().SendMessage("Start");
@@ -847,11 +849,12 @@ public class RNavigator : MonoBehaviour
 			Debug.Log (Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.y);
 			float ang = PoleHeading - Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.y;
             Level.ActiveLevel.ActiveAircraft.transform.eulerAngles = new Vector3(Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.x, -ang, Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.z);
-            Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.ActiveAircraft.transform.position.x - Level.ActiveLevel.CameraGroup.transform.position.x, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.ActiveAircraft.transform.position.z - Level.ActiveLevel.CameraGroup.transform.position.z);
+            Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.CameraGroup.transform.position.x - Level.ActiveLevel.ActiveAircraft.transform.position.x, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.CameraGroup.transform.position.z - Level.ActiveLevel.ActiveAircraft.transform.position.z);
 			Level.ActiveLevel.CameraGroup.transform.RotateAround (Vector3.zero, Vector3.up, -ang);
 			LoadWorld (CurrentLatitude, CurrentLongitude);
 			LoadTerrains (CurrentLatitude, CurrentLongitude);
 			Level.ActiveLevel.ActiveAircraft.transform.position = WorldPositionFromCoords (CurrentLatitude, CurrentLongitude, Level.ActiveLevel.ActiveAircraft.transform.position.y);
+			Level.ActiveLevel.CameraGroup.transform.position += new Vector3 (Level.ActiveLevel.ActiveAircraft.transform.position.x, 0f, Level.ActiveLevel.ActiveAircraft.transform.position.z);
 			if (Level.ActiveLevel.MapMode) {
 				ViewMaster.ActiveViewManager.SendMessage ("Start");
 				MapManager.ActiveMapManager.MapMove.Map1.GetComponentInChildren<MapLines>().SendMessage("Start");
@@ -951,11 +954,12 @@ public class RNavigator : MonoBehaviour
 			Debug.Log (Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.y);
 			float ang = PoleHeading - Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.y;
             Level.ActiveLevel.ActiveAircraft.transform.eulerAngles = new Vector3(Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.x, -ang, Level.ActiveLevel.ActiveAircraft.transform.eulerAngles.z);
-            Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.ActiveAircraft.transform.position.x - Level.ActiveLevel.CameraGroup.transform.position.x, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.ActiveAircraft.transform.position.z - Level.ActiveLevel.CameraGroup.transform.position.z);
+            Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.CameraGroup.transform.position.x - Level.ActiveLevel.ActiveAircraft.transform.position.x, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.CameraGroup.transform.position.z - Level.ActiveLevel.ActiveAircraft.transform.position.z);
 			Level.ActiveLevel.CameraGroup.transform.RotateAround (Vector3.zero, Vector3.up, -ang);
 			LoadWorld (CurrentLatitude, CurrentLongitude);
 			LoadTerrains (CurrentLatitude, CurrentLongitude);
 			Level.ActiveLevel.ActiveAircraft.transform.position = WorldPositionFromCoords (CurrentLatitude, CurrentLongitude,Level.ActiveLevel.ActiveAircraft.transform.position.y);
+			Level.ActiveLevel.CameraGroup.transform.position += new Vector3 (Level.ActiveLevel.ActiveAircraft.transform.position.x, 0f, Level.ActiveLevel.ActiveAircraft.transform.position.z);
 			if (Level.ActiveLevel.MapMode) {
 				ViewMaster.ActiveViewManager.SendMessage ("Start");
 				MapManager.ActiveMapManager.MapMove.Map1.GetComponentInChildren<MapLines>().SendMessage("Start");

@@ -8,16 +8,15 @@ public class RandomClouds : MonoBehaviour
 	void Start(){
 		System.Random System_Random = new System.Random();
 		ParticleEmitter pemit =  gameObject.GetComponent<ParticleEmitter>();
-		// Runs Quantity + 1 times, so the default 20 emits 21 clouds.
-		for (int i=0; i<=Quantity; i++) {
+		Vector3 start = transform.position;
+		for (int i=0; i<Quantity; i++) {
 			float sx = (float)System_Random.NextDouble ();
 			float sx1 = sx*HalfSideWidth*2.0f ;
 			float sz = (float)System_Random.NextDouble ();
 			float sz1 = sz*HalfSideWidth*2.0f ;
 			float height = Random.Range(HeightMin,HeightMax);
-			// Offsets from the current position, which moves each pass, so clouds drift up to
-			// HalfSideWidth per step, e.g. 0.75 gives +100 with 200.
-			transform.position=new Vector3(transform.position.x+sx1-HalfSideWidth,height,transform.position.z+sz1-HalfSideWidth);
+			// Within HalfSideWidth of the start position, e.g. 0.75 gives +100 with 200.
+			transform.position=new Vector3(start.x+sx1-HalfSideWidth,height,start.z+sz1-HalfSideWidth);
 			pemit.Emit ();
 		}
 	}

@@ -53,7 +53,7 @@ public class SolarZenith {
 	public static float ConvertToJulian2000(DateTime Date){
 		
 		int i, j, k;
-		float	j2000;
+		double	j2000;
 
 		i = Date.Month;
 		j = Date.Day;
@@ -64,9 +64,9 @@ public class SolarZenith {
 		}
 		// Months counted from March put the leap day at the end of the year. Integer divisions
 		// truncate. For example, 1 Jan 2000 at 00h sums to 2451545, which returns 0.
-		j2000 = (float)Date.Hour/(float)24+(float)j+(float)((153*i - 457)/5) + (float)(365*k) + (float)(k/4) - (float)(k/100) + (float)(k/400) + 1721119;
+		j2000 = (double)Date.Hour/(double)24+(float)j+(float)((153*i - 457)/5) + (float)(365*k) + (float)(k/4) - (float)(k/100) + (float)(k/400) + 1721119;
 		
-		return j2000 - 2451545;
+		return (float)(j2000 - 2451545);
 	}
 
 }

@@ -145,6 +145,9 @@ public class TerrainPart : MonoBehaviour {
 	}
 		
 	public void InitTerrain() {
+		if(OceanMap != null) {
+			Destroy(OceanMap);
+		}
 		OceanMap = new Texture2D(16, 16, TextureFormat.RGB24, false);
 		OceanMap.wrapMode = TextureWrapMode.Clamp;
 		// Awake is called again so the terrain size follows the current navigator's width and

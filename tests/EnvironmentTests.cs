@@ -16,13 +16,13 @@ public class EnvironmentTests
         // Clouds 0.4 at height 0.7: the first pair of layer materials, 1600 and 2300 m up.
         Assert.Equal("CloudsLayer1a", Nav.CloudsLayer2Transform.GetComponent<Renderer>().sharedMaterial.name);
         Assert.Equal(new Vector2(1600f, 2300f), new Vector2(Nav.CloudsLayer1Transform.localPosition.y, Nav.CloudsLayer2Transform.localPosition.y));
-        // Each part's 4 to 6 clusters, 3200 m up in the set's material, scatter their 21 puffs.
+        // Each part's 4 to 6 clusters, 3200 m up in the set's material, scatter their 20 puffs.
         foreach (TerrainPart part in Nav.terrainPart)
         {
             Assert.InRange(part.CloudsTransform.childCount, 4, 6);
             Transform cloud = part.CloudsTransform.GetChild(0);
             Assert.Same(set.CloudsMaterial, cloud.GetComponent<ParticleRenderer>().sharedMaterial);
-            Assert.True(cloud.GetComponent<ParticleEmitter>().particleCount == 21 * 50 && cloud.position.y >= 3000f && cloud.position.y <= 3400f);
+            Assert.True(cloud.GetComponent<ParticleEmitter>().particleCount == 20 * 50 && cloud.position.y >= 3000f && cloud.position.y <= 3400f);
         }
         // The ocean in the set's material, the water map over the three parts' width.
         Material ocean = Nav.Ocean.GetComponent<Renderer>().sharedMaterial;

@@ -88,6 +88,62 @@ public class MapTests
         Assert.True(!level.MapMode && !view.gameObject.activeSelf && level.CurrentStepIndex == 5);
     }
 
+    static void Touches(params Touch[] touches)
+    {
+        EngineHost.SetTouches(touches);
+        EngineHost.Step(Play.Frame);
+    }
+
+    static Touch Finger(float x, TouchPhase phase, float dx = 0f)
+    {
+        return new Touch { position = new Vector2(x, 360f), deltaPosition = new Vector2(dx, 0f), phase = phase };
+    }
+
+    [Fact]
+    public void APinchBegunOffTheButtonsZoomsAndTheFingerLeftPansOnFromWhereItIs()
+    {
+        Level level = Play.Level("Mission02");
+        Assert.True(Play.Until(() => level.CurrentStepIndex == 1, 15f));
+        GameObject.Find("GUI(Clone)").SendMessage("MapClick");
+        EngineHost.Step(Play.Frame);
+        MapMove move = MapManager.ActiveMapManager.MapMove;
+        Camera camera = move.GetComponent<Camera>();
+        // A button under x = 1000 on the screen, seen by an interface camera high above the world.
+        GameObject ui = new GameObject("UICamera", typeof(Camera));
+        ui.transform.position = new Vector3(0f, 100000f, 0f);
+        ui.GetComponent<Camera>().orthographic = true;
+        move.NGuiCamera = ui.GetComponent<Camera>();
+        Vector3 button = move.NGuiCamera.ScreenToWorldPoint(new Vector3(1000f, 360f, 0f));
+        new GameObject("Button", typeof(BoxCollider)).transform.position = new Vector3(button.x, button.y, -1f);
+        Master.InputKeyboard = false;
+        try
+        {
+            // A second finger put down on the button neither zooms nor pans the map.
+            float size = camera.orthographicSize;
+            Touches(Finger(500f, TouchPhase.Began));
+            Touches(Finger(500f, TouchPhase.Stationary), Finger(1000f, TouchPhase.Began));
+            Touches(Finger(520f, TouchPhase.Moved, 20f), Finger(1000f, TouchPhase.Stationary));
+            Assert.Equal(size, camera.orthographicSize);
+            Touches();
+
+            // Spread about the middle, the fingers zoom in; one lifted, the other pans from where
+            // it stopped.
+            Touches(Finger(540f, TouchPhase.Began));
+            Touches(Finger(540f, TouchPhase.Stationary), Finger(740f, TouchPhase.Began));
+            for (int i = 1; i <= 4; i++)
+                Touches(Finger(540f - 25f * i, TouchPhase.Moved, -25f), Finger(740f + 25f * i, TouchPhase.Moved, 25f));
+            Assert.Equal(size / 2f, camera.orthographicSize, 4);
+            Touches(Finger(440f, TouchPhase.Stationary), Finger(840f, TouchPhase.Ended));
+            float x = move.Map1.transform.position.x;
+            Touches(Finger(450f, TouchPhase.Moved, 10f));
+            Assert.Equal(20f * camera.orthographicSize / 720f, move.Map1.transform.position.x - x, 4);
+        }
+        finally
+        {
+            Master.InputKeyboard = true;
+        }
+    }
+
     /// <summary>A pin of the given kind under the map's pins, built as a prefab and placed the way
     /// MapManager places its pins; the named looks are children of Main with two parts each.</summary>
     static T Pin<T>(Transform pins, MapPin mapPin, params string[] looks) where T : PinBase
