@@ -331,6 +331,11 @@ public class AircraftBase : ReplayObject
         Master.PausedChanged += OnPausedChanged;
     }
 
+    protected virtual void OnDestroy()
+    {
+        Master.PausedChanged -= OnPausedChanged;
+    }
+
     protected virtual void OnPausedChanged(object sender, System.EventArgs e)
     {
         // The guard checks only the first alarm. Every other audio object used below must be
@@ -340,7 +345,8 @@ public class AircraftBase : ReplayObject
         if (Master.Paused)
         {
             // Alarms, skid, gun and turbine are stopped rather than paused. Only the turbine is
-            // restarted on unpause, and only if the aircraft has not exploded and still has fuel.
+            // restarted on unpause, and only if the aircraft has not crashed or exploded and
+            // still has fuel.
             goAudioAlarm2.GetComponent<AudioSource>().Stop();
             goAudioAlarm.GetComponent<AudioSource>().Stop();
             goAudioMissileAlarm.GetComponent<AudioSource>().Stop();
@@ -365,7 +371,7 @@ public class AircraftBase : ReplayObject
         }
         else
         {
-            if ((Stato != eAereoState.ESPLOSO) && (FuelLeft > 0))
+            if ((Stato != eAereoState.ESPLOSO) && (Stato != eAereoState.COLLISIONETERRA) && (FuelLeft > 0))
             {
                 goAudioTurbina.GetComponent<AudioSource>().Play();
             }

@@ -39,7 +39,7 @@ public class Aircraft_A10 : Aircraft
 			this.CoefficienteAerodinamica = 8.0f;
 			this.CoefficientePortanzaFlap = 0.15f;
 		}
-		else if (Value > 32.5f)
+		else if (Value >= 32.5f)
 		{
 			this.StallSpeed = 52.0f;
 			this.CoefficienteAerodinamica = 10.0f;

@@ -40,7 +40,7 @@ public class Aircraft_EF : Aircraft
 			this.CoefficienteAerodinamica = 6.0f;
 			this.CoefficientePortanzaFlap = 0.15f;
 		}
-		else if (Value > 32.5f)
+		else if (Value >= 32.5f)
 		{
 			this.StallSpeed = 72.0f;
 			this.CoefficienteAerodinamica = 9.0f;

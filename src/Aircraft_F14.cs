@@ -98,7 +98,7 @@ public class Aircraft_F14 : Aircraft
             CoefficienteAerodinamica = 7f;
             CoefficientePortanzaFlap = 0.15f;
         }
-        else if (Value > 32.5f)
+        else if (Value >= 32.5f)
         {
             StallSpeed = 60;
             CoefficienteAerodinamica = 9f;

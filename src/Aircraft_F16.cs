@@ -40,7 +40,7 @@ public class Aircraft_F16 : Aircraft
 			this.CoefficienteAerodinamica = 7.0f;
 			this.CoefficientePortanzaFlap = 0.15f;
 		}
-		else if (Value > 32.5f)
+		else if (Value >= 32.5f)
 		{
 			this.StallSpeed = 70;
 			this.CoefficienteAerodinamica = 9.0f;

@@ -50,7 +50,7 @@ public class Aircraft_HAR : Aircraft
 			CoefficienteAerodinamica = 11f;
 			CoefficientePortanzaFlap = 0.15f;
 		}
-		else if (Value > 32.5f)
+		else if (Value >= 32.5f)
 		{
 			StallSpeed = 72f;
 			CoefficienteAerodinamica = 13f;

@@ -181,7 +181,7 @@ public class Aircraft_TORNADO : Aircraft
                 this.StallSpeed = 64;
                 this.CoefficienteAerodinamica = 7f;
                 this.CoefficientePortanzaFlap = 0.15f;
-            } else if (Value > 32.5f) {
+            } else if (Value >= 32.5f) {
                 this.StallSpeed = 60;
                 this.CoefficienteAerodinamica = 9f;
                 this.CoefficientePortanzaFlap = 0.2f;

@@ -35,8 +35,6 @@ public class LevelStep_Recoinssance : LevelStep {
 			Level.ActiveLevel.Gui.GetComponentInChildren<GUITargetCamera>().enabled = false;	
 		}
 		
-		// Unlike FlyTo, the grace time resets to Duration rather than 3 seconds after the first
-		// breach.
 		if (AltLimit>0f)
 		{
 			if (Level.ActiveLevel.ActiveAircraft.Altitude>AltLimit)
@@ -50,7 +48,7 @@ public class LevelStep_Recoinssance : LevelStep {
 			}
 			else
 			{
-				timeLeft = Duration;
+				timeLeft = 3f;
 			}
 		}
 	}

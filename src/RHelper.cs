@@ -45,7 +45,7 @@ public class RHelper
 
     public static float GetDifficultyLevelParam(ref MngScenario scenario)
     {
-        // The threshold for the current level is used as the divisor.
+        // The share of the current level's band, from the level below's threshold to its own.
         float Soglie = Master.SoglieLivelliDifficolta[scenario.DifficultLevel];
         float RealSoglieLoww = 0;
         // Level 0 has no lower bound, so it counts from 0.
@@ -53,7 +53,7 @@ public class RHelper
         {
             RealSoglieLoww = Master.SoglieLivelliDifficolta[scenario.DifficultLevel - 1];
         }
-        // Clamped to 0..1, e.g. difficulty 15 with lower 10 and threshold 20 gives 0.25.
-        return Mathf.Clamp01((scenario.Difficulty - RealSoglieLoww) / Soglie);
+        // Clamped to 0..1, e.g. difficulty 15 with lower 10 and threshold 20 gives 0.5.
+        return Mathf.Clamp01((scenario.Difficulty - RealSoglieLoww) / (Soglie - RealSoglieLoww));
     }
 }
