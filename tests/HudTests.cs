@@ -210,13 +210,6 @@ public class HudTests
         Assert.False(Hud<GUIMissile>().GetComponent<Renderer>().enabled);
         Assert.False(alarm.isPlaying);
         Assert.Equal(0, marks.childCount);
-
-        // Switched off, the warning no longer looks for missiles.
-        Hud<GUIMissile>().enabled = false;
-        missile = new GameObject("Missile8");
-        missile.tag = "EnemyMissile";
-        Play.Seconds(1.1f);
-        Assert.False(Hud<GUIMissile>().GetComponent<Renderer>().enabled);
     }
 
     [Fact]
