@@ -35,9 +35,8 @@ public class GUIRadarHeading : MonoBehaviour
 			float targetYaw = StateManager.ActiveStateManager.TargetEulerAngles.y;
 			float deltaX = aircraftPosition.x - targetPosition.x;
 			float deltaZ = aircraftPosition.z - targetPosition.z;
-			// 57.29578 converts radians to degrees. A target due north at yaw 0 gives Atan2(0, -d)
-			// = 180, minus 180 = 0.
-			float angle = Mathf.Atan2(deltaX, deltaZ) * 57.29578f - 180f - aircraftYaw;
+			// A target due north at yaw 0 gives Atan2(0, -d) = 180 degrees, minus 180 = 0.
+			float angle = Mathf.Atan2(deltaX, deltaZ) * Mathf.Rad2Deg - 180f - aircraftYaw;
 			TargetAngle = angle;
 			// The whole radar is rotated by the bearing, so child marks must add TargetAngle back
 			// to stay world-aligned.
@@ -109,11 +108,11 @@ public class GUIRadarHeading : MonoBehaviour
 				float missileDeltaX = aircraftPosition.x - position.x;
 				float missileDeltaZ = aircraftPosition.z - position.z;
 				// TargetAngle is subtracted because the marks sit under the rotated radar.
-				float missileAngle = Mathf.Atan2(missileDeltaX, missileDeltaZ) * 57.29578f - 180f - aircraftYaw - TargetAngle;
+				float missileAngle = Mathf.Atan2(missileDeltaX, missileDeltaZ) * Mathf.Rad2Deg - 180f - aircraftYaw - TargetAngle;
 				float missileDistance = Vector3.Distance(aircraftPosition, position);
 				if (missileDistance < Limit)
 				{
-					mark.transform.localPosition = new Vector3(missileDistance / Factor * Mathf.Sin(missileAngle * ((float)System.Math.PI / 180f)), missileDistance / Factor * Mathf.Cos(missileAngle * ((float)System.Math.PI / 180f)), 0f);
+					mark.transform.localPosition = new Vector3(missileDistance / Factor * Mathf.Sin(missileAngle * Mathf.Deg2Rad), missileDistance / Factor * Mathf.Cos(missileAngle * Mathf.Deg2Rad), 0f);
 					mark.transform.GetComponent<Renderer>().enabled = true;
 				}
 				else
