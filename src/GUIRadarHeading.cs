@@ -22,7 +22,7 @@ public class GUIRadarHeading : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if (!(StateManager.ActiveStateManager != null))
+		if (StateManager.ActiveStateManager == null)
 		{
 			return;
 		}
@@ -40,11 +40,11 @@ public class GUIRadarHeading : MonoBehaviour
 			TargetAngle = angle;
 			// The whole radar is rotated by the bearing, so child marks must add TargetAngle back
 			// to stay world-aligned.
-			base.transform.localEulerAngles = new Vector3(0f, 0f, 0f - TargetAngle);
+			base.transform.localEulerAngles = new Vector3(0f, 0f, -TargetAngle);
 			float targetDistance = Vector3.Distance(aircraftPosition, targetPosition);
 			if (targetDistance < Limit)
 			{
-				Target.localEulerAngles = new Vector3(0f, 0f, 0f - targetYaw + aircraftYaw + TargetAngle);
+				Target.localEulerAngles = new Vector3(0f, 0f, -targetYaw + aircraftYaw + TargetAngle);
 				// Distance over Factor gives radar units: at the 8000 limit, 8000 / 200000 = 0.04.
 				Target.localPosition = new Vector3(0f, targetDistance / Factor, 0f);
 				Target.GetComponent<Renderer>().enabled = true;
@@ -67,8 +67,7 @@ public class GUIRadarHeading : MonoBehaviour
 			foreach (Transform missile in Missiles)
 			{
 				bool found = false;
-				GameObject[] candidates = enemyMissiles;
-				foreach (GameObject enemyMissile in candidates)
+				foreach (GameObject enemyMissile in enemyMissiles)
 				{
 					if (missile.name == enemyMissile.name)
 					{
@@ -83,17 +82,15 @@ public class GUIRadarHeading : MonoBehaviour
 					Object.Destroy(missile.gameObject);
 				}
 			}
-			GameObject[] tracked = enemyMissiles;
-			for (int i = 0; i < tracked.Length; i++)
+			foreach (GameObject missileObject in enemyMissiles)
 			{
-				GameObject missileObject = tracked[i];
 				GameObject mark = null;
 				bool markFound = false;
-				foreach (Transform missile2 in Missiles)
+				foreach (Transform existingMark in Missiles)
 				{
-					if (missile2.name == missileObject.name)
+					if (existingMark.name == missileObject.name)
 					{
-						mark = missile2.gameObject;
+						mark = existingMark.gameObject;
 						markFound = true;
 						break;
 					}
