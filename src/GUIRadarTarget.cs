@@ -27,12 +27,12 @@ public class GUIRadarTarget : MonoBehaviour {
 					// Bearing from the offset vector, turned into the aircraft's heading frame;
 					// the -270 then +90 offsets net to -180.
 					float AngleToTarget=Mathf.Atan2(TargetX,TargetZ)*Mathf.Rad2Deg-270-AircraftHeadin;
-					float AngleToTarget1=AngleToTarget+90;
+					float TargetBearing=AngleToTarget+90;
 					
 					// Rotates the blip by the target's heading relative to the aircraft's.
-					float AngleToTarget2=-TargetHeadin+AircraftHeadin+AngleToTarget1;
+					float BlipAngle=-TargetHeadin+AircraftHeadin+TargetBearing;
 					
-					transform.localEulerAngles = new Vector3(0,0,AngleToTarget2);
+					transform.localEulerAngles = new Vector3(0,0,BlipAngle);
 					transform.localPosition = new Vector3(0,distance/Factor,0);
 					
 					GetComponent<Renderer>().enabled=true;
