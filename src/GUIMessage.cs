@@ -45,10 +45,10 @@ public class GUIMessage : MonoBehaviour
 
                 // At 40 chars per second, 0.5 s after the delay shows 20 characters; the typing
                 // sound plays only while characters are still being added.
-                int num = messageText.Length;
-                if (Mathf.FloorToInt((timeElapsed - delay) * CharsPerSecond) < num)
+                int charsShown = messageText.Length;
+                if (Mathf.FloorToInt((timeElapsed - delay) * CharsPerSecond) < charsShown)
                 {
-                    num = Mathf.FloorToInt((timeElapsed - delay) * CharsPerSecond);
+                    charsShown = Mathf.FloorToInt((timeElapsed - delay) * CharsPerSecond);
 
                     if (!Master.Paused)
                     {
@@ -75,9 +75,9 @@ public class GUIMessage : MonoBehaviour
 
                 // Before the first character the label keeps its last text rather than being
                 // cleared.
-                if (num > 0)
+                if (charsShown > 0)
                 {
-                    Label.text = messageText.Substring(0, num);
+                    Label.text = messageText.Substring(0, charsShown);
                 }
             }
             else

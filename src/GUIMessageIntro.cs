@@ -27,13 +27,13 @@ public class GUIMessageIntro : MonoBehaviour
         {
             if (timeElapsed < duration)
             {
-                int num = messageText.Length;
+                int charsShown = messageText.Length;
                 // The number of visible characters grows at CharsPerSecond. The typing sound plays
                 // while characters are still appearing and stops once the whole text shows or the
                 // game pauses.
-                if (Mathf.FloorToInt((timeElapsed - delay) * CharsPerSecond) < num)
+                if (Mathf.FloorToInt((timeElapsed - delay) * CharsPerSecond) < charsShown)
                 {
-                    num = Mathf.FloorToInt((timeElapsed - delay) * CharsPerSecond);
+                    charsShown = Mathf.FloorToInt((timeElapsed - delay) * CharsPerSecond);
 
                     if (!Master.Paused)
                     {
@@ -60,9 +60,9 @@ public class GUIMessageIntro : MonoBehaviour
 
                 // Until at least one character is due, the label keeps the empty text set by
                 // DisplayMessage.
-                if (num > 0)
+                if (charsShown > 0)
                 {
-                    Label.text = messageText.Substring(0, num);
+                    Label.text = messageText.Substring(0, charsShown);
                 }
             }
             else

@@ -38,10 +38,10 @@ public class GUIMessagebox : MonoBehaviour
             Delay = (Delay - Time.deltaTime);
         }
 
-        int num = MessageText.Length;
-        if (Mathf.FloorToInt(timeElapsed * CharsPerSecond) < num)
+        int charsShown = MessageText.Length;
+        if (Mathf.FloorToInt(timeElapsed * CharsPerSecond) < charsShown)
         {
-            num = Mathf.FloorToInt(timeElapsed * CharsPerSecond);
+            charsShown = Mathf.FloorToInt(timeElapsed * CharsPerSecond);
 
             if (!Master.Paused)
             {
@@ -66,14 +66,14 @@ public class GUIMessagebox : MonoBehaviour
             }
         }
 
-        if (num > 0)
+        if (charsShown > 0)
         {
             // Each sentence typed so far goes on its own line.
-            string[] array = MessageText.Substring(0, num).Split(new char[]
+            string[] sentences = MessageText.Substring(0, charsShown).Split(new char[]
             {
                 '.'
             });
-            GetComponent<GUIText>().text = string.Join(".\n", array);
+            GetComponent<GUIText>().text = string.Join(".\n", sentences);
         }
     }
 }
