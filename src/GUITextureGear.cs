@@ -16,9 +16,9 @@ public class GUITextureGear : MonoBehaviour {
 		set { 
 			movingGear=value;
 			if (movingGear){
-				targetA1=1.0f;
+				targetAlpha=1.0f;
 			}else if (!movingBrake){
-				targetA1=0.1f;
+				targetAlpha=0.1f;
 			}
 		}
 	}
@@ -29,9 +29,9 @@ public class GUITextureGear : MonoBehaviour {
 		set { 
 			movingBrake=value;
 			if (movingBrake){
-				targetA1=1.0f;
+				targetAlpha=1.0f;
 			}else if (!movingGear){
-				targetA1=0.1f;
+				targetAlpha=0.1f;
 			}
 		}
 	}
@@ -47,7 +47,7 @@ public class GUITextureGear : MonoBehaviour {
 	public float TimeIn = 0.1f;
 	public float TimeOut = 0.4f;
 	public float CurrentAlpha = 0.1f;
-	private float targetA1 = 0.1f;
+	private float targetAlpha = 0.1f;
 	
 	protected virtual void Start()
 	{
@@ -94,16 +94,16 @@ public class GUITextureGear : MonoBehaviour {
 			CurrentAlpha = 1.0f;
 			GetComponent<GUITexture>().color = col;
 		}
-		else if ((CurrentAlpha != targetA1))
+		else if ((CurrentAlpha != targetAlpha))
 		{
 			// Fading in uses TimeIn and fading out uses TimeOut; Lerp by deltaTime/time eases
 			// toward the target rather than moving linearly.
-			float time = (targetA1 > CurrentAlpha) ? TimeIn:TimeOut;
-			CurrentAlpha = Mathf.Lerp(CurrentAlpha,targetA1,Time.deltaTime/time);
+			float time = (targetAlpha > CurrentAlpha) ? TimeIn:TimeOut;
+			CurrentAlpha = Mathf.Lerp(CurrentAlpha,targetAlpha,Time.deltaTime/time);
 			// Snaps within 0.01 so the Lerp ends and the inequality test stops updating each
 			// frame.
-			if (Mathf.Abs(CurrentAlpha - targetA1) < 0.01f)
-				CurrentAlpha = targetA1;
+			if (Mathf.Abs(CurrentAlpha - targetAlpha) < 0.01f)
+				CurrentAlpha = targetAlpha;
 			
 			Color col = GetComponent<GUITexture>().color;
 		    col.a = CurrentAlpha;
