@@ -46,11 +46,11 @@ public class AudioRadio : MonoBehaviour
 		}
 		// Random.Range with int bounds excludes the upper one, so any of the four clips can be
 		// picked.
-		string str = OkMessages[ UnityEngine.Random.Range( 0, OkMessages.Length ) ];
+		string okMessage = OkMessages[ UnityEngine.Random.Range( 0, OkMessages.Length ) ];
 
 		// An ok message is dropped, not queued, if something is already playing.
 		if (!GetComponent<AudioSource>().isPlaying) {
-			GetComponent<AudioSource>().clip = (AudioClip)Resources.Load(string.Format( "Audio/{0}", str ));
+			GetComponent<AudioSource>().clip = (AudioClip)Resources.Load(string.Format( "Audio/{0}", okMessage ));
 			GetComponent<AudioSource>().Play ();
 			enabled = true;
 		}

@@ -306,16 +306,16 @@ public class GUIManager : MonoBehaviour
 		{
 			// If the active level is not a Level_Mission, or the mission asset is missing, no
 			// scene is loaded here.
-			Level_Mission level_Mission = Level.ActiveLevel as Level_Mission;
-			if (level_Mission != null)
+			Level_Mission missionLevel = Level.ActiveLevel as Level_Mission;
+			if (missionLevel != null)
 			{
-				if (level_Mission.UnlockLevel <= Master.TrainingLevelsNumber)
+				if (missionLevel.UnlockLevel <= Master.TrainingLevelsNumber)
 				{
 					// UnlockLevel 7 gives "Missions/Mission07"; the ":00" pads to two digits.
-					TextAsset textAsset = (TextAsset)Resources.Load($"Missions/Mission{level_Mission.UnlockLevel:00}");
+					TextAsset textAsset = (TextAsset)Resources.Load($"Missions/Mission{missionLevel.UnlockLevel:00}");
 					if (textAsset != null)
 					{
-						Master.SelectedLevelName = $"Mission{level_Mission.UnlockLevel:00}";
+						Master.SelectedLevelName = $"Mission{missionLevel.UnlockLevel:00}";
 						Master.CurrentMngScenarioListIndex = 0;
 						Master.CurrentMngScenarioList = MngBaseScenariosList.GetScenariosFromJson(textAsset.text);
 						Master.ActiveMenu = "UIScenarioList";
