@@ -51,7 +51,7 @@ public class AnElement: MonoBehaviour {
 		else if (ScaleType == eAnControlScaleType.SCALEBYHEIGHT){
 			transform.localScale = new Vector3(scale*Screen.height/Screen.width/transform.parent.lossyScale.x, scale/transform.parent.lossyScale.y, 1f);
 			// OffsetH is divided by the aspect ratio; e.g. 0.2 on a 16:9 screen adds 0.1125.
-			tmpOffset = Offset + OffsetH/((float)Screen.width/(float)Screen.height);
+			tmpOffset = Offset + OffsetH/((float)Screen.width/Screen.height);
 		}
 		
 		

@@ -9,7 +9,7 @@ public class GUIHealth : MonoBehaviour
 	{
 		// Integer health is cast to float so the ratio is fractional; zero InitialHealth would
 		// give infinity or NaN, and NaN falls to the worst overlay.
-		float percent = ((float)Level.ActiveLevel.ActiveAircraft.Health / (float)Level.ActiveLevel.ActiveAircraft.InitialHealth);
+		float percent = ((float)Level.ActiveLevel.ActiveAircraft.Health / Level.ActiveLevel.ActiveAircraft.InitialHealth);
 		
 		// At 60% or above the overlay hides.
 		if (percent >= 0.6f)
