@@ -88,20 +88,20 @@ public class AnTextureControl : AnControl {
         base.OnEnable();
         // Toggles every child GUITexture together with this component, including the one on this
         // object.
-        GUITexture[] gamechild = GetComponentsInChildren<GUITexture>();
-        foreach (GUITexture go in gamechild)
+        GUITexture[] childTextures = GetComponentsInChildren<GUITexture>();
+        foreach (GUITexture childTexture in childTextures)
         {
-            go.enabled = true;
+            childTexture.enabled = true;
         }
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();
-        GUITexture[] gamechild = GetComponentsInChildren<GUITexture>();
-        foreach (GUITexture go in gamechild)
+        GUITexture[] childTextures = GetComponentsInChildren<GUITexture>();
+        foreach (GUITexture childTexture in childTextures)
         {
-            go.enabled = false;
+            childTexture.enabled = false;
         }
 
     }
