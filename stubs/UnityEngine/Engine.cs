@@ -365,9 +365,9 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform || c.destroyed) continue;
-                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-                copy.Attach(cc);
-                map[c] = cc;
+                Component componentCopy = (Component)Activator.CreateInstance(c.GetType(), true);
+                copy.Attach(componentCopy);
+                map[c] = componentCopy;
             }
             foreach (Transform child in source.transform)
             {
