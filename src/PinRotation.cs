@@ -46,7 +46,7 @@ public class PinRotation : MonoBehaviour {
 				if (Input.touches [0].phase == TouchPhase.Moved && mousedown == 0) {
 					// Pointer direction becomes a heading: straight above gives 0 and to the right
 					// gives 90, since -atan2(0, x) + 90 = 90.
-					angle = -Mathf.Atan2 (Input.touches [0].position.y - screenPos.y, Input.touches [0].position.x - screenPos.x) * 180 / 3.141592653f + 90;
+					angle = -Mathf.Atan2 (Input.touches [0].position.y - screenPos.y, Input.touches [0].position.x - screenPos.x) * 180 / Mathf.PI + 90;
 					transform.localEulerAngles = new Vector3 (0, 0, - angle);
 					linkedTransf.localEulerAngles = transform.localEulerAngles;
 				}
@@ -93,7 +93,7 @@ public class PinRotation : MonoBehaviour {
 				
 				// Mouse move
 				if (mousedown == 0) {
-					angle = -Mathf.Atan2 (Input.mousePosition.y - screenPos.y, Input.mousePosition.x - screenPos.x) * 180 / 3.141592653f + 90;
+					angle = -Mathf.Atan2 (Input.mousePosition.y - screenPos.y, Input.mousePosition.x - screenPos.x) * 180 / Mathf.PI + 90;
 					transform.localEulerAngles = new Vector3 (0, 0, - angle);
 					linkedTransf.localEulerAngles = transform.localEulerAngles;
 				}

@@ -164,7 +164,7 @@ public class RNavigator : MonoBehaviour
     {
         // Mercator row, where ln((1 + sin)/cos) = ln(tan(45° + lat/2)). 2607.5945 is 16384 / 2π
         // and row 5376 is the equator. Example: 45° gives 5376 + 2607.59 × 0.8814 ≈ 7674.
-        return 5376f + 2607.5945f * Mathf.Log((1f + Mathf.Sin(lat * 0.017453292f)) / Mathf.Cos(lat * 0.017453292f));
+        return 5376f + 2607.5945f * Mathf.Log((1f + Mathf.Sin(lat * Mathf.Deg2Rad)) / Mathf.Cos(lat * Mathf.Deg2Rad));
     }
 
     public float CalculateLatitudeFromPixel(float y)
@@ -237,8 +237,8 @@ public class RNavigator : MonoBehaviour
         float latitudeTop = CalculateLatitudeFromPixel(quadroStarty + 512);
         // North–south extent of the loaded 512 px window in meters, at 111120 m per degree.
         LatitudeMapExt = Mathf.DeltaAngle(y, latitudeTop) * 111120f;
-        longitudeWidth = Mathf.Cos(Mathf.Abs(MapCenterLatitude) * 0.017453292f) * 39103f;
-        latitudeHeight = Mathf.Cos(Mathf.Abs(MapCenterLatitude) * 0.017453292f) * 39103f;
+        longitudeWidth = Mathf.Cos(Mathf.Abs(MapCenterLatitude) * Mathf.Deg2Rad) * 39103f;
+        latitudeHeight = Mathf.Cos(Mathf.Abs(MapCenterLatitude) * Mathf.Deg2Rad) * 39103f;
         Airports = new List<World_airport>();
         // The four 256 px tiles fill the 512 px World and Cities textures, with offset (0,0) at
         // the bottom-left, which is the south-west.
@@ -1093,10 +1093,10 @@ public class RNavigator : MonoBehaviour
 				// Latitude comes from the straight-line distance to the pole, and longitude from
 				// the bearing to the pole relative to the longitude at entry.
 				CurrentLatitude = MapCenterLatitude - Vector3.Distance (Level.ActiveLevel.ActiveAircraft.transform.position, poloPosition) / 111656;
-				PoleHeading = Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * 57.29578f;
+				PoleHeading = Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * Mathf.Rad2Deg;
 			} else {
 				CurrentLatitude = (MapCenterLatitude + Vector3.Distance (Level.ActiveLevel.ActiveAircraft.transform.position, poloPosition) / 111656);
-				PoleHeading = 180 + Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * 57.29578f;
+				PoleHeading = 180 + Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * Mathf.Rad2Deg;
 			}
 			// Repeat returns a value in [0, 360), so only the > 180 branch can apply.
 			CurrentLongitude = Mathf.Repeat (polarStartLongitude - PoleHeading, 360f);
@@ -1235,10 +1235,10 @@ public class RNavigator : MonoBehaviour
 				Vector3 poloowerVector = poloPosition - src.transform.position;
 				if (MapCenterLatitude > 0) {
 					pin.Latitude = MapCenterLatitude - Vector3.Distance (src.transform.position, poloPosition) / 111656;
-					heading = Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * 57.29578f;
+					heading = Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * Mathf.Rad2Deg;
 				} else {
 					pin.Latitude = (MapCenterLatitude + Vector3.Distance (src.transform.position, poloPosition) / 111656);
-					heading = 180 + Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * 57.29578f;
+					heading = 180 + Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * Mathf.Rad2Deg;
 				}
 				pin.Longitude = Mathf.Repeat (polarStartLongitude - heading, 360f);
 				if (pin.Longitude > 180f)
@@ -1303,7 +1303,7 @@ public class RNavigator : MonoBehaviour
 			// scaled by the cosine of that latitude.
 			float lon = CalculateLongitudeFromPixel ((float)quadroStartx + (float)pxstartx + 24);
 			float lat = CalculateLatitudeFromPixel ((float)quadroStarty + (float)pxstarty + 24);
-			float x = (Longitude - lon) * (Mathf.Cos (Mathf.Abs (lat * 0.017453292f))* 111120);
+			float x = (Longitude - lon) * (Mathf.Cos (Mathf.Abs (lat * Mathf.Deg2Rad))* 111120);
 			float y = (Latitude - lat)*111120;
 			float z = 0;
 			return new Vector3 (x, z, y);
@@ -1313,8 +1313,8 @@ public class RNavigator : MonoBehaviour
 			// In polar mode positions are placed from the pole's world position, along the heading
 			// to the pole that FixedUpdate turns into this longitude.
 			float heading = polarStartLongitude - Longitude;
-			float x = (MapCenterLatitude - Latitude) * 111656f * Mathf.Sin(-heading*0.017453292f);
-			float z = -(MapCenterLatitude - Latitude) * 111656f * Mathf.Cos(-heading*0.017453292f);
+			float x = (MapCenterLatitude - Latitude) * 111656f * Mathf.Sin(-heading*Mathf.Deg2Rad);
+			float z = -(MapCenterLatitude - Latitude) * 111656f * Mathf.Cos(-heading*Mathf.Deg2Rad);
 			float y = 0;
 			return poloPosition + new Vector3(x, y, z);
 		}

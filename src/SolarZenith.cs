@@ -38,7 +38,7 @@ public class SolarZenith {
 		float	Angle = tst/(float)4 - (float)180;
 
 		// solar zenith
-		float	ZenithAngle = 57.29578f * Mathf.Acos(Mathf.Sin(0.017453292f*Latitude)*Mathf.Sin(Declination) + Mathf.Cos(0.017453292f*Latitude)* Mathf.Cos(Declination)* Mathf.Cos(0.017453292f*Angle));
+		float	ZenithAngle = Mathf.Rad2Deg * Mathf.Acos(Mathf.Sin(Mathf.Deg2Rad*Latitude)*Mathf.Sin(Declination) + Mathf.Cos(Mathf.Deg2Rad*Latitude)* Mathf.Cos(Declination)* Mathf.Cos(Mathf.Deg2Rad*Angle));
 
 		// Degrees from straight overhead: 0 with the sun at the zenith, and above 90 below the
 		// horizon.

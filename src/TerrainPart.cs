@@ -37,7 +37,7 @@ public class TerrainPart : MonoBehaviour {
 		// Mercator row for a latitude on a map 16384 pixels wide. 2607.5945 is 16384 / 2π, and the
 		// equator lands on pixel 5376. Rows grow northward, so latitude 10 gives about 5376 +
 		// 2607.59 × 0.1754 ≈ 5833.
-		return 5376.0f + 2607.5945f * Mathf.Log((1f + Mathf.Sin(lat * 0.0174532924f)) / Mathf.Cos(lat * 0.0174532924f));
+		return 5376.0f + 2607.5945f * Mathf.Log((1f + Mathf.Sin(lat * Mathf.Deg2Rad)) / Mathf.Cos(lat * Mathf.Deg2Rad));
 	}
 		
 	public float CalculateLatitudeFromPixel(float y) {
