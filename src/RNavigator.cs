@@ -419,79 +419,71 @@ public class RNavigator : MonoBehaviour
             WorldArea = MngMain.GetWorldArea((string)jObject["Detail"]["Area"]);
 
             Debug.Log(textureSet[offsetx, offsety]);
-            foreach (JToken item in (JArray)jObject["Detail"]["Airport"])
+            foreach (JToken airport in (JArray)jObject["Detail"]["Airport"])
             {
-				string text = $"";
-				string ident = "";
-				string name = "";
-				float latitude = 0f;
-				float longitude = 0f;
-				ident = (string)item ["Ident"];
-				name = (string)item ["Name"];
-				latitude = (float)item ["Latitude"];
-				longitude = (float)item ["Longitude"];
+				string offset = "";
                 World_airport world_airport = new World_airport();
-                world_airport.Ident = ident;
-                world_airport.Name = name;
-                world_airport.Latitude = latitude;
-                world_airport.Longitude = longitude;
-                world_airport.Heading = (float)item["Heading"];
-                world_airport.BaseType = (string)item["BaseType"];
-                text = (string)item["Offset"];
+                world_airport.Ident = (string)airport["Ident"];
+                world_airport.Name = (string)airport["Name"];
+                world_airport.Latitude = (float)airport["Latitude"];
+                world_airport.Longitude = (float)airport["Longitude"];
+                world_airport.Heading = (float)airport["Heading"];
+                world_airport.BaseType = (string)airport["BaseType"];
+                offset = (string)airport["Offset"];
                 // The offset is "x;z", with a full stop for the decimal point whatever the culture.
-                world_airport.Offset = new Vector3(Single.Parse(text.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), 0.1f, Single.Parse(text.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
+                world_airport.Offset = new Vector3(Single.Parse(offset.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), 0.1f, Single.Parse(offset.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
                 Airports.Add(world_airport);
                 bool platform = true;
-                foreach (JToken item2 in (JArray)item["Runway"])
+                foreach (JToken runway in (JArray)airport["Runway"])
                 {
                     World_runway world_runway = new World_runway();
                     world_runway.Name = "runway0";
-                    world_runway.Heading = (float)item2["Heading"];
-                    world_runway.Lenght = (float)item2["Lenght"];
-                    string text2 = (string)item2["Idents"];
-                    world_runway.HEIdent = text2.Split(';')[0];
-                    world_runway.LEIdent = text2.Split(';')[1];
-                    float num = 0f;
-                    text = (string)item2["Offset"];
+                    world_runway.Heading = (float)runway["Heading"];
+                    world_runway.Lenght = (float)runway["Lenght"];
+                    string idents = (string)runway["Idents"];
+                    world_runway.HEIdent = idents.Split(';')[0];
+                    world_runway.LEIdent = idents.Split(';')[1];
+                    float lengthMeters = 0f;
+                    offset = (string)runway["Offset"];
                     float heightOffset = 0.2f;
                     // Runways of BaseType "4" are placed 5 units lower than the others.
                     if (world_airport.BaseType == "4")
                     {
                         heightOffset = -4.8f;
                     }
-                    world_runway.Offset = new Vector3(Single.Parse(text.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), heightOffset, Single.Parse(text.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
+                    world_runway.Offset = new Vector3(Single.Parse(offset.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), heightOffset, Single.Parse(offset.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
                     // Example: 5000 × 0.305 = 1525, which gives runway2. The buckets are 500 wide,
                     // starting at 750, and anything under 750 stays runway0.
-                    num = world_runway.Lenght * 0.305f;
-                    if (num >= 750f && num < 1250f)
+                    lengthMeters = world_runway.Lenght * 0.305f;
+                    if (lengthMeters >= 750f && lengthMeters < 1250f)
                     {
                         world_runway.Name = "runway1";
                     }
-                    else if (num >= 1250f && num < 1750f)
+                    else if (lengthMeters >= 1250f && lengthMeters < 1750f)
                     {
                         world_runway.Name = "runway2";
                     }
-                    else if (num >= 1750f && num < 2250f)
+                    else if (lengthMeters >= 1750f && lengthMeters < 2250f)
                     {
                         world_runway.Name = "runway3";
                     }
-                    else if (num >= 2250f && num < 2750f)
+                    else if (lengthMeters >= 2250f && lengthMeters < 2750f)
                     {
                         world_runway.Name = "runway4";
                     }
-                    else if (num >= 2750f && num < 3250f)
+                    else if (lengthMeters >= 2750f && lengthMeters < 3250f)
                     {
                         world_runway.Name = "runway5";
                     }
-                    else if (num >= 3250f && num < 3750f)
+                    else if (lengthMeters >= 3250f && lengthMeters < 3750f)
                     {
                         world_runway.Name = "runway6";
                     }
-                    else if (num >= 3750f && num < 4250f)
+                    else if (lengthMeters >= 3750f && lengthMeters < 4250f)
                     {
                         world_runway.Name = "runway7";
                     }
-                    else if (num >= 4250f)
+                    else if (lengthMeters >= 4250f)
                     {
                         world_runway.Name = "runway8";
                     }
@@ -501,16 +493,15 @@ public class RNavigator : MonoBehaviour
                         platform = false;
                         world_runway.Platform = true;
                     }
-                    string a = (string)item2["Type"];
-                    world_runway.Type = a;
+                    world_runway.Type = (string)runway["Type"];
                     world_airport.Runways.Add(world_runway);
                 }
-                foreach (JToken item3 in (JArray)item["Buildings"])
+                foreach (JToken building in (JArray)airport["Buildings"])
                 {
                     World_building world_building = new World_building();
-                    world_building.Name = (string)item3["Name"];
-                    text = (string)item3["Offset"];
-                    world_building.Offset = new Vector3(Single.Parse(text.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), 0.1f, Single.Parse(text.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
+                    world_building.Name = (string)building["Name"];
+                    offset = (string)building["Offset"];
+                    world_building.Offset = new Vector3(Single.Parse(offset.Split(';')[0], System.Globalization.CultureInfo.InvariantCulture), 0.1f, Single.Parse(offset.Split(';')[1], System.Globalization.CultureInfo.InvariantCulture));
                     world_airport.Buildings.Add(world_building);
                 }
             }
