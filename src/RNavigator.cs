@@ -179,19 +179,19 @@ public class RNavigator : MonoBehaviour
         return (180f + lon) / 360f * 16384f;
     }
 
-    public float CalculateLongitudeFromPixel(float y)
+    public float CalculateLongitudeFromPixel(float x)
     {
         // Wraps only once. Example: pixel 20480 gives 270, which becomes -90.
-        float num = -180f + y / 16384f * 360f;
-        if (num > 180f)
+        float longitude = -180f + x / 16384f * 360f;
+        if (longitude > 180f)
         {
-            num -= 360f;
+            longitude -= 360f;
         }
-        else if (num < -180f)
+        else if (longitude < -180f)
         {
-            num += 360f;
+            longitude += 360f;
         }
-        return num;
+        return longitude;
     }
 
     public void LoadWorld(float lat, float lon)
@@ -233,10 +233,10 @@ public class RNavigator : MonoBehaviour
         // Pixel 256 of the window is the center of the World texture.
         MapCenterLongitude = CalculateLongitudeFromPixel(quadroStartx + 256);
         MapCenterLatitude = CalculateLatitudeFromPixel(quadroStarty + 256);
-        float y = CalculateLatitudeFromPixel(quadroStarty);
+        float latitudeBottom = CalculateLatitudeFromPixel(quadroStarty);
         float latitudeTop = CalculateLatitudeFromPixel(quadroStarty + 512);
         // North–south extent of the loaded 512 px window in meters, at 111120 m per degree.
-        LatitudeMapExt = Mathf.DeltaAngle(y, latitudeTop) * 111120f;
+        LatitudeMapExt = Mathf.DeltaAngle(latitudeBottom, latitudeTop) * 111120f;
         longitudeWidth = Mathf.Cos(Mathf.Abs(MapCenterLatitude) * Mathf.Deg2Rad) * 39103f;
         latitudeHeight = Mathf.Cos(Mathf.Abs(MapCenterLatitude) * Mathf.Deg2Rad) * 39103f;
         Airports = new List<World_airport>();
@@ -658,12 +658,12 @@ public class RNavigator : MonoBehaviour
         
 		pxoffsety++;
         Debug.Log("UP");
-        Vector3 position = this.terrainPart[0, 0].transform.position;
-        Vector3 position2 = this.terrainPart[1, 0].transform.position;
-        Vector3 position3 = this.terrainPart[2, 0].transform.position;
-        TerrainPart terrainPart = this.terrainPart[0, 2];
-        TerrainPart terrainPart2 = this.terrainPart[1, 2];
-        TerrainPart terrainPart3 = this.terrainPart[2, 2];
+        Vector3 edgePosition0 = this.terrainPart[0, 0].transform.position;
+        Vector3 edgePosition1 = this.terrainPart[1, 0].transform.position;
+        Vector3 edgePosition2 = this.terrainPart[2, 0].transform.position;
+        TerrainPart recycled0 = this.terrainPart[0, 2];
+        TerrainPart recycled1 = this.terrainPart[1, 2];
+        TerrainPart recycled2 = this.terrainPart[2, 2];
         // Positions must be rotated before the array entries below are reassigned, because both
         // read the old layout. The south row moves to the north slot.
         this.terrainPart[0, 0].transform.position = this.terrainPart[0, 1].transform.position;
@@ -672,18 +672,18 @@ public class RNavigator : MonoBehaviour
         this.terrainPart[0, 1].transform.position = this.terrainPart[0, 2].transform.position;
         this.terrainPart[1, 1].transform.position = this.terrainPart[1, 2].transform.position;
         this.terrainPart[2, 1].transform.position = this.terrainPart[2, 2].transform.position;
-        this.terrainPart[0, 2].transform.position = position;
-        this.terrainPart[1, 2].transform.position = position2;
-        this.terrainPart[2, 2].transform.position = position3;
+        this.terrainPart[0, 2].transform.position = edgePosition0;
+        this.terrainPart[1, 2].transform.position = edgePosition1;
+        this.terrainPart[2, 2].transform.position = edgePosition2;
         this.terrainPart[0, 2] = this.terrainPart[0, 1];
         this.terrainPart[1, 2] = this.terrainPart[1, 1];
         this.terrainPart[2, 2] = this.terrainPart[2, 1];
         this.terrainPart[0, 1] = this.terrainPart[0, 0];
         this.terrainPart[1, 1] = this.terrainPart[1, 0];
         this.terrainPart[2, 1] = this.terrainPart[2, 0];
-        this.terrainPart[0, 0] = terrainPart;
-        this.terrainPart[1, 0] = terrainPart2;
-        this.terrainPart[2, 0] = terrainPart3;
+        this.terrainPart[0, 0] = recycled0;
+        this.terrainPart[1, 0] = recycled1;
+        this.terrainPart[2, 0] = recycled2;
         // Grid row r is loaded with index 2 - r, which matches the mapping in LoadTerrains.
         this.terrainPart[0, 0].LoadTerrain(0, 2, 0f);
         this.terrainPart[1, 0].LoadTerrain(1, 2, 1f);
@@ -699,13 +699,13 @@ public class RNavigator : MonoBehaviour
         // The camera, waypoints and air elements move by the same amount, so their positions
         // relative to the terrain stay the same.
         Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.CameraGroup.transform.position.x, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.CameraGroup.transform.position.z - this.latitudeHeight);
-        foreach (Transform transform in this.Waypoints)
+        foreach (Transform waypoint in this.Waypoints)
         {
-            transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - this.latitudeHeight);
+            waypoint.position = new Vector3(waypoint.position.x, waypoint.position.y, waypoint.position.z - this.latitudeHeight);
         }
-		foreach (Transform transform in this.Airs)
+		foreach (Transform air in this.Airs)
 		{
-			transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - this.latitudeHeight);
+			air.position = new Vector3(air.position.x, air.position.y, air.position.z - this.latitudeHeight);
 		}
 
 		// Ocean
@@ -781,30 +781,30 @@ public class RNavigator : MonoBehaviour
     {
 		pxoffsety--;
         Debug.Log("DOWN");
-        Vector3 position = this.terrainPart[0, 2].transform.position;
-        Vector3 position2 = this.terrainPart[1, 2].transform.position;
-        Vector3 position3 = this.terrainPart[2, 2].transform.position;
-        TerrainPart terrainPart = this.terrainPart[0, 0];
-        TerrainPart terrainPart2 = this.terrainPart[1, 0];
-        TerrainPart terrainPart3 = this.terrainPart[2, 0];
+        Vector3 edgePosition0 = this.terrainPart[0, 2].transform.position;
+        Vector3 edgePosition1 = this.terrainPart[1, 2].transform.position;
+        Vector3 edgePosition2 = this.terrainPart[2, 2].transform.position;
+        TerrainPart recycled0 = this.terrainPart[0, 0];
+        TerrainPart recycled1 = this.terrainPart[1, 0];
+        TerrainPart recycled2 = this.terrainPart[2, 0];
         this.terrainPart[0, 2].transform.position = this.terrainPart[0, 1].transform.position;
         this.terrainPart[1, 2].transform.position = this.terrainPart[1, 1].transform.position;
         this.terrainPart[2, 2].transform.position = this.terrainPart[2, 1].transform.position;
         this.terrainPart[0, 1].transform.position = this.terrainPart[0, 0].transform.position;
         this.terrainPart[1, 1].transform.position = this.terrainPart[1, 0].transform.position;
         this.terrainPart[2, 1].transform.position = this.terrainPart[2, 0].transform.position;
-        this.terrainPart[0, 0].transform.position = position;
-        this.terrainPart[1, 0].transform.position = position2;
-        this.terrainPart[2, 0].transform.position = position3;
+        this.terrainPart[0, 0].transform.position = edgePosition0;
+        this.terrainPart[1, 0].transform.position = edgePosition1;
+        this.terrainPart[2, 0].transform.position = edgePosition2;
         this.terrainPart[0, 0] = this.terrainPart[0, 1];
         this.terrainPart[1, 0] = this.terrainPart[1, 1];
         this.terrainPart[2, 0] = this.terrainPart[2, 1];
         this.terrainPart[0, 1] = this.terrainPart[0, 2];
         this.terrainPart[1, 1] = this.terrainPart[1, 2];
         this.terrainPart[2, 1] = this.terrainPart[2, 2];
-        this.terrainPart[0, 2] = terrainPart;
-        this.terrainPart[1, 2] = terrainPart2;
-        this.terrainPart[2, 2] = terrainPart3;
+        this.terrainPart[0, 2] = recycled0;
+        this.terrainPart[1, 2] = recycled1;
+        this.terrainPart[2, 2] = recycled2;
         this.terrainPart[0, 2].LoadTerrain(0, 0, 0f);
         this.terrainPart[1, 2].LoadTerrain(1, 0, 1f);
         this.terrainPart[2, 2].LoadTerrain(2, 0, 2f);
@@ -816,13 +816,13 @@ public class RNavigator : MonoBehaviour
 				Level.ActiveLevel.ActiveAircraft.transform.position.z + this.latitudeHeight);
 		}
         Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.CameraGroup.transform.position.x, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.CameraGroup.transform.position.z + this.latitudeHeight);
-        foreach (Transform transform in this.Waypoints)
+        foreach (Transform waypoint in this.Waypoints)
         {
-            transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + this.latitudeHeight);
+            waypoint.position = new Vector3(waypoint.position.x, waypoint.position.y, waypoint.position.z + this.latitudeHeight);
         }
-		foreach (Transform transform in this.Airs)
+		foreach (Transform air in this.Airs)
 		{
-			transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + this.latitudeHeight);
+			air.position = new Vector3(air.position.x, air.position.y, air.position.z + this.latitudeHeight);
 		}
 
 		// Ocean
@@ -887,30 +887,30 @@ public class RNavigator : MonoBehaviour
     {
 		pxoffsetx--;
         Debug.Log("LEFT");
-        Vector3 position = this.terrainPart[0, 0].transform.position;
-        Vector3 position2 = this.terrainPart[0, 1].transform.position;
-        Vector3 position3 = this.terrainPart[0, 2].transform.position;
-        TerrainPart terrainPart = this.terrainPart[2, 0];
-        TerrainPart terrainPart2 = this.terrainPart[2, 1];
-        TerrainPart terrainPart3 = this.terrainPart[2, 2];
+        Vector3 edgePosition0 = this.terrainPart[0, 0].transform.position;
+        Vector3 edgePosition1 = this.terrainPart[0, 1].transform.position;
+        Vector3 edgePosition2 = this.terrainPart[0, 2].transform.position;
+        TerrainPart recycled0 = this.terrainPart[2, 0];
+        TerrainPart recycled1 = this.terrainPart[2, 1];
+        TerrainPart recycled2 = this.terrainPart[2, 2];
         this.terrainPart[0, 0].transform.position = this.terrainPart[1, 0].transform.position;
         this.terrainPart[0, 1].transform.position = this.terrainPart[1, 1].transform.position;
         this.terrainPart[0, 2].transform.position = this.terrainPart[1, 2].transform.position;
         this.terrainPart[1, 0].transform.position = this.terrainPart[2, 0].transform.position;
         this.terrainPart[1, 1].transform.position = this.terrainPart[2, 1].transform.position;
         this.terrainPart[1, 2].transform.position = this.terrainPart[2, 2].transform.position;
-        this.terrainPart[2, 0].transform.position = position;
-        this.terrainPart[2, 1].transform.position = position2;
-        this.terrainPart[2, 2].transform.position = position3;
+        this.terrainPart[2, 0].transform.position = edgePosition0;
+        this.terrainPart[2, 1].transform.position = edgePosition1;
+        this.terrainPart[2, 2].transform.position = edgePosition2;
         this.terrainPart[2, 0] = this.terrainPart[1, 0];
         this.terrainPart[2, 1] = this.terrainPart[1, 1];
         this.terrainPart[2, 2] = this.terrainPart[1, 2];
         this.terrainPart[1, 0] = this.terrainPart[0, 0];
         this.terrainPart[1, 1] = this.terrainPart[0, 1];
         this.terrainPart[1, 2] = this.terrainPart[0, 2];
-        this.terrainPart[0, 0] = terrainPart;
-        this.terrainPart[0, 1] = terrainPart2;
-        this.terrainPart[0, 2] = terrainPart3;
+        this.terrainPart[0, 0] = recycled0;
+        this.terrainPart[0, 1] = recycled1;
+        this.terrainPart[0, 2] = recycled2;
         this.terrainPart[0, 2].LoadTerrain(0, 0, 0f);
         this.terrainPart[0, 1].LoadTerrain(0, 1, 1f);
         this.terrainPart[0, 0].LoadTerrain(0, 2, 2f);
@@ -922,13 +922,13 @@ public class RNavigator : MonoBehaviour
 				Level.ActiveLevel.ActiveAircraft.transform.position.z);
 		}
         Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.CameraGroup.transform.position.x + this.longitudeWidth, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.CameraGroup.transform.position.z);
-        foreach (Transform transform in this.Waypoints)
+        foreach (Transform waypoint in this.Waypoints)
         {
-            transform.position = new Vector3(transform.position.x + this.longitudeWidth, transform.position.y, transform.position.z);
+            waypoint.position = new Vector3(waypoint.position.x + this.longitudeWidth, waypoint.position.y, waypoint.position.z);
         }
-		foreach (Transform transform in this.Airs)
+		foreach (Transform air in this.Airs)
 		{
-			transform.position = new Vector3(transform.position.x + this.longitudeWidth, transform.position.y, transform.position.z);
+			air.position = new Vector3(air.position.x + this.longitudeWidth, air.position.y, air.position.z);
 		}
 
 		// Ocean
@@ -990,30 +990,30 @@ public class RNavigator : MonoBehaviour
     {
 		pxoffsetx++;
         Debug.Log("RIGHT");
-        Vector3 position = this.terrainPart[2, 0].transform.position;
-        Vector3 position2 = this.terrainPart[2, 1].transform.position;
-        Vector3 position3 = this.terrainPart[2, 2].transform.position;
-        TerrainPart terrainPart = this.terrainPart[0, 0];
-        TerrainPart terrainPart2 = this.terrainPart[0, 1];
-        TerrainPart terrainPart3 = this.terrainPart[0, 2];
+        Vector3 edgePosition0 = this.terrainPart[2, 0].transform.position;
+        Vector3 edgePosition1 = this.terrainPart[2, 1].transform.position;
+        Vector3 edgePosition2 = this.terrainPart[2, 2].transform.position;
+        TerrainPart recycled0 = this.terrainPart[0, 0];
+        TerrainPart recycled1 = this.terrainPart[0, 1];
+        TerrainPart recycled2 = this.terrainPart[0, 2];
         this.terrainPart[2, 0].transform.position = this.terrainPart[1, 0].transform.position;
         this.terrainPart[2, 1].transform.position = this.terrainPart[1, 1].transform.position;
         this.terrainPart[2, 2].transform.position = this.terrainPart[1, 2].transform.position;
         this.terrainPart[1, 0].transform.position = this.terrainPart[0, 0].transform.position;
         this.terrainPart[1, 1].transform.position = this.terrainPart[0, 1].transform.position;
         this.terrainPart[1, 2].transform.position = this.terrainPart[0, 2].transform.position;
-        this.terrainPart[0, 0].transform.position = position;
-        this.terrainPart[0, 1].transform.position = position2;
-        this.terrainPart[0, 2].transform.position = position3;
+        this.terrainPart[0, 0].transform.position = edgePosition0;
+        this.terrainPart[0, 1].transform.position = edgePosition1;
+        this.terrainPart[0, 2].transform.position = edgePosition2;
         this.terrainPart[0, 0] = this.terrainPart[1, 0];
         this.terrainPart[0, 1] = this.terrainPart[1, 1];
         this.terrainPart[0, 2] = this.terrainPart[1, 2];
         this.terrainPart[1, 0] = this.terrainPart[2, 0];
         this.terrainPart[1, 1] = this.terrainPart[2, 1];
         this.terrainPart[1, 2] = this.terrainPart[2, 2];
-        this.terrainPart[2, 0] = terrainPart;
-        this.terrainPart[2, 1] = terrainPart2;
-        this.terrainPart[2, 2] = terrainPart3;
+        this.terrainPart[2, 0] = recycled0;
+        this.terrainPart[2, 1] = recycled1;
+        this.terrainPart[2, 2] = recycled2;
         this.terrainPart[2, 2].LoadTerrain(2, 0, 0f);
         this.terrainPart[2, 1].LoadTerrain(2, 1, 1f);
         this.terrainPart[2, 0].LoadTerrain(2, 2, 2f);
@@ -1025,13 +1025,13 @@ public class RNavigator : MonoBehaviour
 				Level.ActiveLevel.ActiveAircraft.transform.position.z);
 		}
         Level.ActiveLevel.CameraGroup.transform.position = new Vector3(Level.ActiveLevel.CameraGroup.transform.position.x - this.longitudeWidth, Level.ActiveLevel.CameraGroup.transform.position.y, Level.ActiveLevel.CameraGroup.transform.position.z);
-        foreach (Transform transform in this.Waypoints)
+        foreach (Transform waypoint in this.Waypoints)
         {
-            transform.position = new Vector3(transform.position.x - this.longitudeWidth, transform.position.y, transform.position.z);
+            waypoint.position = new Vector3(waypoint.position.x - this.longitudeWidth, waypoint.position.y, waypoint.position.z);
         }
-		foreach (Transform transform in this.Airs)
+		foreach (Transform air in this.Airs)
 		{
-			transform.position = new Vector3(transform.position.x - this.longitudeWidth, transform.position.y, transform.position.z);
+			air.position = new Vector3(air.position.x - this.longitudeWidth, air.position.y, air.position.z);
 		}
 
 		// Ocean
@@ -1079,15 +1079,15 @@ public class RNavigator : MonoBehaviour
         }
         else
         {
-            Vector3 poloowerVector = poloPosition - Level.ActiveLevel.ActiveAircraft.transform.position;
+            Vector3 toPole = poloPosition - Level.ActiveLevel.ActiveAircraft.transform.position;
 			if (MapCenterLatitude > 0) {
 				// Latitude comes from the straight-line distance to the pole, and longitude from
 				// the bearing to the pole relative to the longitude at entry.
 				CurrentLatitude = MapCenterLatitude - Vector3.Distance (Level.ActiveLevel.ActiveAircraft.transform.position, poloPosition) / 111656;
-				PoleHeading = Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * Mathf.Rad2Deg;
+				PoleHeading = Mathf.Atan2 (toPole.x, toPole.z) * Mathf.Rad2Deg;
 			} else {
 				CurrentLatitude = (MapCenterLatitude + Vector3.Distance (Level.ActiveLevel.ActiveAircraft.transform.position, poloPosition) / 111656);
-				PoleHeading = 180 + Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * Mathf.Rad2Deg;
+				PoleHeading = 180 + Mathf.Atan2 (toPole.x, toPole.z) * Mathf.Rad2Deg;
 			}
 			// Repeat returns a value in [0, 360), so only the > 180 branch can apply.
 			CurrentLongitude = Mathf.Repeat (polarStartLongitude - PoleHeading, 360f);
@@ -1109,54 +1109,54 @@ public class RNavigator : MonoBehaviour
 
     public TerrainPart GetTerrainPartOver(float worldPositionX, float worldPositionZ)
     {
-        int num = 0;
-        int num2 = 0;
+        int column = 0;
+        int row = 0;
         // Uses the same boundaries as the grid layout. Points beyond the grid return the nearest
         // edge part.
         if (worldPositionX < -longitudeWidth / 2)
         {
-            num = 0;
+            column = 0;
         }
         else if (worldPositionX < longitudeWidth / 2)
         {
-            num = 1;
+            column = 1;
         }
         else
         {
-            num = 2;
+            column = 2;
         }
         // Row 0 is north, so a larger z maps to a lower row index.
         if (worldPositionZ < -latitudeHeight / 2)
         {
-            num2 = 2;
+            row = 2;
         }
         else if (worldPositionZ < latitudeHeight / 2)
         {
-            num2 = 1;
+            row = 1;
         }
         else
         {
-            num2 = 0;
+            row = 0;
         }
-        return terrainPart[num, num2];
+        return terrainPart[column, row];
     }
 
     public void AddAirElement(World_element element)
     {
 		Elements.Add (element);
-		Vector3 vector = WorldPositionFromCoords (element.Latitude, element.Longitude);
+		Vector3 position = WorldPositionFromCoords (element.Latitude, element.Longitude);
 		// An Id already present only adds to Elements and creates no second object.
 		if (!InstantiatedElements.Exists ((GameObject a) => a.name == element.Id)) {
 			// Spawned high, then set to the sampled height of the part below. That height is
 			// reduced by 1000, floored at 0, and raised by the target's VerticalOffset.
-			GameObject gameObject = (GameObject)Instantiate (Resources.Load (string.Format ("Elements/{0}", element.ResourceName)), new Vector3 (vector.x, 10000f, vector.z), Quaternion.identity);
-			gameObject.transform.parent = Airs.transform;
-			gameObject.transform.position = new Vector3 (vector.x, Mathf.Max (0, (GetTerrainPartOver (vector.x, vector.z)).PartTerrain.SampleHeight (new Vector3 (vector.x, 0f, vector.z)) - 1000f) + gameObject.GetComponent<DestroyableTarget> ().VerticalOffset, vector.z);
-			gameObject.name = element.Id;
-			gameObject.GetComponentInChildren<TargetTag> ().Name = element.Id;
-            gameObject.GetComponentInChildren<TargetTag>().IsWaypoint = element.IsWaypoint;
-            Level.ActiveLevel.TargetTags.Add (gameObject.GetComponentInChildren<TargetTag> ());
-			InstantiatedElements.Add (gameObject);
+			GameObject airObject = (GameObject)Instantiate (Resources.Load (string.Format ("Elements/{0}", element.ResourceName)), new Vector3 (position.x, 10000f, position.z), Quaternion.identity);
+			airObject.transform.parent = Airs.transform;
+			airObject.transform.position = new Vector3 (position.x, Mathf.Max (0, (GetTerrainPartOver (position.x, position.z)).PartTerrain.SampleHeight (new Vector3 (position.x, 0f, position.z)) - 1000f) + airObject.GetComponent<DestroyableTarget> ().VerticalOffset, position.z);
+			airObject.name = element.Id;
+			airObject.GetComponentInChildren<TargetTag> ().Name = element.Id;
+            airObject.GetComponentInChildren<TargetTag>().IsWaypoint = element.IsWaypoint;
+            Level.ActiveLevel.TargetTags.Add (airObject.GetComponentInChildren<TargetTag> ());
+			InstantiatedElements.Add (airObject);
         }
     }
 
@@ -1223,13 +1223,13 @@ public class RNavigator : MonoBehaviour
 			else 
 			{
 				float heading = 0f;
-				Vector3 poloowerVector = poloPosition - src.transform.position;
+				Vector3 toPole = poloPosition - src.transform.position;
 				if (MapCenterLatitude > 0) {
 					pin.Latitude = MapCenterLatitude - Vector3.Distance (src.transform.position, poloPosition) / 111656;
-					heading = Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * Mathf.Rad2Deg;
+					heading = Mathf.Atan2 (toPole.x, toPole.z) * Mathf.Rad2Deg;
 				} else {
 					pin.Latitude = (MapCenterLatitude + Vector3.Distance (src.transform.position, poloPosition) / 111656);
-					heading = 180 + Mathf.Atan2 (poloowerVector.x, poloowerVector.z) * Mathf.Rad2Deg;
+					heading = 180 + Mathf.Atan2 (toPole.x, toPole.z) * Mathf.Rad2Deg;
 				}
 				pin.Longitude = Mathf.Repeat (polarStartLongitude - heading, 360f);
 				if (pin.Longitude > 180f)
@@ -1295,9 +1295,9 @@ public class RNavigator : MonoBehaviour
 			float lon = CalculateLongitudeFromPixel ((float)quadroStartx + (float)pxstartx + 24);
 			float lat = CalculateLatitudeFromPixel ((float)quadroStarty + (float)pxstarty + 24);
 			float x = (Longitude - lon) * (Mathf.Cos (Mathf.Abs (lat * Mathf.Deg2Rad))* 111120);
-			float y = (Latitude - lat)*111120;
-			float z = 0;
-			return new Vector3 (x, z, y);
+			float z = (Latitude - lat)*111120;
+			float y = 0;
+			return new Vector3 (x, y, z);
 		}
 		else
 		{
@@ -1313,8 +1313,8 @@ public class RNavigator : MonoBehaviour
 
 	public Vector3 WorldPositionFromCoords(float Latitude, float Longitude, float Altitude)
 	{
-		Vector3 tmp=WorldPositionFromCoords(Latitude,Longitude);
-		return new Vector3(tmp.x,Altitude,tmp.z);
+		Vector3 position=WorldPositionFromCoords(Latitude,Longitude);
+		return new Vector3(position.x,Altitude,position.z);
 	}
 
 	public bool IsWaypoint(string Id)
