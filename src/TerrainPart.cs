@@ -50,8 +50,8 @@ public class TerrainPart : MonoBehaviour {
 		return (180f + lon) / 360f * 16384f;
 	}
 		
-	public float CalculateLongitudeFromPixel(float y) {
-		return -180f + y / 16384f * 360f;
+	public float CalculateLongitudeFromPixel(float x) {
+		return -180f + x / 16384f * 360f;
 	}
 		
 	void Awake() {
@@ -171,7 +171,7 @@ public class TerrainPart : MonoBehaviour {
 					float z = UnityEngine.Random.Range(0f, 1f) * navigator.latitudeHeight;
 					GameObject clouds = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Scene/Cloud"),
 						CloudsTransform.position + new Vector3(x, 3200f, z), Quaternion.identity);
-					((Renderer)clouds.GetComponent<ParticleRenderer>()).material = WeatherSet.ActiveWeatherSet.CloudsMaterial;
+					clouds.GetComponent<ParticleRenderer>().material = WeatherSet.ActiveWeatherSet.CloudsMaterial;
 					clouds.transform.parent = CloudsTransform;
 				}
 			}
@@ -209,8 +209,7 @@ public class TerrainPart : MonoBehaviour {
 	/// hides the terrain first.
 	/// </summary>
 	public void LoadTerrain(int offsetx, int offsety) {
-		TerrainData terraindata = null;
-		terraindata = LoadTerrainStep1(offsetx, offsety);
+		TerrainData terraindata = LoadTerrainStep1(offsetx, offsety);
 		LoadTerrainStep1b(terraindata, offsetx, offsety);
 		LoadTerrainStep2(offsetx, offsety);
 		LoadTerrainStep3(offsetx, offsety);
@@ -226,8 +225,8 @@ public class TerrainPart : MonoBehaviour {
 				// Each part spans 16 source pixels sampled 65 times, so sample 64 falls on the
 				// same pixel as sample 0 of the next part. Dividing by 512 treats World and Cities
 				// as 512 pixels across: pxstartx 100 with i 32 gives (100 + 8) / 512 ≈ 0.211.
-				float x = (pxstartx + (float)i / 64f * 16f) / 512f;
-				float y = (pxstarty + (float)j / 64f * 16f) / 512f;
+				float x = (pxstartx + i / 64f * 16f) / 512f;
+				float y = (pxstarty + j / 64f * 16f) / 512f;
 				Color pixelBilinear = navigator.World.GetPixelBilinear(x, y);
 				Data[j, i] = pixelBilinear.r;
 				// Noise is added only where the world height is above zero, scaled by that height
@@ -447,34 +446,34 @@ public class TerrainPart : MonoBehaviour {
 				for(int ax = 0; ax < PartData.alphamapWidth; ax++) {
 					// Samples are taken at texel centres (+0.5). The first alphamap index is the
 					// row, as SetAlphamaps expects, which is why y comes from ax and x from ay.
-					float y = ((float)ax + 0.5f) / PartData.alphamapWidth;
-					float x = ((float)ay + 0.5f) / PartData.alphamapHeight;
+					float y = (ax + 0.5f) / PartData.alphamapWidth;
+					float x = (ay + 0.5f) / PartData.alphamapHeight;
 					Color CityPixel = navigator.Cities.GetPixelBilinear(
 						(navigator.pxstartx + offsetx * 16 + 16.0f * x) / 512.0f,
 						(navigator.pxstarty + offsety * 16 + 16.0f * y) / 512.0f);
 					float city = CityPixel.r;
 					// Heights here and below are measured from 1000 units up, about 0.102 of the
 					// 9809.596 terrain height.
-					float hty = PartData.GetInterpolatedHeight(x, y) - 1000;
+					float altitude = PartData.GetInterpolatedHeight(x, y) - 1000;
 					// Layers are chosen by height above that level: below 150 uses layer 2 only.
 					// 150 to 1000 uses layer 0, 1000 to 2000 layer 1, and 2000 up layer 2, each
 					// blended with city layer 3 by the city value. The weights always sum to 1.
-					if(hty < 150) {
+					if(altitude < 150) {
 						alphaMap[ax, ay, 0] = 0.0f;
 						alphaMap[ax, ay, 1] = 0.0f;
 						alphaMap[ax, ay, 2] = 1.0f;
 						alphaMap[ax, ay, 3] = 0.0f;
-					} else if(hty >= 150 && hty < 1000) {
+					} else if(altitude >= 150 && altitude < 1000) {
 						alphaMap[ax, ay, 0] = (1-city);
 						alphaMap[ax, ay, 1] = 0.0f;
 						alphaMap[ax, ay, 2] = 0.0f;
 						alphaMap[ax, ay, 3] = city;
-					} else if(hty >= 1000 && hty < 2000) {
+					} else if(altitude >= 1000 && altitude < 2000) {
 						alphaMap[ax, ay, 0] = 0.0f;
 						alphaMap[ax, ay, 1] = (1-city);
 						alphaMap[ax, ay, 2] = 0.0f;
 						alphaMap[ax, ay, 3] = city;
-					} else if(hty >= 2000) {
+					} else if(altitude >= 2000) {
 						alphaMap[ax, ay, 0] = 0.0f;
 						alphaMap[ax, ay, 1] = 0.0f;
 						alphaMap[ax, ay, 2] = (1-city);
@@ -501,13 +500,13 @@ public class TerrainPart : MonoBehaviour {
 		// last sample is at 60.5 / 64 ≈ 0.95. SetPixels reads row by row, so ax picks the row.
 		for(int ay = 0; ay < 16; ay++) {
 			for(int ax = 0; ax < 16; ax++) {
-				float y = ((float) ax * 4.0f + 0.5f) / PartData.alphamapWidth;
-				float x = ((float) ay * 4.0f + 0.5f) / PartData.alphamapHeight;
-				float hty = PartData.GetInterpolatedHeight(x, y) - 1000;
-				if(hty < 50 && hty >= -400) {
+				float y = (ax * 4.0f + 0.5f) / PartData.alphamapWidth;
+				float x = (ay * 4.0f + 0.5f) / PartData.alphamapHeight;
+				float altitude = PartData.GetInterpolatedHeight(x, y) - 1000;
+				if(altitude < 50 && altitude >= -400) {
 					// Red is set only below -400; every other cell is plain blue.
 					OceanLayer[ax * 16 + ay] = new Color(0.0f, 0.0f, 1.0f);
-				} else if(hty < -400) {
+				} else if(altitude < -400) {
 					OceanLayer[ax * 16 + ay] = new Color(1.0f, 0.0f, 1.0f);
 				} else {
 					OceanLayer[ax * 16 + ay] = new Color(0.0f, 0.0f, 1.0f);
