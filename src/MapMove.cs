@@ -272,7 +272,7 @@ public class MapMove : MonoBehaviour
                 // Map1's x scale, then both axes are multiplied by camera size so panning slows
                 // when zoomed in. For example, 0.1 at 16:9 with scale 2 gives 0.178 times size.
                 // Map_StartMove is sent every dragging frame.
-                newOffset += new Vector2(deltaPos.x * Screen.width / Screen.height / (float)Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * GetComponent<Camera>().orthographicSize;
+                newOffset += new Vector2(deltaPos.x * Screen.width / Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * GetComponent<Camera>().orthographicSize;
             }
 
             else if (deltaPos.magnitude > 0.01f)
@@ -281,7 +281,7 @@ public class MapMove : MonoBehaviour
                 // speed drops about 1.7% per frame. A gap of a second or more stops it at once
                 // because Lerp clamps the factor to 1.
                 deltaPos = Vector2.Lerp(deltaPos, Vector2.zero, Time.realtimeSinceStartup - lastTime);
-                newOffset += new Vector2(deltaPos.x * Screen.width / Screen.height / (float)Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * GetComponent<Camera>().orthographicSize;
+                newOffset += new Vector2(deltaPos.x * Screen.width / Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * GetComponent<Camera>().orthographicSize;
             }
 
             else if (deltaPos != Vector2.zero)
@@ -410,13 +410,13 @@ public class MapMove : MonoBehaviour
             if (dragging)
             {
 				SendMessage("Map_StartMove", SendMessageOptions.DontRequireReceiver);
-                newOffset += new Vector2(deltaPos.x * Screen.width / Screen.height / (float)Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * GetComponent<Camera>().orthographicSize;
+                newOffset += new Vector2(deltaPos.x * Screen.width / Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * GetComponent<Camera>().orthographicSize;
             }
 
             else if (deltaPos.magnitude > 0.01f)
             {
                 deltaPos = Vector2.Lerp(deltaPos, Vector2.zero, Time.realtimeSinceStartup - lastTime);
-                newOffset += new Vector2(deltaPos.x * Screen.width / Screen.height / (float)Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * GetComponent<Camera>().orthographicSize;
+                newOffset += new Vector2(deltaPos.x * Screen.width / Screen.height / Map1.transform.localScale.x * 2f, deltaPos.y * 0.75f) * GetComponent<Camera>().orthographicSize;
             }
 
             else if (deltaPos != Vector2.zero)
@@ -572,10 +572,9 @@ public class MapMove : MonoBehaviour
         return (180 + lon) / 360 * WorldWidthPixels;
     }
 
-    public float CalculateLongitudeFromPixel(float y)
+    public float CalculateLongitudeFromPixel(float x)
     {
-        // The argument is a horizontal pixel.
-        return -180f + (y / WorldWidthPixels * 360f);
+        return -180f + (x / WorldWidthPixels * 360f);
     }
     #endregion
 

@@ -11,7 +11,7 @@ public class MaterialTilingAutoScale : MonoBehaviour
 	{
 		// Pixels per world unit divided by Height, floored to a whole repeat count; e.g. 1080 / 8
 		// / 5 = 27 tiles on each axis before ScaleX and ScaleY.
-		int num = Mathf.FloorToInt(((float)Screen.height / (float)Height) / (RefCamera.orthographicSize));
-		GetComponent<Renderer>().material.SetTextureScale("_MainTex", new Vector2(num * ScaleX, num * ScaleY));
+		int repeats = Mathf.FloorToInt(((float)Screen.height / Height) / (RefCamera.orthographicSize));
+		GetComponent<Renderer>().material.SetTextureScale("_MainTex", new Vector2(repeats * ScaleX, repeats * ScaleY));
 	}
 }
