@@ -11,19 +11,19 @@ public class ResizeBicubic {
 
 		Color[] sourceColors = sourceData.GetPixels();
 
-		int smalln1 = 72;
-		int smalln2 = 72;
+		int smallWidth = 72;
+		int smallHeight = 72;
 
 		int largeWidth = sourceData.width;
 		int largeHeight = sourceData.height;
 
-		double xFactor = (double)largeWidth / smalln1;
-		double yFactor = (double)largeHeight / smalln2;
+		double xFactor = (double)largeWidth / smallWidth;
+		double yFactor = (double)largeHeight / smallHeight;
 
 		double x, y, u, v, p, q;
-		for(int i = 0; i < smalln1; i++){
+		for(int i = 0; i < smallWidth; i++){
 			x = i * xFactor-0.5f;
-			for(int j = 0; j < smalln2; j++){
+			for(int j = 0; j < smallHeight; j++){
 				y = j * yFactor-0.5f;
 				// The cast truncates toward zero, so x = -0.5 gives w = 0 and u = -0.5; the clamps
 				// below keep every read inside the source.
@@ -33,15 +33,15 @@ public class ResizeBicubic {
 				double s = 0;
 				for(int n=-1; n<3; n++){
 					p = BiCubicKernel(v-n);
-					int tmpy = h+n ;
-					if (tmpy<0) tmpy = 0;
-					if (tmpy>=largeHeight) tmpy = largeHeight - 1;
+					int sourceY = h+n ;
+					if (sourceY<0) sourceY = 0;
+					if (sourceY>=largeHeight) sourceY = largeHeight - 1;
 					for(int m=-1; m<3; m++){
 						q = p*BiCubicKernel(m-u);
-						int tmpx = w+m;
-						if (tmpx<0) tmpx = 0;
-						if (tmpx>= largeWidth) tmpx = largeWidth - 1;
-						Color sample = sourceColors[ tmpx+tmpy*largeWidth];
+						int sourceX = w+m;
+						if (sourceX<0) sourceX = 0;
+						if (sourceX>= largeWidth) sourceX = largeWidth - 1;
+						Color sample = sourceColors[ sourceX+sourceY*largeWidth];
 						s += q*sample.r;
 					}
 				}  
@@ -49,8 +49,8 @@ public class ResizeBicubic {
 				// noiseData.
 				if (i>3 && i<69 && j>3 && j<69){
 					if (s>0){
-						float nnoise = Cities.GetPixelBilinear((pxstartx + i*(float)xFactor)/512f,(pxstarty + j*(float)yFactor)/512f).r;
-						s+=noiseData[(i-4)+(j-4)*65]*s *(1f - nnoise);
+						float city = Cities.GetPixelBilinear((pxstartx + i*(float)xFactor)/512f,(pxstarty + j*(float)yFactor)/512f).r;
+						s+=noiseData[(i-4)+(j-4)*65]*s *(1f - city);
 					}
 					resizedData[(j-4), (i-4)] = (float)s;
 				}
