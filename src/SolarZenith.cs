@@ -16,26 +16,26 @@ public class SolarZenith {
 		// Get the day of the year
 		DateTime Date = DateTime.UtcNow;
 		
-		int i = Date.DayOfYear;
+		int dayOfYear = Date.DayOfYear;
 		int gmt = Date.Hour; 
 		// Fractional year in radians, with 0.017214207 = 2π/365. Only the hour is used, so minutes
 		// do not shift it.
-		float	t =  (0.017214207f) * ((float)i-(float) 1 + ((float)gmt-(float)12)/(float)24);
+		float	t =  (0.017214207f) * ((float)dayOfYear-1 + ((float)gmt-12)/24);
 
 		// Time adjustment	
-		float	teqt = 7.5e-5f + 0.001868f*Mathf.Cos(t) -  0.032077f*Mathf.Sin(t) -  0.014615f*Mathf.Cos((2.0f*t)) - 0.040849f*Mathf.Sin(2.0f*t);
+		float	equationOfTime = 7.5e-5f + 0.001868f*Mathf.Cos(t) -  0.032077f*Mathf.Sin(t) -  0.014615f*Mathf.Cos((2.0f*t)) - 0.040849f*Mathf.Sin(2.0f*t);
 		// Equation of time converted to minutes, with 229.18 ≈ 1440/2π.
-		float	TimeAdj = teqt*229.18f;
+		float	TimeAdj = equationOfTime*229.18f;
 
 		// Solar declination 
 		float	Declination = 0.006918f -  0.399912f*Mathf.Cos(t) + 0.070257f*Mathf.Sin(t) - 0.006758f*Mathf.Cos(2.0f*t) + 0.000907f*Mathf.Sin(2.0f*t) 
 			- 0.002697f*Mathf.Cos(3.0f*t) + 0.00148f*Mathf.Sin(3.0f*t);
 	
 		// True solar time to angle
-		float	tst = gmt*60 + Date.Minute + Date.Second/60f + (TimeAdj - 4*(-Longitude));
+		float	trueSolarTime = gmt*60 + Date.Minute + Date.Second/60f + (TimeAdj - 4*(-Longitude));
 		// True solar time in minutes adds 4 minutes per degree of longitude. Dividing by 4 gives
 		// degrees, so solar noon (720) becomes hour angle 0.
-		float	Angle = tst/(float)4 - (float)180;
+		float	Angle = trueSolarTime/4 - 180;
 
 		// solar zenith
 		float	ZenithAngle = Mathf.Rad2Deg * Mathf.Acos(Mathf.Sin(Mathf.Deg2Rad*Latitude)*Mathf.Sin(Declination) + Mathf.Cos(Mathf.Deg2Rad*Latitude)* Mathf.Cos(Declination)* Mathf.Cos(Mathf.Deg2Rad*Angle));
