@@ -13,11 +13,11 @@ public class MapLines : MonoBehaviour
         MapManager map = MapManager.ActiveMapManager;
         List<Vector3> points = new List<Vector3>();
         points.Add(map.CalculatePosition(RNavigator.ActiveNavigator.CurrentLatitude, RNavigator.ActiveNavigator.CurrentLongitude));
-        foreach (MngScenarioObject mso in Master.CurrentMngScenario.ScenarioObjects)
+        foreach (MngScenarioObject scenarioObject in Master.CurrentMngScenario.ScenarioObjects)
         {
-            if (mso.IsWaypoint || mso.IsMainTarget)
+            if (scenarioObject.IsWaypoint || scenarioObject.IsMainTarget)
             {
-                points.Add(map.CalculatePosition(mso.Latitude, mso.Longitude));
+                points.Add(map.CalculatePosition(scenarioObject.Latitude, scenarioObject.Longitude));
             }
         }
 

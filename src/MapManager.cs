@@ -61,10 +61,10 @@ public class MapManager : MonoBehaviour
         RNavigator navigator = RNavigator.ActiveNavigator;
         AddPin("Map/Pins/PinAircraft", new MapPin("Aircraft", navigator.CurrentLatitude, navigator.CurrentLongitude, 0f, 0f, 0f, Master.Aircraft, string.Empty, string.Empty, 0, 0, 1), pins);
 
-        foreach (MngScenarioObject mso in Master.CurrentMngScenario.ScenarioObjects)
+        foreach (MngScenarioObject scenarioObject in Master.CurrentMngScenario.ScenarioObjects)
         {
-            GameObject pin = AddPin("Map/Pins/PinScenarioObjectMoving", new MapPin(mso.ID, mso.Latitude, mso.Longitude, 0f, 0f, 0f, mso.Name, string.Empty, mso.ResourceName, 0, 0, 1), pins);
-            pin.GetComponent<PinScenarioObjectMoving>().Movable = mso.ID == "CAR" || navigator.Elements.Exists(element => element.Id == mso.ID && element.IsAir);
+            GameObject pin = AddPin("Map/Pins/PinScenarioObjectMoving", new MapPin(scenarioObject.ID, scenarioObject.Latitude, scenarioObject.Longitude, 0f, 0f, 0f, scenarioObject.Name, string.Empty, scenarioObject.ResourceName, 0, 0, 1), pins);
+            pin.GetComponent<PinScenarioObjectMoving>().Movable = scenarioObject.ID == "CAR" || navigator.Elements.Exists(element => element.Id == scenarioObject.ID && element.IsAir);
         }
     }
 

@@ -116,28 +116,28 @@ public class PinScenarioObjectDesigner : PinMovable {
 
 	public override void PositionChanged () {
 		// If no scenario object has this ID, nothing is written.
-		MngScenarioObject mso = Master.CurrentMngScenario.ScenarioObjects.FirstOrDefault (a => a.ID == MapPin.Id);
-		if (mso != null) {
+		MngScenarioObject scenarioObject = Master.CurrentMngScenario.ScenarioObjects.FirstOrDefault (a => a.ID == MapPin.Id);
+		if (scenarioObject != null) {
 			// Rounded to four decimals, e.g. 3.14159 becomes 3.1416.
-			mso.Latitude = (float)System.Math.Round(MapPin.Latitude,4);
-			mso.Longitude = (float)System.Math.Round(MapPin.Longitude,4);
+			scenarioObject.Latitude = (float)System.Math.Round(MapPin.Latitude,4);
+			scenarioObject.Longitude = (float)System.Math.Round(MapPin.Longitude,4);
 		}
 	}
 
 	public override PositionValidity IsPositionValid(){
 		PositionValidity validity = PositionValidity.VALID;
 
-		MngScenarioObject mso = Master.CurrentMngScenario.ScenarioObjects.FirstOrDefault (a => a.ID == MapPin.Id);
+		MngScenarioObject scenarioObject = Master.CurrentMngScenario.ScenarioObjects.FirstOrDefault (a => a.ID == MapPin.Id);
 
 		// These four resource types must be in water, and TNK must be on ground. Any other type is
 		// always valid.
-		if( mso.ResourceName=="CAR" || mso.ResourceName=="PLT" || mso.ResourceName=="SHP" || mso.ResourceName=="ECA"){
+		if( scenarioObject.ResourceName=="CAR" || scenarioObject.ResourceName=="PLT" || scenarioObject.ResourceName=="SHP" || scenarioObject.ResourceName=="ECA"){
 			if( !ViewMaster.ActiveViewManager.GetComponent<ViewManagerBuilderBase>().InWater( MapPin.Latitude, MapPin.Longitude )){
 				validity = PositionValidity.INVALID_NEED_WATER;
 			}
 		}
 
-		if (mso.ResourceName == "TNK") {
+		if (scenarioObject.ResourceName == "TNK") {
 			if( ViewMaster.ActiveViewManager.GetComponent<ViewManagerBuilderBase>().InWater( MapPin.Latitude, MapPin.Longitude )){
 				validity = PositionValidity.INVALID_NEED_GROUND;
 			}
