@@ -14,7 +14,7 @@ public static class World
     {
         RNavigator navigator = new GameObject("Terrains").AddComponent<RNavigator>();
         // The relief noise's art is missing: a blank 65 × 65 placeholder.
-        navigator.ext = new Texture2D(65, 65, TextureFormat.RGBA32, false);
+        navigator.NoiseTexture = new Texture2D(65, 65, TextureFormat.RGBA32, false);
         navigator.Terrain1 = Part(navigator, "Terrain1");
         navigator.Terrain2 = Part(navigator, "Terrain2");
         navigator.Terrain3 = Part(navigator, "Terrain3");

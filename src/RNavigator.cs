@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class RNavigator : MonoBehaviour
 {
-    public Texture2D ext;
+    public Texture2D NoiseTexture;
     public TerrainPart Terrain1;
     public TerrainPart Terrain2;
     public TerrainPart Terrain3;
@@ -137,7 +137,7 @@ public class RNavigator : MonoBehaviour
 				{
 					// 65×65 alpha values, stored row-major as j + i × 65. The texture must be
 					// readable.
-					Noise[j + i * 65] = ext.GetPixel(j, i).a;
+					Noise[j + i * 65] = NoiseTexture.GetPixel(j, i).a;
 				}
 			}
 

@@ -251,7 +251,7 @@ public class TerrainPart : MonoBehaviour {
 				navigator.pxstarty + (offsety * 16));
 			Destroy(dummyTexture);
 		} else {
-			Color[] noise = navigator.ext.GetPixels(0, 0, 65, 65);
+			Color[] noise = navigator.NoiseTexture.GetPixels(0, 0, 65, 65);
 			for (int y = 0; y < 65; y++) {
 				for (int x = 0; x < 65; x++) {
 					// Polar base height rises 0.1 per degree beyond 75 and is capped at 0.2:
