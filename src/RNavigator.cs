@@ -395,18 +395,18 @@ public class RNavigator : MonoBehaviour
         {
             textAsset = (Resources.Load("world/heights/heightdata_0", typeof(TextAsset)) as TextAsset);
         }
-		Texture2D pixels = new Texture2D (256, 256, TextureFormat.RGB24, false);
-		ImageConversion.LoadImage (pixels, textAsset.bytes);
-        World.SetPixels(256 * offsetx, 256 * offsety, 256, 256, pixels.GetPixels());
+		Texture2D tile = new Texture2D (256, 256, TextureFormat.RGB24, false);
+		ImageConversion.LoadImage (tile, textAsset.bytes);
+        World.SetPixels(256 * offsetx, 256 * offsety, 256, 256, tile.GetPixels());
         World.Apply();
         textAsset = (Resources.Load(string.Format("world/cities/citydata_{0:00}_{1:00}", x, y), typeof(TextAsset)) as TextAsset);
         if (textAsset == null)
         {
             textAsset = (Resources.Load("world/heights/heightdata_0", typeof(TextAsset)) as TextAsset);
         }
-		pixels = new Texture2D (256, 256, TextureFormat.RGB24, false);
-		ImageConversion.LoadImage (pixels, textAsset.bytes);
-        Cities.SetPixels(256 * offsetx, 256 * offsety, 256, 256, pixels.GetPixels());
+		tile = new Texture2D (256, 256, TextureFormat.RGB24, false);
+		ImageConversion.LoadImage (tile, textAsset.bytes);
+        Cities.SetPixels(256 * offsetx, 256 * offsety, 256, 256, tile.GetPixels());
         Cities.Apply();
         // Default texture set unless a details file overrides it.
         textureSet[offsetx, offsety] = "europe";

@@ -164,8 +164,8 @@ public class TerrainPart : MonoBehaviour {
 			{
 				// Random.Range with ints excludes the max, but the loop is inclusive, so min 3 and
 				// max 6 give 4 to 6 clouds.
-				int num = UnityEngine.Random.Range(setting.CloudsQuantityMin, setting.CloudsQuantityMax);
-				for (int i = 0; i <= num; i++)
+				int quantity = UnityEngine.Random.Range(setting.CloudsQuantityMin, setting.CloudsQuantityMax);
+				for (int i = 0; i <= quantity; i++)
 				{
 					float x = UnityEngine.Random.Range(0f, 1f) * navigator.longitudeWidth;
 					float z = UnityEngine.Random.Range(0f, 1f) * navigator.latitudeHeight;
