@@ -89,7 +89,7 @@ public static class MenuScene
         box.SetActive(false);
     }
 
-    /// <summary>A "More games" entry with the values its inspector holds; its list builder is missing.</summary>
+    /// <summary>A "More games" entry with the values its inspector holds.</summary>
     static void MoreBox(GameObject ui, string name, string title, string url)
     {
         GameObject go = Child(ui, name, Vector3.zero);

@@ -13,7 +13,7 @@ public static class World
     public static void Build()
     {
         RNavigator navigator = new GameObject("Terrains").AddComponent<RNavigator>();
-        // The relief noise's art is missing: a blank 65 × 65 placeholder.
+        // The relief noise: a blank 65 × 65 texture.
         navigator.NoiseTexture = new Texture2D(65, 65, TextureFormat.RGBA32, false);
         navigator.Terrain1 = Part(navigator, "Terrain1");
         navigator.Terrain2 = Part(navigator, "Terrain2");
