@@ -296,34 +296,34 @@ public class AircraftBase : ReplayObject
         wheelRight = goWheelRight.GetComponent<WheelCollider>();
 
         wheelFrontSpring = new JointSpring();
-        wheelFrontSpring.damper = (float)wheelFront.suspensionSpring.damper;
-        wheelFrontSpring.targetPosition = (float)wheelFront.suspensionSpring.targetPosition;
-        wheelFrontSpring.spring = (float)wheelFront.suspensionSpring.spring;
+        wheelFrontSpring.damper = wheelFront.suspensionSpring.damper;
+        wheelFrontSpring.targetPosition = wheelFront.suspensionSpring.targetPosition;
+        wheelFrontSpring.spring = wheelFront.suspensionSpring.spring;
 
         wheelFrontCarrierSpring = new JointSpring();
-        wheelFrontCarrierSpring.damper = (float)wheelFront.suspensionSpring.damper;
-        wheelFrontCarrierSpring.targetPosition = (float)wheelFront.suspensionSpring.targetPosition;
-        wheelFrontCarrierSpring.spring = (float)wheelFront.suspensionSpring.spring * 1.5f;
+        wheelFrontCarrierSpring.damper = wheelFront.suspensionSpring.damper;
+        wheelFrontCarrierSpring.targetPosition = wheelFront.suspensionSpring.targetPosition;
+        wheelFrontCarrierSpring.spring = wheelFront.suspensionSpring.spring * 1.5f;
 
         wheelLeftSpring = new JointSpring();
-        wheelLeftSpring.damper = (float)wheelLeft.suspensionSpring.damper;
-        wheelLeftSpring.targetPosition = (float)wheelLeft.suspensionSpring.targetPosition;
-        wheelLeftSpring.spring = (float)wheelLeft.suspensionSpring.spring;
+        wheelLeftSpring.damper = wheelLeft.suspensionSpring.damper;
+        wheelLeftSpring.targetPosition = wheelLeft.suspensionSpring.targetPosition;
+        wheelLeftSpring.spring = wheelLeft.suspensionSpring.spring;
 
         wheelLeftCarrierSpring = new JointSpring();
-        wheelLeftCarrierSpring.damper = (float)wheelLeft.suspensionSpring.damper;
-        wheelLeftCarrierSpring.targetPosition = (float)wheelLeft.suspensionSpring.targetPosition;
-        wheelLeftCarrierSpring.spring = (float)wheelLeft.suspensionSpring.spring * 1.5f;
+        wheelLeftCarrierSpring.damper = wheelLeft.suspensionSpring.damper;
+        wheelLeftCarrierSpring.targetPosition = wheelLeft.suspensionSpring.targetPosition;
+        wheelLeftCarrierSpring.spring = wheelLeft.suspensionSpring.spring * 1.5f;
 
         wheelRightSpring = new JointSpring();
-        wheelRightSpring.damper = (float)wheelRight.suspensionSpring.damper;
-        wheelRightSpring.targetPosition = (float)wheelRight.suspensionSpring.targetPosition;
-        wheelRightSpring.spring = (float)wheelRight.suspensionSpring.spring;
+        wheelRightSpring.damper = wheelRight.suspensionSpring.damper;
+        wheelRightSpring.targetPosition = wheelRight.suspensionSpring.targetPosition;
+        wheelRightSpring.spring = wheelRight.suspensionSpring.spring;
 
         wheelRightCarrierSpring = new JointSpring();
-        wheelRightCarrierSpring.damper = (float)wheelRight.suspensionSpring.damper;
-        wheelRightCarrierSpring.targetPosition = (float)wheelRight.suspensionSpring.targetPosition;
-        wheelRightCarrierSpring.spring = (float)wheelRight.suspensionSpring.spring * 1.5f;
+        wheelRightCarrierSpring.damper = wheelRight.suspensionSpring.damper;
+        wheelRightCarrierSpring.targetPosition = wheelRight.suspensionSpring.targetPosition;
+        wheelRightCarrierSpring.spring = wheelRight.suspensionSpring.spring * 1.5f;
 
         wingDxTrailRenderer = goWingDxTrailRenderer.GetComponent<TrailRenderer>();
         wingSxTrailRenderer = goWingSxTrailRenderer.GetComponent<TrailRenderer>();
