@@ -339,7 +339,7 @@ public class Aircraft_HAR : Aircraft
 		Velocita = Vector3.Project(GetComponent<Rigidbody>().velocity, base.transform.forward).magnitude;
 		float num = CoefficienteAerodinamica;
 		// This is minus the sine of roll, so banking turns the nose at up to 15°/s.
-		float num2 = Mathf.Sin(base.transform.eulerAngles.z * ((float)Math.PI / 180f)) * -1f;
+		float num2 = Mathf.Sin(base.transform.eulerAngles.z * Mathf.Deg2Rad) * -1f;
 		if (Master.GameState == eGameState.PLAYING && !ControlsDisabled)
 		{
 			if (Master.InputKeyboard && !Master.RemoteControlled)
@@ -385,7 +385,7 @@ public class Aircraft_HAR : Aircraft
 			}
 		}
 		// Equals 1 when level and shrinks with pitch or roll.
-		float num3 = Mathf.Cos(base.transform.eulerAngles.x * ((float)Math.PI / 180f)) * Mathf.Cos(base.transform.eulerAngles.z * ((float)Math.PI / 180f));
+		float num3 = Mathf.Cos(base.transform.eulerAngles.x * Mathf.Deg2Rad) * Mathf.Cos(base.transform.eulerAngles.z * Mathf.Deg2Rad);
 		num = num + 35f * AirBrake + ((LandingGearState == eGearState.DOWN) ? 4f : 0f);
 		float num4;
 		// Below AltTang, thrust ramps from 0.8 to 1.0 of Potenza. Above it, thrust loses 1/6000
