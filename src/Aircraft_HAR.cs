@@ -344,7 +344,7 @@ public class Aircraft_HAR : Aircraft
 		{
 			if (Master.InputKeyboard && !Master.RemoteControlled)
 			{
-				base.transform.localEulerAngles = new Vector3(Mathf.LerpAngle(base.transform.localEulerAngles.x, 5f * AsseV, Time.deltaTime * 2f), base.transform.localEulerAngles.y, Mathf.LerpAngle(base.transform.localEulerAngles.z, 5f * (0f - AsseH), Time.deltaTime * 2f));
+				base.transform.localEulerAngles = new Vector3(Mathf.LerpAngle(base.transform.localEulerAngles.x, 5f * AsseV, Time.deltaTime * 2f), base.transform.localEulerAngles.y, Mathf.LerpAngle(base.transform.localEulerAngles.z, 5f * -AsseH, Time.deltaTime * 2f));
 				base.transform.Rotate(0f, Time.deltaTime * 15f * num2, 0f);
 				if (AsseV > 0.1f)
 				{
@@ -373,7 +373,7 @@ public class Aircraft_HAR : Aircraft
 				AsseV = Mathf.Clamp(TempRot.x / 15f, -1f, 1f);
 				AsseH = Mathf.Clamp((0f - TempRot.z) / 15f, -1f, 1f);
 				base.transform.Rotate(0f, Time.deltaTime * 15f * num2, 0f);
-				base.transform.localEulerAngles = new Vector3(Mathf.LerpAngle(base.transform.localEulerAngles.x, 5f * AsseV, Time.deltaTime * 2f), base.transform.localEulerAngles.y, Mathf.LerpAngle(base.transform.localEulerAngles.z, 5f * (0f - AsseH), Time.deltaTime * 2f));
+				base.transform.localEulerAngles = new Vector3(Mathf.LerpAngle(base.transform.localEulerAngles.x, 5f * AsseV, Time.deltaTime * 2f), base.transform.localEulerAngles.y, Mathf.LerpAngle(base.transform.localEulerAngles.z, 5f * -AsseH, Time.deltaTime * 2f));
 				if (AsseV > 0.1f)
 				{
 					VectorOut = Vector3.Lerp(VectorOut, Vector3.Lerp(base.transform.forward, base.transform.up, 0.65f), Time.deltaTime * Math.Abs(AsseV) / 2f);
@@ -400,7 +400,7 @@ public class Aircraft_HAR : Aircraft
 		}
 		// Full lift at or above 1.4 × StallSpeed. Below that, lift scales linearly and is zero at
 		// StallSpeed. For example, stall 80 at speed 100 gives a factor of 0.625.
-		Portanza = (Velocita > 0f) ? ((!(Velocita < StallSpeed * 1.4f)) ? (9.81f + CoefficientePortanzaFlap) : ((9.81f + CoefficientePortanzaFlap) * ((Velocita - StallSpeed) / (StallSpeed * 0.4f)) * (1f - num3 * 0.1f))) : ((9.81f + CoefficientePortanzaFlap) * (0f - StallSpeed) / (StallSpeed * 0.4f) * (1f - num3 * 0.1f));
+		Portanza = (Velocita > 0f) ? ((Velocita < StallSpeed * 1.4f) ? ((9.81f + CoefficientePortanzaFlap) * ((Velocita - StallSpeed) / (StallSpeed * 0.4f)) * (1f - num3 * 0.1f)) : (9.81f + CoefficientePortanzaFlap)) : ((9.81f + CoefficientePortanzaFlap) * -StallSpeed / (StallSpeed * 0.4f) * (1f - num3 * 0.1f));
 		Resistenza = GetComponent<Rigidbody>().velocity.magnitude * GetComponent<Rigidbody>().velocity.magnitude * num * 0.2f;
 		Accelerazione = (MaxPower * num4 - Resistenza) / GetComponent<Rigidbody>().mass;
 		// Only the horizontal part of VectorOut pushes sideways. Vertical push is clamped to 2–16
@@ -443,7 +443,7 @@ public class Aircraft_HAR : Aircraft
 		}
 		// No resistance below 1 m/s, so a stopped aircraft is not pushed backward. Above that, a
 		// fixed 10000 is added.
-		Resistenza = ((!(Math.Abs(Velocita) > 1f)) ? 0f : ((Velocita * Velocita * num * 0.2f + 10000f)));
+		Resistenza = (Math.Abs(Velocita) > 1f) ? (Velocita * Velocita * num * 0.2f + 10000f) : 0f;
 		Accelerazione = (MaxPower * num2 - Resistenza) / GetComponent<Rigidbody>().mass;
 		GetComponent<Rigidbody>().AddRelativeForce(VectorOut * Accelerazione * 2.5f, ForceMode.Acceleration);
 		Velocita = base.transform.InverseTransformDirection(GetComponent<Rigidbody>().velocity).z;
