@@ -244,9 +244,9 @@ public class Aircraft : AircraftBase
                     break;
             }
         }
-        Vector3 velocity = Velocity;
+        Vector3 previousVelocity = Velocity;
         Velocity = (transform.position - lastPosition) / Time.deltaTime;
-        Accel = Vector3.SmoothDamp(Accel, (Velocity - velocity) / Time.deltaTime, ref accelChangeVel, Time.deltaTime * 10f, 400f);
+        Accel = Vector3.SmoothDamp(Accel, (Velocity - previousVelocity) / Time.deltaTime, ref accelChangeVel, Time.deltaTime * 10f, 400f);
         lastPosition = transform.position;
     }
 

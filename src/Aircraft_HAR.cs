@@ -320,9 +320,9 @@ public class Aircraft_HAR : Aircraft
 		}
 		// Velocity comes from the position change, so it also covers parented or kinematic motion.
 		// Accel is smoothed and capped at 400.
-		Vector3 velocity = Velocity;
+		Vector3 previousVelocity = Velocity;
 		Velocity = (base.transform.position - lastPosition) / Time.deltaTime;
-		Accel = Vector3.SmoothDamp(Accel, (Velocity - velocity) / Time.deltaTime, ref accelChangeVel, Time.deltaTime * 10f, 400f);
+		Accel = Vector3.SmoothDamp(Accel, (Velocity - previousVelocity) / Time.deltaTime, ref accelChangeVel, Time.deltaTime * 10f, 400f);
 		lastPosition = base.transform.position;
 	}
 
@@ -337,15 +337,15 @@ public class Aircraft_HAR : Aircraft
 		// Drag follows horizontal speed / 10, clamped to 0.1–0.5. For example, 3 m/s gives 0.3.
 		GetComponent<Rigidbody>().drag = Mathf.Lerp(GetComponent<Rigidbody>().drag, Mathf.Clamp(new Vector3(GetComponent<Rigidbody>().velocity.x, 0f, GetComponent<Rigidbody>().velocity.z).magnitude / 10f, 0.1f, 0.5f), Time.deltaTime);
 		Velocita = Vector3.Project(GetComponent<Rigidbody>().velocity, base.transform.forward).magnitude;
-		float num = CoefficienteAerodinamica;
+		float coefficiente = CoefficienteAerodinamica;
 		// This is minus the sine of roll, so banking turns the nose at up to 15°/s.
-		float num2 = Mathf.Sin(base.transform.eulerAngles.z * Mathf.Deg2Rad) * -1f;
+		float turnFactor = Mathf.Sin(base.transform.eulerAngles.z * Mathf.Deg2Rad) * -1f;
 		if (Master.GameState == eGameState.PLAYING && !ControlsDisabled)
 		{
 			if (Master.InputKeyboard && !Master.RemoteControlled)
 			{
 				base.transform.localEulerAngles = new Vector3(Mathf.LerpAngle(base.transform.localEulerAngles.x, 5f * AsseV, Time.deltaTime * 2f), base.transform.localEulerAngles.y, Mathf.LerpAngle(base.transform.localEulerAngles.z, 5f * -AsseH, Time.deltaTime * 2f));
-				base.transform.Rotate(0f, Time.deltaTime * 15f * num2, 0f);
+				base.transform.Rotate(0f, Time.deltaTime * 15f * turnFactor, 0f);
 				if (AsseV > 0.1f)
 				{
 					// Pushing forward leans thrust toward 75% up and 25% forward. Releasing
@@ -362,17 +362,17 @@ public class Aircraft_HAR : Aircraft
 				IphoneAccFiltered = InputManager.ActiveInputManager.PitchYaw / 2f;
 				TempRot.z = IphoneAccFiltered.z + deltaXX;
 				TempRot.x = (IphoneAccFiltered.x + deltaYY) * (1f - Mathf.Abs(IphoneAccFiltered.z / 90f));
-				if (num2 > 0f)
+				if (turnFactor > 0f)
 				{
-					TempRot.y += num2 * 10f * Time.deltaTime - IphoneAccFiltered.x * Mathf.Abs(IphoneAccFiltered.z / 90f) * Time.deltaTime / 5f;
+					TempRot.y += turnFactor * 10f * Time.deltaTime - IphoneAccFiltered.x * Mathf.Abs(IphoneAccFiltered.z / 90f) * Time.deltaTime / 5f;
 				}
 				else
 				{
-					TempRot.y += num2 * 10f * Time.deltaTime + IphoneAccFiltered.x * Mathf.Abs(IphoneAccFiltered.z / 90f) * Time.deltaTime / 5f;
+					TempRot.y += turnFactor * 10f * Time.deltaTime + IphoneAccFiltered.x * Mathf.Abs(IphoneAccFiltered.z / 90f) * Time.deltaTime / 5f;
 				}
 				AsseV = Mathf.Clamp(TempRot.x / 15f, -1f, 1f);
 				AsseH = Mathf.Clamp((0f - TempRot.z) / 15f, -1f, 1f);
-				base.transform.Rotate(0f, Time.deltaTime * 15f * num2, 0f);
+				base.transform.Rotate(0f, Time.deltaTime * 15f * turnFactor, 0f);
 				base.transform.localEulerAngles = new Vector3(Mathf.LerpAngle(base.transform.localEulerAngles.x, 5f * AsseV, Time.deltaTime * 2f), base.transform.localEulerAngles.y, Mathf.LerpAngle(base.transform.localEulerAngles.z, 5f * -AsseH, Time.deltaTime * 2f));
 				if (AsseV > 0.1f)
 				{
@@ -385,24 +385,24 @@ public class Aircraft_HAR : Aircraft
 			}
 		}
 		// Equals 1 when level and shrinks with pitch or roll.
-		float num3 = Mathf.Cos(base.transform.eulerAngles.x * Mathf.Deg2Rad) * Mathf.Cos(base.transform.eulerAngles.z * Mathf.Deg2Rad);
-		num = num + 35f * AirBrake + ((LandingGearState == eGearState.DOWN) ? 4f : 0f);
-		float num4;
+		float livello = Mathf.Cos(base.transform.eulerAngles.x * Mathf.Deg2Rad) * Mathf.Cos(base.transform.eulerAngles.z * Mathf.Deg2Rad);
+		coefficiente = coefficiente + 35f * AirBrake + ((LandingGearState == eGearState.DOWN) ? 4f : 0f);
+		float spinta;
 		// Below AltTang, thrust ramps from 0.8 to 1.0 of Potenza. Above it, thrust loses 1/6000
 		// per unit. For example, AltTang + 3000 gives 0.5.
 		if (Altitude < AltTang)
 		{
-			num4 = Potenza * (0.8f + 0.2f * (Altitude / AltTang));
+			spinta = Potenza * (0.8f + 0.2f * (Altitude / AltTang));
 		}
 		else
 		{
-			num4 = Potenza * (1f - (Altitude - AltTang) / 6000f);
+			spinta = Potenza * (1f - (Altitude - AltTang) / 6000f);
 		}
 		// Full lift at or above 1.4 × StallSpeed. Below that, lift scales linearly and is zero at
 		// StallSpeed. For example, stall 80 at speed 100 gives a factor of 0.625.
-		Portanza = (Velocita > 0f) ? ((Velocita < StallSpeed * 1.4f) ? ((9.81f + CoefficientePortanzaFlap) * ((Velocita - StallSpeed) / (StallSpeed * 0.4f)) * (1f - num3 * 0.1f)) : (9.81f + CoefficientePortanzaFlap)) : ((9.81f + CoefficientePortanzaFlap) * -StallSpeed / (StallSpeed * 0.4f) * (1f - num3 * 0.1f));
-		Resistenza = GetComponent<Rigidbody>().velocity.magnitude * GetComponent<Rigidbody>().velocity.magnitude * num * 0.2f;
-		Accelerazione = (MaxPower * num4 - Resistenza) / GetComponent<Rigidbody>().mass;
+		Portanza = (Velocita > 0f) ? ((Velocita < StallSpeed * 1.4f) ? ((9.81f + CoefficientePortanzaFlap) * ((Velocita - StallSpeed) / (StallSpeed * 0.4f)) * (1f - livello * 0.1f)) : (9.81f + CoefficientePortanzaFlap)) : ((9.81f + CoefficientePortanzaFlap) * -StallSpeed / (StallSpeed * 0.4f) * (1f - livello * 0.1f));
+		Resistenza = GetComponent<Rigidbody>().velocity.magnitude * GetComponent<Rigidbody>().velocity.magnitude * coefficiente * 0.2f;
+		Accelerazione = (MaxPower * spinta - Resistenza) / GetComponent<Rigidbody>().mass;
 		// Only the horizontal part of VectorOut pushes sideways. Vertical push is clamped to 2–16
 		// regardless of thrust.
 		GetComponent<Rigidbody>().AddForce(new Vector3(VectorOut.x, 0f, VectorOut.z) * Accelerazione * 30f, ForceMode.Acceleration);
@@ -418,7 +418,7 @@ public class Aircraft_HAR : Aircraft
 	{
 		Stallo = false;
 		VectorOut = Vector3.up;
-		float num = CoefficienteAerodinamica;
+		float coefficiente = CoefficienteAerodinamica;
 		if (Master.InputKeyboard && !Master.RemoteControlled)
 		{
 			// Nose-wheel lock is 10° at stall speed or above, rising to 50° at a standstill.
@@ -432,19 +432,19 @@ public class Aircraft_HAR : Aircraft
 		wheelFront.brakeTorque = 150f * AirBrake;
 		wheelLeft.brakeTorque = 150f * AirBrake;
 		wheelRight.brakeTorque = 150f * AirBrake;
-		float num2;
+		float spinta;
 		if (Altitude < AltTang)
 		{
-			num2 = Potenza * (0.8f + 0.2f * (Altitude / AltTang));
+			spinta = Potenza * (0.8f + 0.2f * (Altitude / AltTang));
 		}
 		else
 		{
-			num2 = Potenza * (1f - (Altitude - AltTang) / 6000f);
+			spinta = Potenza * (1f - (Altitude - AltTang) / 6000f);
 		}
 		// No resistance below 1 m/s, so a stopped aircraft is not pushed backward. Above that, a
 		// fixed 10000 is added.
-		Resistenza = (Math.Abs(Velocita) > 1f) ? (Velocita * Velocita * num * 0.2f + 10000f) : 0f;
-		Accelerazione = (MaxPower * num2 - Resistenza) / GetComponent<Rigidbody>().mass;
+		Resistenza = (Math.Abs(Velocita) > 1f) ? (Velocita * Velocita * coefficiente * 0.2f + 10000f) : 0f;
+		Accelerazione = (MaxPower * spinta - Resistenza) / GetComponent<Rigidbody>().mass;
 		GetComponent<Rigidbody>().AddRelativeForce(VectorOut * Accelerazione * 2.5f, ForceMode.Acceleration);
 		Velocita = base.transform.InverseTransformDirection(GetComponent<Rigidbody>().velocity).z;
 		// Every 0.3 s, if wheelTouches is still zero, the aircraft is not hooked and play is on,
@@ -486,10 +486,10 @@ public class Aircraft_HAR : Aircraft
 			base.GetComponent<Rigidbody>().drag = 5f;
 			base.GetComponent<Rigidbody>().angularDrag = 7f;
 			// The spring joint is removed before reparenting to the ship.
-			SpringJoint component = base.gameObject.GetComponent<SpringJoint>();
-			if (component != null)
+			SpringJoint springJoint = base.gameObject.GetComponent<SpringJoint>();
+			if (springJoint != null)
 			{
-				UnityEngine.Object.Destroy(component);
+				UnityEngine.Object.Destroy(springJoint);
 			}
 			base.transform.parent = goCarrierShip.transform;
 			base.transform.localEulerAngles = new Vector3(0f, base.transform.localEulerAngles.y, 0f);
