@@ -84,14 +84,14 @@ public class Level_Tutorial01 : Level
         mngScenario.MissionStartLatitude = 30.1f;
         mngScenario.MissionStartLongitude = -86.6f;
 
-        MngScenarioObject mso = new MngScenarioObject();
-        mso.Latitude = 30.1f;
-        mso.Longitude = -86.6f;
-        mso.ID = "CAR";
-        mso.Name = "CAR";
-        mso.ResourceName = "CAR";
-        mso.IsEnemy = false;
-        mngScenario.ScenarioObjects.Add(mso);
+        MngScenarioObject carrierObject = new MngScenarioObject();
+        carrierObject.Latitude = 30.1f;
+        carrierObject.Longitude = -86.6f;
+        carrierObject.ID = "CAR";
+        carrierObject.Name = "CAR";
+        carrierObject.ResourceName = "CAR";
+        carrierObject.IsEnemy = false;
+        mngScenario.ScenarioObjects.Add(carrierObject);
 
         Master.CurrentMngScenario = mngScenario;
 
@@ -102,22 +102,22 @@ public class Level_Tutorial01 : Level
         {
             if (!String.IsNullOrEmpty(mngObject.ResourceName))
             {
-                World_element we = new World_element();
-                we.Id = mngObject.ID;
-                we.Latitude = mngObject.Latitude;
-                we.Longitude = mngObject.Longitude;
-                we.ResourceName = mngObject.ResourceName;
-                we.IsWaypoint = mngObject.IsWaypoint;
+                World_element element = new World_element();
+                element.Id = mngObject.ID;
+                element.Latitude = mngObject.Latitude;
+                element.Longitude = mngObject.Longitude;
+                element.ResourceName = mngObject.ResourceName;
+                element.IsWaypoint = mngObject.IsWaypoint;
                 switch (mngObject.Name)
                 {
                     case "F18":
                     case "F16":
                     case "M29":
                     case "CHP":
-                        we.IsAir = true;
+                        element.IsAir = true;
                         break;
                 }
-                RNavigator.ActiveNavigator.Elements.Add(we);
+                RNavigator.ActiveNavigator.Elements.Add(element);
             }
         }
 

@@ -112,18 +112,18 @@ public class Level_Tutorial02 : Level
         mngScenario.MissionStartLatitude = 45.32f;
         mngScenario.MissionStartLongitude = 10.88f;
 
-        MngScenarioObject mso = new MngScenarioObject();
+        MngScenarioObject oilDepot = new MngScenarioObject();
         // The target lies north of the start point (45.32, 10.88). "OIL1" is the ID the last two
         // steps target.
-        mso.Latitude = 45.6f;
-        mso.Longitude = 10.9f;
-        mso.ID = "OIL1";
-        mso.Name = "OIL1";
-        mso.ResourceName = "OIL";
-        mso.IsMainTarget = true;
-        mso.IsWaypoint = true;
-        mso.IsEnemy = true;
-        mngScenario.ScenarioObjects.Add(mso);
+        oilDepot.Latitude = 45.6f;
+        oilDepot.Longitude = 10.9f;
+        oilDepot.ID = "OIL1";
+        oilDepot.Name = "OIL1";
+        oilDepot.ResourceName = "OIL";
+        oilDepot.IsMainTarget = true;
+        oilDepot.IsWaypoint = true;
+        oilDepot.IsEnemy = true;
+        mngScenario.ScenarioObjects.Add(oilDepot);
 
         Master.CurrentMngScenario = mngScenario;
 
@@ -131,22 +131,22 @@ public class Level_Tutorial02 : Level
         {
             if (!String.IsNullOrEmpty(mngObject.ResourceName))
             {
-                World_element we = new World_element();
-                we.Id = mngObject.ID;
-                we.Latitude = mngObject.Latitude;
-                we.Longitude = mngObject.Longitude;
-                we.ResourceName = mngObject.ResourceName;
-                we.IsWaypoint = mngObject.IsWaypoint;
+                World_element element = new World_element();
+                element.Id = mngObject.ID;
+                element.Latitude = mngObject.Latitude;
+                element.Longitude = mngObject.Longitude;
+                element.ResourceName = mngObject.ResourceName;
+                element.IsWaypoint = mngObject.IsWaypoint;
                 switch (mngObject.Name)
                 {
                     case "F18":
                     case "F16":
                     case "M29":
                     case "CHP":
-                        we.IsAir = true;
+                        element.IsAir = true;
                         break;
                 }
-                RNavigator.ActiveNavigator.Elements.Add(we);
+                RNavigator.ActiveNavigator.Elements.Add(element);
             }
         }
 

@@ -93,22 +93,22 @@ public class Level_Tutorial03 : Level
         {
             if (!String.IsNullOrEmpty(mngObject.ResourceName))
             {
-                World_element we = new World_element();
-                we.Id = mngObject.ID;
-                we.Latitude = mngObject.Latitude;
-                we.Longitude = mngObject.Longitude;
-                we.ResourceName = mngObject.ResourceName;
-                we.IsWaypoint = mngObject.IsWaypoint;
+                World_element element = new World_element();
+                element.Id = mngObject.ID;
+                element.Latitude = mngObject.Latitude;
+                element.Longitude = mngObject.Longitude;
+                element.ResourceName = mngObject.ResourceName;
+                element.IsWaypoint = mngObject.IsWaypoint;
                 switch (mngObject.Name)
                 {
                     case "F18":
                     case "F16":
                     case "M29":
                     case "CHP":
-                        we.IsAir = true;
+                        element.IsAir = true;
                         break;
                 }
-                RNavigator.ActiveNavigator.Elements.Add(we);
+                RNavigator.ActiveNavigator.Elements.Add(element);
             }
         }
 

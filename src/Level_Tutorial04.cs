@@ -101,26 +101,26 @@ public class Level_Tutorial04 : Level
 
         // Objects without a ResourceName are skipped. IsAir is set only for the four listed names,
         // so "CAR" keeps the default.
-        foreach (MngScenarioObject mngScenario_object in Master.CurrentMngScenario.ScenarioObjects)
+        foreach (MngScenarioObject mngObject in Master.CurrentMngScenario.ScenarioObjects)
         {
-            if (string.IsNullOrEmpty(mngScenario_object.ResourceName))
+            if (string.IsNullOrEmpty(mngObject.ResourceName))
                 continue;
-            World_element wel = new World_element();
-            wel.Id = mngScenario_object.ID;
-            wel.Latitude = mngScenario_object.Latitude;
-            wel.Longitude = mngScenario_object.Longitude;
-            wel.ResourceName = mngScenario_object.ResourceName;
-            wel.IsWaypoint = mngScenario_object.IsWaypoint;
-            switch (mngScenario_object.Name)
+            World_element element = new World_element();
+            element.Id = mngObject.ID;
+            element.Latitude = mngObject.Latitude;
+            element.Longitude = mngObject.Longitude;
+            element.ResourceName = mngObject.ResourceName;
+            element.IsWaypoint = mngObject.IsWaypoint;
+            switch (mngObject.Name)
             {
                 case "F18":
                 case "F16":
                 case "M29":
                 case "CHP":
-                    wel.IsAir = true;
+                    element.IsAir = true;
                     break;
             }
-            RNavigator.ActiveNavigator.Elements.Add(wel);
+            RNavigator.ActiveNavigator.Elements.Add(element);
         }
 
         MapStartLatitude = Master.CurrentMngScenario.Latitude;
