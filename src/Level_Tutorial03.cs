@@ -125,13 +125,13 @@ public class Level_Tutorial03 : Level
         GameObject.Find("Terrains").GetComponent<RNavigator>().LoadTerrains(StartLatitude, StartLongitude);
 
         //vengono recuperate le coordinate del punto centrale della mappa
-        Vector3 vdis = RNavigator.ActiveNavigator.WorldPositionFromCoords(StartLatitude, StartLongitude);
-        Debug.Log(vdis);
+        Vector3 startPosition = RNavigator.ActiveNavigator.WorldPositionFromCoords(StartLatitude, StartLongitude);
+        Debug.Log(startPosition);
         // StartX and StartZ are replaced with the world position of the start coordinates, and the
         // aircraft is moved there. StartY keeps its value. This runs after LoadWorld and
         // LoadTerrains, and the conversion goes through the active navigator.
-        StartX = vdis.x;
-        StartZ = vdis.z;
+        StartX = startPosition.x;
+        StartZ = startPosition.z;
 
         ActiveAircraft.SetPosition(new Vector3(StartX, StartY, StartZ));
 

@@ -128,10 +128,10 @@ public class Level_Tutorial05 : Level
         GameObject.Find("Terrains").GetComponent<RNavigator>().LoadTerrains(StartLatitude, StartLongitude);
 
         // Only x and z come from the coordinates; StartY keeps its existing value.
-        Vector3 vt = RNavigator.ActiveNavigator.WorldPositionFromCoords(StartLatitude, StartLongitude);
-        Debug.Log(vt);
-        StartX = vt.x;
-        StartZ = vt.z;
+        Vector3 startPosition = RNavigator.ActiveNavigator.WorldPositionFromCoords(StartLatitude, StartLongitude);
+        Debug.Log(startPosition);
+        StartX = startPosition.x;
+        StartZ = startPosition.z;
         ActiveAircraft.SetPosition(new Vector3(StartX, StartY, StartZ));
 
         Gui.GetComponent<GUIManager>().BtnMap.gameObject.SetActive(false);
