@@ -343,10 +343,10 @@ public class Level : MonoBehaviour
         {
             return;
         }
-        MigEndMission m = Gui.GetComponentInChildren<MigEndMission>();
-        m.MessageTab.SetActive(true);
-        m.LblDebriefingMessageText.gameObject.SetActive(true);
-        m.LblDebriefingMessageText.text = DestroyedBy;
+        MigEndMission endPanel = Gui.GetComponentInChildren<MigEndMission>();
+        endPanel.MessageTab.SetActive(true);
+        endPanel.LblDebriefingMessageText.gameObject.SetActive(true);
+        endPanel.LblDebriefingMessageText.text = DestroyedBy;
     }
 
     public virtual void SetPaused()

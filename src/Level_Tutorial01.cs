@@ -265,13 +265,13 @@ public class Level_Tutorial01 : Level
     public override void ShowWinSummary()
     {
         base.ShowWinSummary();
-        MigEndMission m = Gui.GetComponentInChildren<MigEndMission>();
+        MigEndMission endPanel = Gui.GetComponentInChildren<MigEndMission>();
         // Only the win summary turns on the Next button. The game-over summary leaves it as the
         // base set it.
-        m.BtnNext.SetActive(true);
-        m.MessageTab.SetActive(true);
-        m.LblDebriefingMessageText.gameObject.SetActive(true);
-        m.LblDebriefingMessageText.text = Localization.Get("msg_tutorial1OK");
+        endPanel.BtnNext.SetActive(true);
+        endPanel.MessageTab.SetActive(true);
+        endPanel.LblDebriefingMessageText.gameObject.SetActive(true);
+        endPanel.LblDebriefingMessageText.text = Localization.Get("msg_tutorial1OK");
         // The event id is the current level id with "_Win" appended. The game-over summary uses
         // "_Fail".
         RAnalytics.DesignEvents("TRAINING", "Results", "TrainingWin", Level.GetCurrentGALevelID() + "_Win", null);
@@ -280,10 +280,10 @@ public class Level_Tutorial01 : Level
     public override void ShowGameOverSummary()
     {
         base.ShowGameOverSummary();
-        MigEndMission m = Gui.GetComponentInChildren<MigEndMission>();
-        m.MessageTab.SetActive(true);
-        m.LblDebriefingMessageText.gameObject.SetActive(true);
-        m.LblDebriefingMessageText.text = Localization.Get("msg_tutorial1KO");
+        MigEndMission endPanel = Gui.GetComponentInChildren<MigEndMission>();
+        endPanel.MessageTab.SetActive(true);
+        endPanel.LblDebriefingMessageText.gameObject.SetActive(true);
+        endPanel.LblDebriefingMessageText.text = Localization.Get("msg_tutorial1KO");
 
         RAnalytics.DesignEvents("TRAINING", "Results", "TrainingFail", Level.GetCurrentGALevelID() + "_Fail", null);
     }

@@ -217,21 +217,21 @@ public class Level_Tutorial03 : Level
     public override void ShowWinSummary()
     {
         base.ShowWinSummary();
-        MigEndMission m = Gui.GetComponentInChildren<MigEndMission>();
-        m.BtnNext.SetActive(true);
-        m.MessageTab.SetActive(true);
-        m.LblDebriefingMessageText.gameObject.SetActive(true);
-        m.LblDebriefingMessageText.text = Localization.Get("msg_tutorial3OK");
+        MigEndMission endPanel = Gui.GetComponentInChildren<MigEndMission>();
+        endPanel.BtnNext.SetActive(true);
+        endPanel.MessageTab.SetActive(true);
+        endPanel.LblDebriefingMessageText.gameObject.SetActive(true);
+        endPanel.LblDebriefingMessageText.text = Localization.Get("msg_tutorial3OK");
         RAnalytics.DesignEvents("TRAINING", "Results", "TrainingWin", Level.GetCurrentGALevelID() + "_Win", null);
     }
 
     public override void ShowGameOverSummary()
     {
         base.ShowGameOverSummary();
-        MigEndMission m = Gui.GetComponentInChildren<MigEndMission>();
-        m.MessageTab.SetActive(true);
-        m.LblDebriefingMessageText.gameObject.SetActive(true);
-        m.LblDebriefingMessageText.text = Localization.Get("msg_tutorial3KO");
+        MigEndMission endPanel = Gui.GetComponentInChildren<MigEndMission>();
+        endPanel.MessageTab.SetActive(true);
+        endPanel.LblDebriefingMessageText.gameObject.SetActive(true);
+        endPanel.LblDebriefingMessageText.text = Localization.Get("msg_tutorial3KO");
         RAnalytics.DesignEvents("TRAINING", "Results", "TrainingFail", Level.GetCurrentGALevelID() + "_Fail", null);
     }
 

@@ -233,11 +233,11 @@ public class Level_Tutorial04 : Level
     {
         base.ShowWinSummary();
 
-        MigEndMission ip = Gui.GetComponentInChildren<MigEndMission>();
-        ip.BtnNext.SetActive(true);
-        ip.MessageTab.SetActive(true);
-        ip.LblDebriefingMessageText.gameObject.SetActive(true);
-        ip.LblDebriefingMessageText.text = Localization.Get("msg_tutorial4OK");
+        MigEndMission endPanel = Gui.GetComponentInChildren<MigEndMission>();
+        endPanel.BtnNext.SetActive(true);
+        endPanel.MessageTab.SetActive(true);
+        endPanel.LblDebriefingMessageText.gameObject.SetActive(true);
+        endPanel.LblDebriefingMessageText.text = Localization.Get("msg_tutorial4OK");
         RAnalytics.DesignEvents("TRAINING", "Results", "TrainingWin", GetCurrentGALevelID() + "_Win");
     }
 
@@ -245,10 +245,10 @@ public class Level_Tutorial04 : Level
     {
         base.ShowGameOverSummary();
 
-        MigEndMission ip = Gui.GetComponentInChildren<MigEndMission>();
-        ip.MessageTab.SetActive(true);
-        ip.LblDebriefingMessageText.gameObject.SetActive(true);
-        ip.LblDebriefingMessageText.text = Localization.Get("msg_tutorial4KO");
+        MigEndMission endPanel = Gui.GetComponentInChildren<MigEndMission>();
+        endPanel.MessageTab.SetActive(true);
+        endPanel.LblDebriefingMessageText.gameObject.SetActive(true);
+        endPanel.LblDebriefingMessageText.text = Localization.Get("msg_tutorial4KO");
         RAnalytics.DesignEvents("TRAINING", "Results", "TrainingFail", GetCurrentGALevelID() + "_Fail");
     }
 

@@ -231,11 +231,11 @@ public class Level_Tutorial05 : Level
     {
         base.ShowWinSummary();
 
-        MigEndMission ip = Gui.GetComponentInChildren<MigEndMission>();
-        ip.BtnNext.SetActive(true);
-        ip.MessageTab.SetActive(true);
-        ip.LblDebriefingMessageText.gameObject.SetActive(true);
-        ip.LblDebriefingMessageText.text = Localization.Get("msg_tutorial5OK");
+        MigEndMission endPanel = Gui.GetComponentInChildren<MigEndMission>();
+        endPanel.BtnNext.SetActive(true);
+        endPanel.MessageTab.SetActive(true);
+        endPanel.LblDebriefingMessageText.gameObject.SetActive(true);
+        endPanel.LblDebriefingMessageText.text = Localization.Get("msg_tutorial5OK");
         RAnalytics.DesignEvents("TRAINING", "Results", "TrainingWin", GetCurrentGALevelID() + "_Win");
     }
 
@@ -243,10 +243,10 @@ public class Level_Tutorial05 : Level
     {
         base.ShowGameOverSummary();
 
-        MigEndMission ip = Gui.GetComponentInChildren<MigEndMission>();
-        ip.MessageTab.SetActive(true);
-        ip.LblDebriefingMessageText.gameObject.SetActive(true);
-        ip.LblDebriefingMessageText.text = Localization.Get("msg_tutorial5KO");
+        MigEndMission endPanel = Gui.GetComponentInChildren<MigEndMission>();
+        endPanel.MessageTab.SetActive(true);
+        endPanel.LblDebriefingMessageText.gameObject.SetActive(true);
+        endPanel.LblDebriefingMessageText.text = Localization.Get("msg_tutorial5KO");
         RAnalytics.DesignEvents("TRAINING", "Results", "TrainingFail", GetCurrentGALevelID() + "_Fail");
     }
 
