@@ -47,13 +47,13 @@ public class RHelper
     {
         // The share of the current level's band, from the level below's threshold to its own.
         float Soglie = Master.SoglieLivelliDifficolta[scenario.DifficultLevel];
-        float RealSoglieLoww = 0;
+        float SoglieLow = 0;
         // Level 0 has no lower bound, so it counts from 0.
         if (scenario.DifficultLevel > 0)
         {
-            RealSoglieLoww = Master.SoglieLivelliDifficolta[scenario.DifficultLevel - 1];
+            SoglieLow = Master.SoglieLivelliDifficolta[scenario.DifficultLevel - 1];
         }
         // Clamped to 0..1, e.g. difficulty 15 with lower 10 and threshold 20 gives 0.5.
-        return Mathf.Clamp01((scenario.Difficulty - RealSoglieLoww) / (Soglie - RealSoglieLoww));
+        return Mathf.Clamp01((scenario.Difficulty - SoglieLow) / (Soglie - SoglieLow));
     }
 }
