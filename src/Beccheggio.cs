@@ -13,8 +13,8 @@ public class Beccheggio : MonoBehaviour {
 	private float currentRollTime = 10.0f;
 	private float currentRollAngle = 10.0f;
 	
-	private float zAngle = 0.0f;
-	private float zAngleMult = 1.0f;
+	private float pitchAngle = 0.0f;
+	private float pitchAngleSign = 1.0f;
 	
 	// Use this for initialization
 	void Start () {
@@ -32,12 +32,12 @@ public class Beccheggio : MonoBehaviour {
 		// The first half eases out to the peak angle and the second half mirrors it back to zero.
 		if (this.elapsedRollTime < this.currentRollTime/2) {
 			
-			zAngle = Easing.EaseOut(this.elapsedRollTime/(this.currentRollTime/2), EasingType.Sine) * this.currentRollAngle;
+			pitchAngle = Easing.EaseOut(this.elapsedRollTime/(this.currentRollTime/2), EasingType.Sine) * this.currentRollAngle;
 			
 		}
 		else if (this.elapsedRollTime < this.currentRollTime) {
 			
-			zAngle = Easing.EaseOut( (this.currentRollTime - this.elapsedRollTime)/(this.currentRollTime/2) , EasingType.Sine) * this.currentRollAngle;
+			pitchAngle = Easing.EaseOut( (this.currentRollTime - this.elapsedRollTime)/(this.currentRollTime/2) , EasingType.Sine) * this.currentRollAngle;
 			
 		}
 		else {
@@ -46,11 +46,10 @@ public class Beccheggio : MonoBehaviour {
 			currentRollTime = this.RollTime + UnityEngine.Random.Range(-this.RollTimeVariation, this.RollTimeVariation);
 			currentRollAngle = this.RollAngle + UnityEngine.Random.Range(-this.RollAngleVariation, this.RollAngleVariation);
 			// Flipping the sign makes each new swing go to the opposite side.
-			zAngleMult = zAngleMult * -1;
+			pitchAngleSign = pitchAngleSign * -1;
 		}
 		
-		// The angle is applied to the X axis even though it is named zAngle.
-		transform.eulerAngles = new Vector3 (zAngle * zAngleMult, transform.eulerAngles.y, transform.eulerAngles.z);
+		transform.eulerAngles = new Vector3 (pitchAngle * pitchAngleSign, transform.eulerAngles.y, transform.eulerAngles.z);
 		
 	}
 }
