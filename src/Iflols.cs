@@ -18,12 +18,12 @@ public class Iflols : MonoBehaviour
 
     private void FixedUpdate()
     {
-        var vector = transform.position - Level.ActiveLevel.ActiveAircraft.transform.position;
+        var sight = transform.position - Level.ActiveLevel.ActiveAircraft.transform.position;
         // Same offset but with the aircraft moved to height 27.2, so the angle between the two
         // vectors is the aircraft's elevation above or below that level.
-        var vector2 = transform.position - new Vector3(Level.ActiveLevel.ActiveAircraft.transform.position.x, 27.2f, Level.ActiveLevel.ActiveAircraft.transform.position.z);
-        VAngle = Vector3.Angle(vector, vector2);
-        HAngle = Vector3.Angle(transform.forward, vector2);
+        var levelSight = transform.position - new Vector3(Level.ActiveLevel.ActiveAircraft.transform.position.x, 27.2f, Level.ActiveLevel.ActiveAircraft.transform.position.z);
+        VAngle = Vector3.Angle(sight, levelSight);
+        HAngle = Vector3.Angle(transform.forward, levelSight);
         if (Vector3.Distance(transform.position, Level.ActiveLevel.ActiveAircraft.transform.position) < 6000f && HAngle < 20f)
         {
             Approach = true;
@@ -35,7 +35,7 @@ public class Iflols : MonoBehaviour
         if (Level.ActiveLevel.ActiveAircraft.transform.position.y > 27.4f)
         {
             // Vector3.Angle is never negative, so height decides the sign.
-            VAngle = 0f - VAngle;
+            VAngle = -VAngle;
         }
         // Shifts by four degrees; for example a raw 4 degrees above gives 0 and the light centred.
         VAngle += 4f;
