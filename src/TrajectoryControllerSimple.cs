@@ -18,12 +18,11 @@ public class TrajectoryControllerSimple : MonoBehaviour
     public virtual void Start()
     {
         currentSpeed = TargetSpeed;
-        int num = 1;
+        int firstTarget = 1;
         // Aims at child 1 regardless of StartFromPoint or RandomStart, so Trajectory needs at
         // least two children.
-        Vector3 tmp = Trajectory.transform.GetChild(num).position;
-        transform.LookAt(tmp);
-        NextTarget = Trajectory.transform.GetChild(num);
+        transform.LookAt(Trajectory.transform.GetChild(firstTarget).position);
+        NextTarget = Trajectory.transform.GetChild(firstTarget);
     }
 
     protected virtual void FixedUpdate()
