@@ -108,7 +108,7 @@ public class Aircraft_F14 : Aircraft
 
     /// <summary>
     /// Only acts while playing and not paused. It swaps the ground shadow, sets swept handling
-    /// (stall 80, lower lift, speed factors 0.9) and starts the sweep toward -40.
+    /// (stall 80, lower drag, speed factors 0.9) and starts the sweep toward -40.
     /// </summary>
     public override void AnimWingsDown()
     {
@@ -127,7 +127,7 @@ public class Aircraft_F14 : Aircraft
     }
 
     /// <summary>
-    /// The reverse of AnimWingsDown. It restores the shadow, stall 70, lift 3.4 and speed factors
+    /// The reverse of AnimWingsDown. It restores the shadow, stall 70, drag 3.4 and speed factors
     /// 0.8, then sweeps back to 0. These values match the lowest flap band in SetFlaps.
     /// </summary>
     public override void AnimWingsUp()

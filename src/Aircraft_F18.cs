@@ -14,7 +14,7 @@ public class Aircraft_F18 : Aircraft
     public override void SetFlaps(float Value)
     {
         base.SetFlaps(Value);
-        // The first two bands share lift 3.4 and flap lift 0, so only stall speed changes below
+        // The first two bands share drag 3.4 and flap lift 0, so only stall speed changes below
         // 12.5. For example, 10 gives stall speed 78.
         if (Value < 5f)
         {

@@ -14,7 +14,7 @@ public class Aircraft_F22 : Aircraft
 	public override void SetFlaps(float Value)
 	{
 		base.SetFlaps(Value);
-		// For example, 40 falls in the top band and gives stall speed 60, lift 9 and flap lift
+		// For example, 40 falls in the top band and gives stall speed 60, drag 9 and flap lift
 		// 0.2.
 		if (Value < 5.0f)
 		{
