@@ -32,11 +32,11 @@ public class AircraftMachineGun : AircraftWeapon
     {
         if (Ammo > 0)
         {
-            GameObject bullet = (GameObject)Object.Instantiate(Resources.Load("Weapons/Bullet"), transform.position, transform.rotation);
-            Bullet b = bullet.GetComponentInChildren<Bullet>();
+            GameObject round = (GameObject)Object.Instantiate(Resources.Load("Weapons/Bullet"), transform.position, transform.rotation);
+            Bullet bullet = round.GetComponentInChildren<Bullet>();
             // The rounds leave the muzzle on top of the jet's own speed.
-            b.Speed += Level.ActiveLevel.ActiveAircraft.Velocita;
-            b.Launch(Level.ActiveLevel.ActiveAircraft.name);
+            bullet.Speed += Level.ActiveLevel.ActiveAircraft.Velocita;
+            bullet.Launch(Level.ActiveLevel.ActiveAircraft.name);
             Ammo--;
         }
         base.Fire();
