@@ -31,11 +31,11 @@ public static class MngMain
     /// </summary>
     public static float Distance(float lat1, float lon1, float lat2, float lon2)
     {
-        double radians = Math.PI / 180.0;
-        double dLat = (lat2 - lat1) * radians;
-        double dLon = (lon2 - lon1) * radians;
+        double radiansPerDegree = Math.PI / 180.0;
+        double dLat = (lat2 - lat1) * radiansPerDegree;
+        double dLon = (lon2 - lon1) * radiansPerDegree;
         double a = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) +
-            Math.Cos(lat1 * radians) * Math.Cos(lat2 * radians) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2);
+            Math.Cos(lat1 * radiansPerDegree) * Math.Cos(lat2 * radiansPerDegree) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2);
         return (float)(6371.0 * 2.0 * Math.Atan2(Math.Sqrt(a), Math.Sqrt(1.0 - a)));
     }
 }
