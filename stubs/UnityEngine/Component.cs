@@ -70,9 +70,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            Coroutine coroutine = Engine.StartCoroutine(this, Engine.Invoke(this, methodName, null) as IEnumerator);
-            coroutine.methodName = methodName;
-            return coroutine;
+            return Engine.StartCoroutine(this, Engine.Invoke(this, methodName, null) as IEnumerator, methodName);
         }
 
         /// <summary>Stops the coroutines started by that method's name.</summary>

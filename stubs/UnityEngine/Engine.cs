@@ -168,9 +168,9 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + name + " has no receiver on " + go.name);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
         {
-            Coroutine coroutine = new Coroutine { owner = owner, routine = routine };
+            Coroutine coroutine = new Coroutine { owner = owner, routine = routine, methodName = methodName };
             if (routine == null) { coroutine.done = true; return coroutine; }
             coroutines.Add(coroutine);
             Advance(coroutine);
